@@ -1,0 +1,16 @@
+namespace Audio
+{
+	/// <summary>
+	/// Disabled is 0, so a pick mode left unset means Disabled.
+	/// </summary>
+	public enum AudioPickSubItemMode
+	{
+		Disabled = 0,
+		Random = 1,
+		RandomNotSameTwice = 2,
+		Sequence = 3,
+		SequenceWithRandomStart = 4,
+		AllSimultaneously = 5,
+		TwoSimultaneously = 6,
+	}
+}

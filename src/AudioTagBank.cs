@@ -1,0 +1,35 @@
+using System.Collections.Generic;
+using System.Linq;
+
+using Inspector;
+
+using UnityEngine;
+
+using Random = UnityEngine.Random;
+
+[System.Serializable,CreateAssetMenu]
+public class AudioTagBank : ScriptableComponent
+{
+    [SerializeField]
+    private List<AudioTag> audioTags = new List<AudioTag>();
+    [System.NonSerialized] AudioTag lastSelection;
+
+    public AudioTag GetRandomSelection(bool avoidLastSelection = true)
+    {
+        // Filtering out the last tag needs at least two distinct tags; with one, the list is empty
+        // and indexing fails.
+        var selection = (avoidLastSelection)
+            ? audioTags.Where(x => x != lastSelection).ToList()
+            : audioTags;
+
+        var start = 0;
+        var end = selection.Count;
+        // The int overload excludes end, so the index is always valid for a non-empty list.
+        var index = Random.Range(start, end);
+
+        var randomTag = selection[index];
+
+        lastSelection = randomTag;
+        return randomTag;
+    }
+}

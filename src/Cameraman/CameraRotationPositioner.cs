@@ -1,0 +1,52 @@
+using UnityEngine;
+using Inspector;
+
+namespace Cameraman
+{
+	[Descriptor(
+		Name = "Rotation Positioner",
+		Description = "Rotate around a target.")]
+	[AddComponentMenu("")]
+	public class CameraRotationPositioner : CameraPositioner
+	{
+		[Inspect]
+		[CreateDerived]
+		public CameraTarget target;
+		[Inspect]
+		public Vector3 offset;
+		[Inspect]
+		public Vector3	axis;
+		[Inspect]
+		public float	speed;
+		[Inspect]
+		public Space space;
+		[Inspect]
+		public float startAngle;
+		private float angle;
+
+		public override void Init()
+		{
+			// Re-initialising restarts the orbit at startAngle.
+			angle = startAngle;
+		}
+
+		public override CameraTransform Process(CameraTransform transform)
+		{
+			//get the target position
+			if(target != null)
+				transform.position = target.GetPosition();
+
+			// Angle in degrees grows by speed per second without wrapping.
+			angle += speed * Time.deltaTime;
+			Quaternion rotation = Quaternion.AngleAxis(angle, axis.normalized);
+			// World turns offset about a world axis; otherwise the rotation is applied inside the
+			// target's own frame.
+			if (space == Space.World)
+				transform.position = target.GetPosition() + rotation * offset;
+			else
+				transform.position = target.GetPosition() + target.GetOrientation() * rotation * offset;
+
+			return transform;
+		}
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace Logic
+{
+	public abstract class LogicCondition : LogicBlock
+	{
+	}
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class Obstacle : MonoBehaviour
+{
+
+	void Start ()
+    {
+	    
+	}
+	
+	void Update () 
+    {
+	
+	}
+}

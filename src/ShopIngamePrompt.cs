@@ -1,0 +1,102 @@
+using Audio;
+using UI;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class ShopIngamePrompt : View
+{
+    private const int CASH_REWARD = 250;
+
+    [SerializeField]
+    private GameObject sponsorSection;
+
+    [SerializeField]
+    private TextMeshProUGUI cashRewardText;
+
+    [SerializeField]
+    private RawImage sponsorImage;
+
+    private void Start()
+    {
+        // Blocks camera drag and character input while the shop is open; both close and destroy
+        // lift the block.
+        CameraManager.Instance.BlockDrag = true;
+        CharacterInput.Instance.SetBlockAllInput(true);
+        Manager<AudioManager>.Instance.LockGameSounds(GetType().ToString());
+        UIManager.OnClosedView += OnScreenClosed;
+        HandleSponsorLayout();
+    }
+
+    private void OnApplicationPause(bool pauseStatus)
+    {
+        // Replays the intro each time the app pauses or resumes, for example around an ad.
+        StartCoroutine(Intro());
+    }
+
+    private void OnDestroy()
+    {
+        CharacterInput.Instance.SetBlockAllInput(false);
+        CameraManager.Instance.BlockDrag = false;
+    }
+
+    private void OnScreenClosed(IView screen, IViewInfo viewInfo)
+    {
+        if (screen == this)
+        {
+            UIManager.OnClosedView -= OnScreenClosed;
+            Manager<AudioManager>.Instance.UnlockGameSounds(GetType().ToString());
+        }
+        // Runs on any view's close, not only this one.
+        CharacterInput.Instance.SetBlockAllInput(false);
+        CameraManager.Instance.BlockDrag = false;
+    }
+
+    private void HandleSponsorLayout()
+    {
+        if (Manager<PublicityManager>.Instance.HasSponsor())
+        {
+            Manager<PublicityManager>.Instance.ShowRawImageContent(sponsorImage);
+            if (sponsorSection != null)
+            {
+                sponsorSection.SetActive(true);
+            }
+            // With a sponsor the shown reward is doubled, 500, matching the two credits in
+            // OnVideoWatched.
+            cashRewardText.text = "+" + (CASH_REWARD + CASH_REWARD);
+        }
+        else
+        {
+            if (sponsorSection != null)
+            {
+                sponsorSection.SetActive(false);
+            }
+            cashRewardText.text = "+" + CASH_REWARD;
+        }
+    }
+
+    public void OnWatchAds()
+    {
+        Manager<PublicityManager>.Instance.OnAdsFinished += OnVideoWatched;
+        Manager<PublicityManager>.Instance.ShowAds();
+    }
+
+    private void OnVideoWatched()
+    {
+        Manager<PublicityManager>.Instance.OnAdsFinished -= OnVideoWatched;
+
+        // Cash is not saved here, unlike in ShopScreen.
+        ScoreManager.Cash += CASH_REWARD;
+
+        if (Manager<PublicityManager>.Instance.HasSponsor())
+        {
+            ScoreManager.Cash += CASH_REWARD;
+        }
+    }
+
+    public override void Back()
+    {
+        base.Back();
+        UIManager.CloseView(this);
+    }
+}
