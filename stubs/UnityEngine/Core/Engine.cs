@@ -65,8 +65,6 @@ namespace UnityEngine
 
     internal static class Engine
     {
-        /// <summary>True while the engine builds an asset (a prefab from Resources): new objects are not in the scene.</summary>
-        internal static bool building;
         static readonly List<GameObject> scene = new List<GameObject>();
         static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
         static readonly List<ScriptableObject> scriptables = new List<ScriptableObject>();

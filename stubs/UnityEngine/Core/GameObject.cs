@@ -31,7 +31,7 @@ namespace UnityEngine
         internal GameObject(string name, bool asset)
         {
             this.name = name;
-            isAsset = asset || Engine.building;
+            isAsset = asset;
             AttachNew(typeof(Transform));
             if (!isAsset) Engine.Register(this);
         }
