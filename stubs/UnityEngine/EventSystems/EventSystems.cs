@@ -1,0 +1,15 @@
+// Engine stand-in: the event system's base behaviour and pointer event data; dispatch comes with the input issues.
+namespace UnityEngine.EventSystems
+{
+    public abstract class UIBehaviour : MonoBehaviour
+    {
+    }
+
+    public class BaseEventData
+    {
+    }
+
+    public class PointerEventData : BaseEventData
+    {
+    }
+}
