@@ -88,6 +88,14 @@ public class CameraManager : MonoBehaviour
         nextSpeed = speed;
     }
 
+    /// <summary>
+    /// Keeps the speed of the current transition.
+    /// </summary>
+    public void SetNextTarget(Transform target)
+    {
+        SetNextTarget(target, transitionSpeed);
+    }
+
     public void TransitionToNextTarget()
     {
         if (nextTarget == null)

@@ -24,7 +24,7 @@ public class IslandCheckpoint : Island
         }
     }
 
-    public override void SetOnThisIsland(bool state, bool rewindOnIsland)
+    public override void SetOnThisIsland(bool state, bool rewindOnIsland = false)
     {
         // The rewind flag is dropped, so the base always gets false.
         base.SetOnThisIsland(state);

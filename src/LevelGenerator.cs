@@ -362,7 +362,7 @@ public class LevelGenerator : MonoBehaviour
 
 		if (MainCharacter.Instance.IsTutorialComplete)
 		{
-			List<TransitionPoint> transitionPoints = this.currentModule.modulePrefab.TransitionPoints();
+			List<TransitionPoint> transitionPoints = this.currentModule.modulePrefab.TransitionPoints(false);
 			for (int i = 0; i < transitionPoints.Count; i++)
 			{
 				transitions.Add(transitionPoints[i]);
@@ -393,7 +393,7 @@ public class LevelGenerator : MonoBehaviour
 							this.unloadedModules.Add(transitionData.transitionModuleData);
 						}
 
-						List<TransitionPoint> newTransitions = transitionData.transitionModuleData.modulePrefab.TransitionPoints();
+						List<TransitionPoint> newTransitions = transitionData.transitionModuleData.modulePrefab.TransitionPoints(false);
 						for (int j = 0; j < newTransitions.Count; j++)
 						{
 							transitions.Add(newTransitions[j]);

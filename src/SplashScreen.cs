@@ -1,6 +1,5 @@
 using System.Collections;
 using Audio;
-using Spine.Unity;
 using UI;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,9 +1,7 @@
 using UnityEngine;
 using UI;
-using CameraSystem;
 using Inspector;
 using Social;
-using Social.Advertisement;
 using UnityEngine.UI;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using UI;
 using UnityEngine;
-using UnityEngine.Assertions;
 using UnityEngine.UI;
 
 public class SponsoredAdPrompt : View

@@ -2,10 +2,7 @@ using UnityEngine;
 
 using UI;
 
-using CameraSystem;
-
 using Social;
-using Social.Advertisement;
 
 /// <summary>
 /// Keeps a UI element over a world object or a fixed offset from another UI rect.

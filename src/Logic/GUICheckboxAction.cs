@@ -67,7 +67,7 @@ namespace Logic
         /// Flags a value variable that is not a Bool, since Draw then keeps the state internally.
         /// </summary>
         public HelpAttribute VariableValueType() {
-        	if (variableValue != null && variableValue.Type != VariableType.Bool) {
+        	if (variableValue != null && variableValue.Type != VariableType.Boolean) {
         		return new HelpAttribute(HelpType.Error, "Wrong Variable Type");
         	}
 
@@ -108,7 +108,7 @@ namespace Logic
 
             bool value;
 
-            if (variableValue != null && variableValue.Type == VariableType.Bool) {
+            if (variableValue != null && variableValue.Type == VariableType.Boolean) {
                 value = (bool) variableValue.Value;
             }
             else {
@@ -124,7 +124,7 @@ namespace Logic
 
             // The toggle result is written back to the same place it was read from, so clicks
             // persist across frames.
-            if (variableValue != null && variableValue.Type == VariableType.Bool) {
+            if (variableValue != null && variableValue.Type == VariableType.Boolean) {
                 variableValue.Value = value;
             }
             else {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Inspector;
-using Manager;
 using Localization;
 
 namespace Logic

@@ -26,7 +26,7 @@ namespace Logic
 			}
 			else if(reference.type == ReferenceType.Reference)
 				return (GameObject)reference.gameObjectReference;
-			else if(reference.type == ReferenceType.Value)
+			else if(reference.type == ReferenceType.GameObject)
 				return reference.gameObject;
 			
 			return null;

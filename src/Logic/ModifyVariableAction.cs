@@ -89,7 +89,7 @@ namespace Logic
             
             restricted.Add(VariableAction.Set);
             
-            if (target.Type != VariableType.Bool &&
+            if (target.Type != VariableType.Boolean &&
                 target.Type != VariableType.Bounds &&
                 target.Type != VariableType.Rect) {
                 restricted.Add(VariableAction.Addition);

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+namespace Events
+{
+    /// <summary>
+    /// Forwards the engine's messages on its object (clicks, triggers) as events, with the object
+    /// as sender.
+    /// </summary>
+    public class EventRouter : MonoBehaviour
+    {
+        public event SenderEventHandler MouseUpAsButton;
+        public event ColliderEventHandler TriggerStayed;
+    }
+}

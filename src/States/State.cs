@@ -1,0 +1,9 @@
+namespace States
+{
+    /// <summary>
+    /// One state of a StateMachine.
+    /// </summary>
+    public class State
+    {
+    }
+}
