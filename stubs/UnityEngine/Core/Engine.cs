@@ -4,6 +4,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using UnityEngine.SceneManagement;
 
 namespace UnityEngine
 {
@@ -19,19 +20,50 @@ namespace UnityEngine
         /// <summary>Called after LateUpdate: the immediate-mode GUI pass.</summary>
         public static event Action GUIPass;
 
-        /// <summary>Destroys every object, forgets loaded assets and restarts time: a fresh engine.</summary>
+        /// <summary>Called when the game asks to quit (Application.Quit).</summary>
+        public static event Action Quitting;
+
+        /// <summary>Destroys every object, forgets loaded assets, scenes and input, and restarts time: a fresh engine.</summary>
         public static void Reset()
         {
             Engine.Clear();
             Time.Reset();
             Random.Reset();
             Resources.ClearCache();
-            FrameStarting = null; FrameEnded = null; PhysicsStep = null; GUIPass = null;
+            Input.Reset();
+            SceneManager.Reset();
+            Screen.width = 1080; Screen.height = 1920;
+            Application.online = false;
+            FrameStarting = null; FrameEnded = null; PhysicsStep = null; GUIPass = null; Quitting = null;
         }
+
+        /// <summary>The folder where the game keeps its saves.</summary>
+        public static string SaveFolder { get { return Application.persistentDataPath; } set { Application.persistentDataPath = value; } }
+
+        /// <summary>Whether the device reaches the internet.</summary>
+        public static bool Online { get { return Application.online; } set { Application.online = value; } }
+
+        public static void SetScreen(int width, int height) { Screen.width = width; Screen.height = height; }
+
+        /// <summary>Adds a scene: the Resources paths of the prefabs that are its root objects.</summary>
+        public static void AddScene(string name, params string[] rootPrefabs) { SceneManager.scenes[name] = rootPrefabs; }
+
+        /// <summary>Loads a scene at once, as the engine loads the first one.</summary>
+        public static void LoadScene(string name) { SceneManager.Load(name); }
+
+        /// <summary>Pointer and keys, seen by the next frame.</summary>
+        public static void Press(float x, float y) { Input.Press(new Vector2(x, y)); }
+        public static void MovePointer(float x, float y) { Input.Move(new Vector2(x, y)); }
+        public static void Release() { Input.Release(); }
+        public static void TapKey(KeyCode key) { Input.Tap(key); }
+
+        internal static void RaiseQuit() { Quitting?.Invoke(); }
 
         public static void Step()
         {
             Time.BeginFrame();
+            Input.BeginFrame();
+            Engine.RunFrameActions();
             FrameStarting?.Invoke();
             Engine.RunStarts();
             Time.fixedAccumulator += Time.deltaTime;
@@ -70,8 +102,21 @@ namespace UnityEngine
         static readonly List<ScriptableObject> scriptables = new List<ScriptableObject>();
         static readonly List<KeyValuePair<Object, float>> pendingDestroys = new List<KeyValuePair<Object, float>>();
 
+        static readonly List<Action> frameActions = new List<Action>();
+
+        /// <summary>Runs an action at the start of the next frame (a scene load, say).</summary>
+        internal static void AtNextFrame(Action action) { frameActions.Add(action); }
+
+        internal static void RunFrameActions()
+        {
+            Action[] now = frameActions.ToArray();
+            frameActions.Clear();
+            foreach (Action action in now) action();
+        }
+
         internal static void Clear()
         {
+            frameActions.Clear();
             foreach (GameObject go in scene.ToArray()) { go.destroyed = true; foreach (Component c in go.components) c.destroyed = true; }
             scene.Clear(); behaviours.Clear(); scriptables.Clear(); pendingDestroys.Clear();
             Coroutines.Clear();

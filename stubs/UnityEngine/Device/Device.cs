@@ -7,11 +7,13 @@ namespace UnityEngine
 
     public enum FullScreenMovieScalingMode { AspectFit = 1 }
 
+    /// <summary>No video is shown here: the request is logged.</summary>
     public static class Handheld
     {
         public static bool PlayFullScreenMovie(string path, Color bgColor, FullScreenMovieControlMode controlMode, FullScreenMovieScalingMode scalingMode)
         {
-            throw new NotImplementedException();
+            Debug.Log("Handheld.PlayFullScreenMovie " + path);
+            return true;
         }
     }
 
