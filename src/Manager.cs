@@ -6,8 +6,18 @@ using UnityEngine;
 /// </summary>
 public abstract class Manager<T> : MonoBehaviour where T : Manager<T>
 {
+    private static T instance;
+
     /// <summary>
-    /// The live manager; null until that manager is alive.
+    /// The live manager, found the first time it is asked for; null until that manager is alive.
     /// </summary>
-    public static T Instance { get; protected set; }
+    public static T Instance
+    {
+        get
+        {
+            if (instance == null)
+                instance = FindObjectOfType<T>();
+            return instance;
+        }
+    }
 }
