@@ -6,10 +6,11 @@ using UnityEngine;
 public static class GameObjectExtensions
 {
     /// <summary>
-    /// Whether the object belongs to a loaded scene, as opposed to a prefab or other asset.
+    /// Whether the object is live and active in a loaded scene: false for a prefab or other asset, for
+    /// an object switched off in the scene, and for a destroyed one.
     /// </summary>
     public static bool ActiveInScene(this GameObject gameObject)
     {
-        throw new System.NotImplementedException();
+        return gameObject != null && gameObject.activeInHierarchy;
     }
 }

@@ -10,5 +10,17 @@ namespace Events
     {
         public event SenderEventHandler MouseUpAsButton;
         public event ColliderEventHandler TriggerStayed;
+
+        private void OnMouseUpAsButton()
+        {
+            if (MouseUpAsButton != null)
+                MouseUpAsButton(gameObject);
+        }
+
+        private void OnTriggerStay(Collider other)
+        {
+            if (TriggerStayed != null)
+                TriggerStayed(gameObject, other);
+        }
     }
 }

@@ -1,5 +1,4 @@
 // Stand-in for Advanced Inspector's ComponentMonoBehaviour: a sub-component held by another MonoBehaviour, its Owner.
-using System;
 using UnityEngine;
 
 /// <summary>
@@ -16,6 +15,6 @@ public abstract class ComponentMonoBehaviour : MonoBehaviour
     /// <summary>Returns a copy of this component, on the same GameObject and with the same Owner.</summary>
     public ComponentMonoBehaviour Instantiate()
     {
-        throw new NotImplementedException();
+        return ComponentCopy.Duplicate(this);
     }
 }

@@ -1,25 +1,144 @@
-// Engine stand-in: Animator and its state info; the state machine comes with the animation issues.
+// Engine stand-in: Animator, a state machine over the states the designer lists, advancing with scaled time.
 using System;
+using System.Collections.Generic;
 
 namespace UnityEngine
 {
+    /// <summary>
+    /// Plays one state at a time on layer 0, the only layer here. Without a controller's data, the states
+    /// and their lengths are what the designer lists in <see cref="states"/>; the first listed state is the
+    /// default one, and a state that is not listed lasts 1 s. Play and CrossFade act at once; a cross-fade
+    /// lasts its normalized duration times the length of the state it leaves. Triggers are recorded only,
+    /// since there are no transitions to fire. Time advances with Time.deltaTime times speed while the
+    /// Animator is enabled on an active object.
+    /// </summary>
     public class Animator : Behaviour
     {
-        public float speed { get; set; } = 1f;
+        /// <summary>A state of the controller: its name and its length in seconds.</summary>
+        [Serializable]
+        public class State
+        {
+            public string name;
+            public float length = 1f;
+        }
 
-        public void Play(string stateName) { throw new NotImplementedException(); }
+        /// <summary>A state being played: which one, and how long it has played (speed included).</summary>
+        sealed class Playing
+        {
+            public string name;
+            public float length;
+            public float elapsed;
+        }
 
-        public void Play(int stateNameHash) { throw new NotImplementedException(); }
+        public List<State> states = new List<State>();
 
-        public void CrossFade(string stateName, float transitionDuration) { throw new NotImplementedException(); }
+        [NonSerialized] Playing current, next;
+        [NonSerialized] float transitionLength, transitionElapsed;
+        [NonSerialized] float lastTime = Time.time;
+        [NonSerialized] bool started;
+        [NonSerialized] float m_Speed = 1f;
+        [NonSerialized] readonly HashSet<string> triggers = new HashSet<string>();
 
-        public void SetTrigger(string name) { throw new NotImplementedException(); }
+        public float speed
+        {
+            get { return m_Speed; }
+            set { Advance(); m_Speed = value; }
+        }
 
-        public bool IsInTransition(int layerIndex) { throw new NotImplementedException(); }
+        public void Play(string stateName)
+        {
+            Advance();
+            current = Enter(stateName);
+            next = null;
+        }
 
-        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { throw new NotImplementedException(); }
+        /// <summary>Hash 0 restarts the current state; the other hashes name no state listed here.</summary>
+        public void Play(int stateNameHash)
+        {
+            Advance();
+            if (stateNameHash != 0)
+            {
+                Debug.LogWarning("Animator.GotoState: State could not be found");
+                return;
+            }
+            if (current != null) current.elapsed = 0f;
+            next = null;
+        }
 
-        public AnimatorStateInfo GetNextAnimatorStateInfo(int layerIndex) { throw new NotImplementedException(); }
+        public void CrossFade(string stateName, float transitionDuration)
+        {
+            Advance();
+            float seconds = transitionDuration * (current != null ? current.length : 1f);
+            if (current == null || seconds <= 0f)
+            {
+                Play(stateName);
+                return;
+            }
+            next = Enter(stateName);
+            transitionLength = seconds;
+            transitionElapsed = 0f;
+        }
+
+        public void SetTrigger(string name) { triggers.Add(name); }
+
+        public bool IsInTransition(int layerIndex)
+        {
+            Advance();
+            return next != null;
+        }
+
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
+        {
+            Advance();
+            return Info(current);
+        }
+
+        public AnimatorStateInfo GetNextAnimatorStateInfo(int layerIndex)
+        {
+            Advance();
+            return Info(next);
+        }
+
+        Playing Enter(string stateName)
+        {
+            State state = states.Find(s => s.name == stateName);
+            return new Playing { name = stateName, length = state != null ? state.length : 1f };
+        }
+
+        static AnimatorStateInfo Info(Playing state)
+        {
+            if (state == null) return new AnimatorStateInfo();
+            return new AnimatorStateInfo
+            {
+                m_Name = state.name,
+                m_Length = state.length,
+                m_NormalizedTime = state.length > 0f ? state.elapsed / state.length : 1f,
+            };
+        }
+
+        /// <summary>Brings the states up to the present: the time since the last look, while enabled.</summary>
+        void Advance()
+        {
+            if (!started)
+            {
+                started = true;
+                if (current == null && states.Count > 0) current = Enter(states[0].name);
+            }
+            float now = Time.time;
+            if (now <= lastTime) return;
+            float delta = (now - lastTime) * m_Speed;
+            lastTime = now;
+            if (!isActiveAndEnabled) return;
+            if (current != null) current.elapsed += delta;
+            if (next == null) return;
+            next.elapsed += delta;
+            transitionElapsed += delta;
+            if (transitionElapsed >= transitionLength)
+            {
+                current = next;
+                next = null;
+            }
+        }
     }
 
     /// <summary>What the Animator reports about a state of one layer.</summary>

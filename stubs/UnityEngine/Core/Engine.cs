@@ -80,6 +80,7 @@ namespace UnityEngine
             Engine.CallAll("Update");
             Coroutines.Resume(Coroutines.Phase.NextFrame);
             Engine.CallAll("LateUpdate");
+            GUI.Pass();
             GUIPass?.Invoke();
             Coroutines.Resume(Coroutines.Phase.EndOfFrame);
             Engine.ProcessDestroys();

@@ -1,4 +1,4 @@
-// Engine stand-in: the immediate-mode GUI and GL; colour and enabled are plain state, drawing and clicks come with later issues.
+// Engine stand-in: the immediate-mode GUI (controls answer the host's pointer, nothing is drawn) and GL.
 using System;
 
 namespace UnityEngine
@@ -9,39 +9,76 @@ namespace UnityEngine
     {
     }
 
+    /// <summary>
+    /// The immediate-mode GUI as the engine runs it in each OnGUI pass, without drawing: controls answer
+    /// the host's pointer. Rects are in GUI space (y = 0 at the top of the screen), the pointer in
+    /// screen space (y = 0 at the bottom). A button clicks when the pointer is released inside the
+    /// rect it was pressed in; a slider follows the pointer while it is held after a press inside it.
+    /// A disabled GUI (enabled false) draws its controls inert.
+    /// </summary>
     public static class GUI
     {
+        /// <summary>The rect of the control the pointer was pressed in, if any.</summary>
+        static Rect? pressedControl;
+        static int lastPassFrame;
+
         public static Color color { get; set; } = Color.white;
 
         public static bool enabled { get; set; } = true;
 
-        public static void Label(Rect position, string text) { throw new NotImplementedException(); }
+        /// <summary>The GUI pass of a frame: a new press (or a fresh engine) forgets the control pressed
+        /// before, then every OnGUI runs.</summary>
+        internal static void Pass()
+        {
+            if (Input.GetMouseButtonDown(0) || Time.frameCount <= lastPassFrame) pressedControl = null;
+            lastPassFrame = Time.frameCount;
+            Engine.CallAll("OnGUI");
+        }
 
-        public static void Label(Rect position, string text, GUIStyle style) { throw new NotImplementedException(); }
+        static Vector2 Pointer { get { return new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y); } }
 
-        public static bool Button(Rect position, string text) { throw new NotImplementedException(); }
+        /// <summary>Takes a press that lands inside the rect; true while the pointer acts on this control.</summary>
+        static bool Pressed(Rect position)
+        {
+            if (!enabled) return false;
+            if (Input.GetMouseButtonDown(0) && position.Contains(Pointer)) pressedControl = position;
+            return pressedControl.HasValue && pressedControl.Value.Equals(position);
+        }
 
-        public static bool Button(Rect position, string text, GUIStyle style) { throw new NotImplementedException(); }
+        static bool Clicked(Rect position)
+        {
+            return Pressed(position) && Input.GetMouseButtonUp(0) && position.Contains(Pointer);
+        }
 
-        public static bool Toggle(Rect position, bool value, string text) { throw new NotImplementedException(); }
+        public static void Label(Rect position, string text) { }
 
-        public static bool Toggle(Rect position, bool value, string text, GUIStyle style) { throw new NotImplementedException(); }
+        public static void Label(Rect position, string text, GUIStyle style) { }
 
-        public static string TextField(Rect position, string text) { throw new NotImplementedException(); }
+        public static bool Button(Rect position, string text) { return Clicked(position); }
 
-        public static string TextField(Rect position, string text, GUIStyle style) { throw new NotImplementedException(); }
+        public static bool Button(Rect position, string text, GUIStyle style) { return Clicked(position); }
 
-        public static float HorizontalSlider(Rect position, float value, float leftValue, float rightValue) { throw new NotImplementedException(); }
+        public static bool Toggle(Rect position, bool value, string text) { return Clicked(position) ? !value : value; }
+
+        public static bool Toggle(Rect position, bool value, string text, GUIStyle style) { return Toggle(position, value, text); }
+
+        /// <summary>The host has no typing: the field keeps its text.</summary>
+        public static string TextField(Rect position, string text) { return text; }
+
+        public static string TextField(Rect position, string text, GUIStyle style) { return TextField(position, text); }
+
+        public static float HorizontalSlider(Rect position, float value, float leftValue, float rightValue)
+        {
+            if (!Pressed(position) || !(Input.GetMouseButton(0) || Input.GetMouseButtonDown(0))) return value;
+            return Mathf.Lerp(leftValue, rightValue, Mathf.InverseLerp(position.xMin, position.xMax, Pointer.x));
+        }
 
         public static float HorizontalSlider(Rect position, float value, float leftValue, float rightValue, GUIStyle slider, GUIStyle thumb)
         {
-            throw new NotImplementedException();
+            return HorizontalSlider(position, value, leftValue, rightValue);
         }
 
-        public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode, bool alphaBlend, float imageAspect)
-        {
-            throw new NotImplementedException();
-        }
+        public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode, bool alphaBlend, float imageAspect) { }
     }
 
     /// <summary>Immediate drawing; there is no renderer here.</summary>
