@@ -8,14 +8,49 @@ using UnityEngine;
 /// </summary>
 public static class ObjectPoolController
 {
+    private static Dictionary<GameObject, ObjectPool> pools = new Dictionary<GameObject, ObjectPool>();
+
     /// <summary>
     /// The instances made from one prefab.
     /// </summary>
     public class ObjectPool
     {
+        private readonly GameObject prefab;
+        private readonly List<PoolableObject> instances = new List<PoolableObject>();
+
+        public ObjectPool(GameObject prefab)
+        {
+            this.prefab = prefab;
+        }
+
+        /// <summary>
+        /// Makes one more instance, kept inactive until it is taken.
+        /// </summary>
+        public PoolableObject Add()
+        {
+            GameObject instance = Object.Instantiate(prefab);
+            instance.SetActive(false);
+            Object.DontDestroyOnLoad(instance);
+            PoolableObject poolable = instance.GetComponent<PoolableObject>() ?? instance.AddComponent<PoolableObject>();
+            instances.Add(poolable);
+            return poolable;
+        }
+
+        /// <summary>
+        /// Takes a free instance, or makes one when none is free, and activates it.
+        /// </summary>
+        public GameObject Take()
+        {
+            List<PoolableObject> free = GetInactiveObjects();
+            PoolableObject poolable = free.Count > 0 ? free[0] : Add();
+            poolable.gameObject.SetActive(true);
+            return poolable.gameObject;
+        }
+
         public List<PoolableObject> GetInactiveObjects()
         {
-            throw new System.NotImplementedException();
+            instances.RemoveAll(p => p == null);
+            return instances.FindAll(p => !p.gameObject.activeSelf);
         }
 
         /// <summary>
@@ -23,7 +58,13 @@ public static class ObjectPoolController
         /// </summary>
         public void Dispose()
         {
-            throw new System.NotImplementedException();
+            foreach (PoolableObject poolable in instances)
+            {
+                if (poolable != null)
+                    Object.Destroy(poolable.gameObject);
+            }
+            instances.Clear();
+            pools.Remove(prefab);
         }
     }
 
@@ -32,7 +73,8 @@ public static class ObjectPoolController
     /// </summary>
     public static IEnumerator Preload(GameObject prefab)
     {
-        throw new System.NotImplementedException();
+        PoolOf(prefab).Add();
+        yield return null;
     }
 
     /// <summary>
@@ -40,11 +82,23 @@ public static class ObjectPoolController
     /// </summary>
     public static GameObject Instantiate(GameObject prefab)
     {
-        throw new System.NotImplementedException();
+        return PoolOf(prefab).Take();
     }
 
     public static ObjectPool GetPool(PoolableObject prefab)
     {
-        throw new System.NotImplementedException();
+        ObjectPool pool;
+        return prefab != null && pools.TryGetValue(prefab.gameObject, out pool) ? pool : null;
+    }
+
+    private static ObjectPool PoolOf(GameObject prefab)
+    {
+        ObjectPool pool;
+        if (!pools.TryGetValue(prefab, out pool) || pool == null)
+        {
+            pool = new ObjectPool(prefab);
+            pools[prefab] = pool;
+        }
+        return pool;
     }
 }

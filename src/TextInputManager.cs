@@ -13,6 +13,6 @@ public class TextInputManager : Manager<TextInputManager>
     /// </summary>
     public void Hide()
     {
-        throw new System.NotImplementedException();
+        keyboardIsActive = false;
     }
 }

@@ -7,16 +7,16 @@ public static class TransformExtensions
 {
     public static void ResetLocalPosition(this Transform transform)
     {
-        throw new System.NotImplementedException();
+        transform.localPosition = Vector3.zero;
     }
 
     public static void ResetLocalRotation(this Transform transform)
     {
-        throw new System.NotImplementedException();
+        transform.localRotation = Quaternion.identity;
     }
 
     public static void ResetLocalScale(this Transform transform)
     {
-        throw new System.NotImplementedException();
+        transform.localScale = Vector3.one;
     }
 }

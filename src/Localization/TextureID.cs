@@ -10,9 +10,22 @@ namespace Localization
     [Serializable]
     public class TextureID
     {
+        public string key = string.Empty;
+
+        [NonSerialized]
+        private Texture2D texture;
+
+        /// <summary>
+        /// The texture of the key. No art ships with the game, so it is a blank texture named after
+        /// the key.
+        /// </summary>
         public static implicit operator Texture2D(TextureID textureID)
         {
-            throw new System.NotImplementedException();
+            if (textureID == null)
+                return null;
+            if (textureID.texture == null)
+                textureID.texture = new Texture2D { name = textureID.key };
+            return textureID.texture;
         }
     }
 }

@@ -38,5 +38,7 @@ namespace UnityEngine
         public static bool isPlaying { get { return true; } }
 
         internal static void Report(string condition, string stackTrace, LogType type) { logMessageReceived?.Invoke(condition, stackTrace, type); }
+
+        internal static void ClearLogListeners() { logMessageReceived = null; }
     }
 }

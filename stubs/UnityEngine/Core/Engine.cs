@@ -34,6 +34,7 @@ namespace UnityEngine
             SceneManager.Reset();
             Screen.width = 1080; Screen.height = 1920;
             Application.online = false;
+            Application.ClearLogListeners();
             FrameStarting = null; FrameEnded = null; PhysicsStep = null; GUIPass = null; Quitting = null;
         }
 

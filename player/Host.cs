@@ -1,0 +1,140 @@
+// The player: boots the game's first scene and plays the engine's part, frame by frame, from commands.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text;
+using TMPro;
+using UI;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Player
+{
+    /// <summary>What the host sets for the device: the save folder, connectivity, the permission answers, the screen.</summary>
+    public class Options
+    {
+        public string SaveFolder = Path.Combine(Path.GetTempPath(), "game-save");
+        public bool Online;
+        public bool PermissionNeeded;
+        public bool PermissionGranted = true;
+        public int ScreenWidth = 1080, ScreenHeight = 1920;
+    }
+
+    public class Host
+    {
+        /// <summary>The scenes: each name with the Resources paths of its root prefabs.</summary>
+        public static readonly Dictionary<string, string[]> Scenes = new Dictionary<string, string[]>
+        {
+            { "00-Boot", new[] { "Scenes/Universe", "Scenes/MenuManager" } },
+            { "02-Game", new string[0] },
+        };
+
+        /// <summary>Everything printed: the game's log, the views shown and closed, the screens.</summary>
+        public readonly List<string> Lines = new List<string>();
+        readonly TextWriter output;
+
+        public bool QuitRequested { get; private set; }
+
+        Host(TextWriter output) { this.output = output; }
+
+        /// <summary>The game as on a device's first frame: the engine with the device's settings, and the first scene.
+        /// The game keeps static state, so a process boots it once.</summary>
+        public static Host Boot(Options options, TextWriter output = null)
+        {
+            EngineHost.Reset();
+            Host host = new Host(output);
+            EngineHost.SaveFolder = options.SaveFolder;
+            EngineHost.Online = options.Online;
+            EngineHost.SetScreen(options.ScreenWidth, options.ScreenHeight);
+            MiscWrapper.permissionNeeded = options.PermissionNeeded;
+            MiscWrapper.permissionGranted = options.PermissionGranted;
+            foreach (var scene in Scenes) EngineHost.AddScene(scene.Key, scene.Value);
+            Application.logMessageReceived += (text, stack, type) => host.Lines.Add(text);
+            UIManager.OnShowedView += (view, info) => host.Print("view shown: " + view.GetType().Name);
+            UIManager.OnClosedView += (view, info) => host.Print("view closed: " + view.GetType().Name);
+            EngineHost.Quitting += () => host.QuitRequested = true;
+            EngineHost.LoadScene("00-Boot");
+            return host;
+        }
+
+        void Print(string line)
+        {
+            Lines.Add(line);
+            output?.WriteLine(line);
+        }
+
+        /// <summary>Runs one command; false when it is not understood.</summary>
+        public bool Run(string command)
+        {
+            string[] words = command.Trim().Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+            if (words.Length == 0 || words[0].StartsWith("#")) return true;
+            float[] numbers = words.Skip(1).Select(w => float.TryParse(w, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float n) ? n : float.NaN).ToArray();
+            switch (words[0])
+            {
+                case "frames" when numbers.Length == 1: EngineHost.Frames((int)numbers[0]); return true;
+                case "seconds" when numbers.Length == 1: EngineHost.Seconds(numbers[0]); return true;
+                case "click" when words.Length >= 2: Click(string.Join(" ", words.Skip(1))); return true;
+                case "press" when numbers.Length == 2: EngineHost.Press(numbers[0], numbers[1]); EngineHost.Step(); return true;
+                case "drag" when numbers.Length == 4: Drag(numbers); return true;
+                case "release": EngineHost.Release(); EngineHost.Step(); return true;
+                case "key" when words.Length == 2 && Enum.TryParse(words[1], out KeyCode key): EngineHost.TapKey(key); EngineHost.Step(); return true;
+                case "screen": Print(Screen()); return true;
+                default: Print("? " + command.Trim()); return false;
+            }
+        }
+
+        /// <summary>Presses at the first point and moves to the second over ten frames, still pressed.</summary>
+        void Drag(float[] p)
+        {
+            EngineHost.Press(p[0], p[1]);
+            EngineHost.Step();
+            for (int i = 1; i <= 10; i++)
+            {
+                EngineHost.MovePointer(p[0] + (p[2] - p[0]) * i / 10f, p[1] + (p[3] - p[1]) * i / 10f);
+                EngineHost.Step();
+            }
+        }
+
+        /// <summary>Taps a UI button, found by the path or name of its GameObject, then runs the frame.</summary>
+        void Click(string path)
+        {
+            Button button = UnityEngine.Object.FindObjectsOfType<Button>()
+                .FirstOrDefault(b => b.name == path || PathOf(b.transform).EndsWith("/" + path) || PathOf(b.transform) == path);
+            if (button == null) { Print("no button " + path); return; }
+            var pointer = new UnityEngine.EventSystems.PointerEventData();
+            button.OnPointerDown(pointer);
+            button.OnPointerClick(pointer);
+            EngineHost.Step();
+        }
+
+        static string PathOf(Transform t) { return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name; }
+
+        /// <summary>The views shown, front last, with their texts and buttons as the screen shows them.</summary>
+        public string Screen()
+        {
+            var text = new StringBuilder("-- screen --");
+            IEnumerable<View> views = UIManager.GetInstances<View>().Where(v => v.Visual != null && v.Visual.activeInHierarchy)
+                .OrderBy(v => v.Visual.GetComponent<Canvas>()?.sortingOrder ?? 0);
+            foreach (View view in views)
+            {
+                text.Append("\n" + view.GetType().Name + " [" + view.Visual.transform.parent.name + "]");
+                Describe(view.Visual.transform, "  ", text);
+            }
+            return text.ToString();
+        }
+
+        static void Describe(Transform t, string indent, StringBuilder text)
+        {
+            foreach (Transform child in t)
+            {
+                if (!child.gameObject.activeSelf) continue;
+                Button button = child.GetComponent<Button>();
+                TextMeshProUGUI label = child.GetComponent<TextMeshProUGUI>();
+                if (button != null) text.Append("\n" + indent + "[" + child.name + "]" + (button.interactable ? "" : " (disabled)"));
+                else if (label != null) text.Append("\n" + indent + "\"" + label.text + "\"");
+                Describe(child, button != null ? indent + "  " : indent, text);
+            }
+        }
+    }
+}

@@ -1,0 +1,140 @@
+using System.Linq;
+using TMPro;
+using UI;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>J01 boot and permission, J08 the back key, J48 the view system, J56 localized labels.</summary>
+    public class ViewSystemTests : GameTest
+    {
+        static T Shown<T>() where T : View { return UIManager.GetInstance<T>(); }
+
+        static Canvas CanvasOf(View view) { return view.Visual.GetComponent<Canvas>(); }
+
+        [Fact]
+        public void StartCommand_NoPermissionToAsk_ShowsTheSplashScreen()
+        {
+            string[] lines = StartCommand("frames 30\nscreen\n", "--save", saveFolder);
+            Assert.Contains("view shown: SplashScreen", lines);
+            Assert.Contains("SplashScreen [Main]", lines);
+            Assert.DoesNotContain("view shown: PermissionRequestPrompt", lines);
+        }
+
+        [Fact]
+        public void Permission_AskedAndGranted_GoesOnToTheSplashScreen()
+        {
+            Boot(device => device.PermissionNeeded = true);
+            Play("frames 10");
+            Assert.True(Printed("view shown: PermissionRequestPrompt"));
+            Assert.Null(Shown<SplashScreen>());
+            Play("click ConfirmButton", "frames 10");
+            Assert.True(Printed("view shown: SplashScreen"));
+            Assert.True(Printed("view closed: PermissionRequestPrompt"));
+        }
+
+        [Fact]
+        public void Permission_Refused_KeepsThePrompt()
+        {
+            Boot(device => { device.PermissionNeeded = true; device.PermissionGranted = false; });
+            Play("frames 10", "click ConfirmButton", "frames 10");
+            Assert.NotNull(Shown<PermissionRequestPrompt>());
+            Assert.Null(Shown<SplashScreen>());
+        }
+
+        [Fact]
+        public void Localization_LabelShowsItsTextAndAMissingKeyShowsItself()
+        {
+            Boot(device => device.PermissionNeeded = true);
+            Play("frames 10");
+            Assert.Contains("\"Storage access\"", host.Screen().Split('\n').Select(l => l.Trim()));
+            GameObject label = new GameObject("Label");
+            label.AddComponent<TextLocalization>().text.key = "NO_SUCH_KEY";
+            Play("frames 1");
+            Assert.Equal("NO_SUCH_KEY", label.GetComponent<TextMeshProUGUI>().text);
+        }
+
+        [Fact]
+        public void Views_LayersSortingOrdersAndClosing()
+        {
+            Boot();
+            Play("frames 10");
+            GenericPrompt.Pop(GenericPrompt.CannedMessage.UNAVAILABLE_CONTENT);
+            Play("frames 5");
+            GenericPrompt prompt = Shown<GenericPrompt>();
+            Assert.Equal("Prompt", prompt.Visual.transform.parent.name);
+            Assert.Equal("Prompt", CanvasOf(prompt).sortingLayerName);
+            Assert.Equal(2000 + prompt.Visual.transform.childCount, CanvasOf(prompt).sortingOrder);
+            Assert.Equal(1000 + Shown<SplashScreen>().Visual.transform.childCount, CanvasOf(Shown<SplashScreen>()).sortingOrder);
+            Assert.True(UIManager.PromptOnScreen);
+            Assert.Contains("\"This content is not available on this device.\"", host.Screen().Split('\n').Select(l => l.Trim()));
+            Assert.False(prompt.transform.Find("ConfirmButton").gameObject.activeSelf);
+            Play("click CloseButton", "frames 3");
+            Assert.True(Printed("view closed: GenericPrompt"));
+            Assert.Null(Shown<GenericPrompt>());
+            Assert.False(UIManager.PromptOnScreen);
+        }
+
+        [Fact]
+        public void MainLayer_ReplacesItsViewKeepsABackStackAndIgnoresTheSameType()
+        {
+            Boot(device => device.PermissionNeeded = true);
+            Play("frames 10", "click ConfirmButton", "frames 10");
+            SplashScreen splash = Shown<SplashScreen>();
+            UIManager.ShowView(typeof(SplashScreen));
+            Play("frames 10");
+            Assert.Same(splash, Shown<SplashScreen>());
+            Assert.Single(UIManager.GetInstances<SplashScreen>());
+            UIManager.PreviousMainView();
+            Play("frames 10");
+            Assert.NotNull(Shown<PermissionRequestPrompt>());
+            Assert.Null(Shown<SplashScreen>());
+        }
+
+        [Fact]
+        public void BackKey_GoesToTheFrontViewThatCatchesIt()
+        {
+            Boot();
+            Play("frames 10");
+            GenericPrompt.Pop(GenericPrompt.CannedMessage.QUIT_GAME);
+            Play("frames 5", "key Escape", "frames 3");
+            Assert.Null(Shown<GenericPrompt>());
+            Assert.NotNull(Shown<SplashScreen>());
+        }
+
+        [Fact]
+        public void BackKey_DoesNothingWhileAViewIsInTransitionOrAModalIsOpen()
+        {
+            Boot();
+            Play("frames 10");
+            GenericPrompt.Pop(GenericPrompt.CannedMessage.QUIT_GAME);
+            Play("frames 5");
+            GenericPrompt.Pop(GenericPrompt.CannedMessage.UNAVAILABLE_CONTENT);
+            Assert.True(UIManager.Transitioning);
+            Play("key Escape", "frames 3");
+            Assert.Equal(2, UIManager.GetInstances<GenericPrompt>().Length);
+            Play("key Escape", "frames 3");
+            Assert.Single(UIManager.GetInstances<GenericPrompt>());
+            UIManager.ShowView<PermissionRequestPrompt>(ViewLayers.Modal);
+            Play("frames 5", "key Escape", "frames 3");
+            Assert.True(UIManager.ModalOnScreen);
+            Assert.Single(UIManager.GetInstances<GenericPrompt>());
+            UIManager.ForceClose(Shown<PermissionRequestPrompt>());
+            Play("key Escape", "frames 3");
+            Assert.Empty(UIManager.GetInstances<GenericPrompt>());
+        }
+
+        [Fact]
+        public void QuitPrompt_ConfirmQuitsTheGame()
+        {
+            Boot();
+            Play("frames 10");
+            GenericPrompt.Pop(GenericPrompt.CannedMessage.QUIT_GAME);
+            Play("frames 5");
+            Assert.Contains("\"Quit\"", host.Screen().Split('\n').Select(l => l.Trim()));
+            Play("click ConfirmButton");
+            Assert.True(host.QuitRequested);
+        }
+    }
+}
