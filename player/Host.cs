@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text;
 using TMPro;
 using UI;
@@ -16,6 +17,7 @@ namespace Player
     {
         public string SaveFolder = Path.Combine(Path.GetTempPath(), "game-save");
         public bool Online;
+        public bool Sponsor;
         public bool PermissionNeeded;
         public bool PermissionGranted = true;
         public int ScreenWidth = 1080, ScreenHeight = 1920;
@@ -49,6 +51,7 @@ namespace Player
             EngineHost.SetScreen(options.ScreenWidth, options.ScreenHeight);
             MiscWrapper.permissionNeeded = options.PermissionNeeded;
             MiscWrapper.permissionGranted = options.PermissionGranted;
+            FreeWheel.sponsorCampaign = options.Sponsor;
             foreach (var scene in Scenes) EngineHost.AddScene(scene.Key, scene.Value);
             Application.logMessageReceived += (text, stack, type) => host.Lines.Add(text);
             UIManager.OnShowedView += (view, info) => host.Print("view shown: " + view.GetType().Name);
@@ -103,8 +106,16 @@ namespace Player
                 .FirstOrDefault(b => b.name == path || PathOf(b.transform).EndsWith("/" + path) || PathOf(b.transform) == path);
             if (button == null) { Print("no button " + path); return; }
             var pointer = new UnityEngine.EventSystems.PointerEventData();
-            button.OnPointerDown(pointer);
-            button.OnPointerClick(pointer);
+            try
+            {
+                button.OnPointerDown(pointer);
+                button.OnPointerClick(pointer);
+            }
+            catch (Exception e)
+            {
+                // As the engine's event system does, the exception is logged and the frame goes on.
+                Debug.LogException(e is TargetInvocationException && e.InnerException != null ? e.InnerException : e);
+            }
             EngineHost.Step();
         }
 

@@ -6,7 +6,7 @@ namespace Player
 {
     static class Program
     {
-        const string Usage = "usage: Player [--save DIR] [--online] [--ask-permission] [--deny-permission] [--screen WxH] [commands-file]";
+        const string Usage = "usage: Player [--save DIR] [--online] [--sponsor] [--ask-permission] [--deny-permission] [--screen WxH] [commands-file]";
 
         static int Main(string[] args)
         {
@@ -18,6 +18,7 @@ namespace Player
                 {
                     case "--save" when i + 1 < args.Length: options.SaveFolder = args[++i]; break;
                     case "--online": options.Online = true; break;
+                    case "--sponsor": options.Sponsor = true; break;
                     case "--ask-permission": options.PermissionNeeded = true; break;
                     case "--deny-permission": options.PermissionGranted = false; break;
                     case "--screen" when i + 1 < args.Length:

@@ -24,7 +24,7 @@ public class GameManager : Manager<GameManager>
     /// <summary>
     /// Scale of the gameplay's own motion, such as rotating islands.
     /// </summary>
-    public float GameTimeScale { get; set; }
+    public float GameTimeScale { get; set; } = 1f;
 
     public static void RestartLevel()
     {

@@ -1,3 +1,8 @@
+using System.Collections.Generic;
+using System.IO;
+using LitJson;
+using UnityEngine;
+
 /// <summary>
 /// Keeps the save profiles, one per player id, as files under Application.persistentDataPath.
 /// Values are stored by key in the active profile.
@@ -5,23 +10,36 @@
 public static class Preference
 {
     /// <summary>
-    /// One save profile: values stored by key.
+    /// One save profile: values stored by key, each kept as JSON and written to the profile's file
+    /// as soon as it is set.
     /// </summary>
     public class Profile
     {
+        private readonly string file;
+        private readonly Dictionary<string, string> values;
+
+        public Profile(string file)
+        {
+            this.file = file;
+            values = File.Exists(file) ? JsonMapper.ToObject<Dictionary<string, string>>(File.ReadAllText(file)) : new Dictionary<string, string>();
+        }
+
         public bool HasKey(string key)
         {
-            throw new System.NotImplementedException();
+            return values.ContainsKey(key);
         }
 
         public T GetValue<T>(string key)
         {
-            throw new System.NotImplementedException();
+            string json;
+            return values.TryGetValue(key, out json) ? JsonMapper.ToObject<T>(json) : default(T);
         }
 
         public void SetValue<T>(string key, T value)
         {
-            throw new System.NotImplementedException();
+            values[key] = JsonMapper.ToJson(value);
+            Directory.CreateDirectory(Path.GetDirectoryName(file));
+            File.WriteAllText(file, JsonMapper.ToJson(values));
         }
     }
 
@@ -40,6 +58,8 @@ public static class Preference
     /// </summary>
     public static void Load(string profileId)
     {
-        throw new System.NotImplementedException();
+        ActiveProfile = new Profile(Path.Combine(Application.persistentDataPath, "profile-" + profileId + ".json"));
+        if (OnProfileLoaded != null)
+            OnProfileLoaded();
     }
 }

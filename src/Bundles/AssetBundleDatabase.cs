@@ -14,12 +14,9 @@ namespace Bundles
         public static event GenericEventHandler OnUpdated;
 
         /// <summary>
-        /// Whether the database has finished loading.
+        /// Whether the database has finished loading; nothing in this build loads it.
         /// </summary>
-        public static bool Loaded
-        {
-            get { throw new System.NotImplementedException(); }
-        }
+        public static bool Loaded { get; private set; }
 
         public static List<AssetBundleDescriptor> GetDescriptorsByType(AssetBundleType type)
         {

@@ -68,7 +68,7 @@ namespace Game.Tests
             Assert.Equal(2000 + prompt.Visual.transform.childCount, CanvasOf(prompt).sortingOrder);
             Assert.Equal(1000 + Shown<SplashScreen>().Visual.transform.childCount, CanvasOf(Shown<SplashScreen>()).sortingOrder);
             Assert.True(UIManager.PromptOnScreen);
-            Assert.Contains("\"This content is not available on this device.\"", host.Screen().Split('\n').Select(l => l.Trim()));
+            Assert.Contains("\"This content is not available right now. Check your internet connection.\"", host.Screen().Split('\n').Select(l => l.Trim()));
             Assert.False(prompt.transform.Find("ConfirmButton").gameObject.activeSelf);
             Play("click CloseButton", "frames 3");
             Assert.True(Printed("view closed: GenericPrompt"));

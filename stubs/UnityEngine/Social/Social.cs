@@ -1,4 +1,5 @@
-// Engine stand-in: the Social API and its platform interfaces; sign-in and the platform's answers come with the social issues.
+// Engine stand-in: the Social API and its platform interfaces. No sign-in service is rebuilt: the local
+// user is a player who is not signed in, and the platform has no achievements.
 using System;
 using UnityEngine.SocialPlatforms;
 
@@ -8,15 +9,24 @@ namespace UnityEngine
     {
         public static ISocialPlatform Active { get { throw new NotImplementedException(); } }
 
-        public static ILocalUser localUser { get { throw new NotImplementedException(); } }
+        public static ILocalUser localUser { get; } = new LocalUser();
 
-        public static void LoadAchievements(Action<IAchievement[]> callback) { throw new NotImplementedException(); }
+        public static void LoadAchievements(Action<IAchievement[]> callback) { callback(new IAchievement[0]); }
 
-        public static void LoadAchievementDescriptions(Action<IAchievementDescription[]> callback) { throw new NotImplementedException(); }
+        public static void LoadAchievementDescriptions(Action<IAchievementDescription[]> callback) { callback(new IAchievementDescription[0]); }
 
         public static void ShowAchievementsUI() { throw new NotImplementedException(); }
 
         public static void ShowLeaderboardUI() { throw new NotImplementedException(); }
+
+        /// <summary>The player on this device: never signed in, so sign-in answers false.</summary>
+        class LocalUser : ILocalUser
+        {
+            public string id { get { return "0"; } }
+            public bool authenticated { get { return false; } }
+            public IUserProfile[] friends { get { return new IUserProfile[0]; } }
+            public void Authenticate(Action<bool> callback) { callback(false); }
+        }
     }
 }
 
