@@ -1,4 +1,6 @@
 using System;
+using System.IO;
+using System.Linq;
 using UnityEngine;
 
 /// <summary>
@@ -15,11 +17,35 @@ public class UWeakReference<T> where T : UnityEngine.Object
     public AssetBundle bundle;
 
     /// <summary>
-    /// The referenced asset, loaded on first use.
+    /// The asset's Resources path, without extension; in a bundle, the asset is found by the last
+    /// part of the path.
+    /// </summary>
+    [SerializeField]
+    private string path = string.Empty;
+
+    [NonSerialized]
+    private T loaded;
+
+    /// <summary>
+    /// The referenced asset, loaded on first use; null when the path is empty or names nothing.
     /// </summary>
     public T Object
     {
-        get { throw new System.NotImplementedException(); }
+        get
+        {
+            if (loaded == null && !string.IsNullOrEmpty(path))
+                loaded = Load();
+            return loaded;
+        }
+    }
+
+    private T Load()
+    {
+        if (bundle == null)
+            return Resources.Load<T>(path);
+
+        string assetName = Path.GetFileName(path);
+        return bundle.LoadAllAssets<T>().FirstOrDefault(asset => asset.name == assetName);
     }
 
     public static implicit operator T(UWeakReference<T> reference)
