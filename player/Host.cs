@@ -132,6 +132,8 @@ namespace Player
                 text.Append("\n" + view.GetType().Name + " [" + view.Visual.transform.parent.name + "]");
                 Describe(view.Visual.transform, "  ", text);
             }
+            string[] sounds = Audio.AudioManager.GetPlayingAudioObjects().Select(a => a.Item.name).ToArray();
+            if (sounds.Length > 0) text.Append("\nsounds: " + string.Join(", ", sounds));
             return text.ToString();
         }
 

@@ -32,15 +32,23 @@ public static class Preference
         public T GetValue<T>(string key)
         {
             string json;
-            return values.TryGetValue(key, out json) ? JsonMapper.ToObject<T>(json) : default(T);
+            return values.TryGetValue(key, out json) ? JsonMapper.ToObject<Entry<T>>(json).value : default(T);
         }
 
         public void SetValue<T>(string key, T value)
         {
-            values[key] = JsonMapper.ToJson(value);
+            values[key] = JsonMapper.ToJson(new Entry<T> { value = value });
             Directory.CreateDirectory(Path.GetDirectoryName(file));
             File.WriteAllText(file, JsonMapper.ToJson(values));
         }
+    }
+
+    /// <summary>
+    /// A stored value, wrapped so that plain values are written as JSON objects too.
+    /// </summary>
+    private class Entry<T>
+    {
+        public T value;
     }
 
     /// <summary>

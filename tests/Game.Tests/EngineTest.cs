@@ -6,10 +6,14 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>Each test starts from a fresh engine: no objects, time at zero.</summary>
+    /// <summary>Each test starts from a fresh engine (no objects, time at zero) and the game's static state of a new process.</summary>
     public abstract class EngineTest : IDisposable
     {
-        protected EngineTest() { EngineHost.Reset(); }
+        protected EngineTest()
+        {
+            EngineHost.Reset();
+            GameStatics.Restore();
+        }
 
         public void Dispose() { EngineHost.Reset(); }
 

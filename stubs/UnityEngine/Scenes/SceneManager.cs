@@ -33,7 +33,13 @@ namespace UnityEngine.SceneManagement
             {
                 GameObject prefab = Resources.Load<GameObject>(path);
                 if (prefab == null) { Debug.LogError("Scene " + sceneName + ": no prefab at Resources/" + path); continue; }
-                Object.Instantiate(prefab).name = prefab.name;
+                // A scene's objects wake under their own names, with no "(Clone)".
+                bool active = prefab.activeSelf;
+                prefab.SetActive(false);
+                GameObject root = Object.Instantiate(prefab);
+                prefab.SetActive(active);
+                root.name = prefab.name;
+                root.SetActive(active);
             }
         }
 
