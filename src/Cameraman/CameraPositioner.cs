@@ -7,11 +7,11 @@ namespace Cameraman
     public abstract class CameraPositioner : ComponentMonoBehaviour
     {
         /// <summary>
-        /// Called before the positioner is first used.
+        /// Called before the positioner is first used: when its camera starts, or when a transition
+        /// hands it to a camera. Positioners that keep state across frames reset it here.
         /// </summary>
         public virtual void Init()
         {
-            throw new System.NotImplementedException();
         }
 
         public abstract CameraTransform Process(CameraTransform transform);

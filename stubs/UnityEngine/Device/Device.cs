@@ -1,4 +1,4 @@
-// Engine stand-in: the device's hardware, quality levels and full-screen video; their values come with the device issues.
+// Engine stand-in: full-screen video (the device's hardware and quality levels are in DeviceSettings.cs).
 using System;
 
 namespace UnityEngine
@@ -15,25 +15,5 @@ namespace UnityEngine
             Debug.Log("Handheld.PlayFullScreenMovie " + path);
             return true;
         }
-    }
-
-    public static class SystemInfo
-    {
-        public static int processorCount { get { throw new NotImplementedException(); } }
-
-        /// <summary>In MHz.</summary>
-        public static int processorFrequency { get { throw new NotImplementedException(); } }
-
-        /// <summary>In megabytes.</summary>
-        public static int systemMemorySize { get { throw new NotImplementedException(); } }
-    }
-
-    public static class QualitySettings
-    {
-        public static string[] names { get { throw new NotImplementedException(); } }
-
-        public static int GetQualityLevel() { throw new NotImplementedException(); }
-
-        public static void SetQualityLevel(int index) { throw new NotImplementedException(); }
     }
 }

@@ -44,25 +44,25 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>Immediate drawing; there is no renderer here.</summary>
+    /// <summary>Immediate drawing; there is no renderer here, so each call draws nothing.</summary>
     public static class GL
     {
         public const int LINES = 1;
         public const int QUADS = 7;
 
-        public static void PushMatrix() { throw new NotImplementedException(); }
+        public static void PushMatrix() { }
 
-        public static void PopMatrix() { throw new NotImplementedException(); }
+        public static void PopMatrix() { }
 
-        public static void MultMatrix(Matrix4x4 m) { throw new NotImplementedException(); }
+        public static void MultMatrix(Matrix4x4 m) { }
 
-        public static void Begin(int mode) { throw new NotImplementedException(); }
+        public static void Begin(int mode) { }
 
-        public static void End() { throw new NotImplementedException(); }
+        public static void End() { }
 
-        public static void Color(Color c) { throw new NotImplementedException(); }
+        public static void Color(Color c) { }
 
-        public static void Vertex3(float x, float y, float z) { throw new NotImplementedException(); }
+        public static void Vertex3(float x, float y, float z) { }
     }
 
     /// <summary>Editor drawing in the scene view; a running game never shows it.</summary>

@@ -79,8 +79,8 @@ namespace UnityEngine
 
         public void SetInt(string name, int value) { ints[name] = value; }
 
-        /// <summary>Readies this material for immediate drawing; there is no renderer here.</summary>
-        public bool SetPass(int pass) { throw new NotImplementedException(); }
+        /// <summary>Readies this material for immediate drawing; there is no renderer here, so the pass is always ready.</summary>
+        public bool SetPass(int pass) { return true; }
     }
 
     public class Shader : Object
