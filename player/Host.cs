@@ -21,6 +21,8 @@ namespace Player
         public bool PermissionNeeded;
         public bool PermissionGranted = true;
         public int ScreenWidth = 1080, ScreenHeight = 1920;
+        /// <summary>A device settings file (cores, clock, memory, quality levels); none means this machine.</summary>
+        public string DeviceFile;
     }
 
     public class Host
@@ -49,6 +51,7 @@ namespace Player
             EngineHost.SaveFolder = options.SaveFolder;
             EngineHost.Online = options.Online;
             EngineHost.SetScreen(options.ScreenWidth, options.ScreenHeight);
+            if (options.DeviceFile != null) DeviceSettings.Load(options.DeviceFile);
             MiscWrapper.permissionNeeded = options.PermissionNeeded;
             MiscWrapper.permissionGranted = options.PermissionGranted;
             FreeWheel.sponsorCampaign = options.Sponsor;

@@ -8,23 +8,13 @@ using Device = QualityManager.Device;
 namespace Game.Tests
 {
     /// <summary>J55: the quality level, picked from the device by DeviceQualitySelector or shifted by DynamicQuality.</summary>
-    public class QualityTests : EngineTest, IDisposable
+    public class QualityTests : EngineTest
     {
         readonly List<string> log = new List<string>();
 
         public QualityTests()
         {
-            DeviceSettings.Reset();
-            Shader.globalMaximumLOD = int.MaxValue;
             Application.logMessageReceived += Record;
-        }
-
-        void IDisposable.Dispose()
-        {
-            Application.logMessageReceived -= Record;
-            DeviceSettings.Reset();
-            Shader.globalMaximumLOD = int.MaxValue;
-            Dispose();
         }
 
         void Record(string message, string stackTrace, LogType type) { log.Add(message); }

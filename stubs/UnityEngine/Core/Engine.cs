@@ -35,6 +35,8 @@ namespace UnityEngine
             Screen.width = 1080; Screen.height = 1920;
             Application.online = false;
             Application.ClearLogListeners();
+            DeviceSettings.Reset();
+            Shader.globalMaximumLOD = int.MaxValue;
             FrameStarting = null; FrameEnded = null; PhysicsStep = null; GUIPass = null; Quitting = null;
         }
 
