@@ -1,4 +1,5 @@
 using System;
+using Audio;
 using Logic;
 using Stage;
 using UnityEngine;
@@ -167,6 +168,34 @@ namespace Game.Tests
             Assert.Equal(7.5f, volume.Value);
             Assert.Equal("Sound", caption.Value);
             Assert.Equal(SceneState.Play, track.scene.State);
+        }
+
+        [Fact]
+        public void ManagerActions_WaitForAGUIButtonPlayASoundAndEaseTheTimeScale()
+        {
+            UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Universe/AudioManager"));
+            UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Universe/TimeManager"));
+            StageTrack track = NewStage("Shop");
+            StageTrack slow = Track(track.actor);
+            ConditionClip buyButton = Condition<GUIButtonCondition>(track, 0, ("position", new Rect(0, 0, 200, 100)));
+            ActionClip kaching = Action<AudioAction>(track, 75, ("audioItem", Resources.Load<AudioItem>("Audio/Items/SFX_Buy")));
+            ActionClip slowMotion = Action<TimeScaleAction>(slow, 0, ("time", 0.5f), ("scale", 0.5f));
+            track.gameObject.SetActive(true);
+            track.scene.Play();
+
+            Run(0.3f);
+            Assert.InRange(Time.timeScale, 0.6f, 0.8f);
+            Run(0.3f);
+            Assert.True(slowMotion.Resolved);
+            Assert.Equal(0.5f, Time.timeScale);
+            Assert.Empty(AudioManager.GetPlayingAudioObjects());
+            Click(100, Screen.height - 50, 100, Screen.height - 50);
+            Run(1 / 30f);
+            Assert.True(buyButton.Resolved);
+            Assert.Single(AudioManager.GetPlayingAudioObjects());
+            Assert.False(kaching.Resolved);
+            Run(1.1f);
+            Assert.Equal(SceneState.Resolved, track.scene.State);
         }
 
         /// <summary>Presses at one screen point, releases at another a frame later.</summary>

@@ -72,7 +72,6 @@ namespace Game.Tests
             Condition<ClickedCondition>(skip, 0, ("target", doorRouter)).waitForCondition = false;
             Action<ParticlePlayAction>(skip, 75, ("system", skipFx), ("play", true));
             foreach (GameObject go in new[] { door, ball, zone, opening.gameObject, goal.gameObject, skip.gameObject }) go.SetActive(true);
-            ObjectID.Refresh();
             bool ballInZone = false;
             EngineHost.PhysicsStep += () => { if (ballInZone) zone.SendMessage("OnTriggerStay", ballCollider); };
             foreach (StageTrack track in new[] { opening, goal, skip }) track.scene.Play();
