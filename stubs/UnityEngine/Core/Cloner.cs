@@ -41,6 +41,22 @@ namespace UnityEngine
             return t.IsDefined(typeof(SerializableAttribute), false);
         }
 
+        /// <summary>As the engine's serializer does, a serialized field of a [Serializable] class, a list or an
+        /// array is never left empty: it gets a new instance (with depth, up to the engine's limit of 7).</summary>
+        internal static void FillEmptyFields(object target, int depth = 0)
+        {
+            if (depth > 7) return;
+            foreach (FieldInfo f in Fields(target.GetType()))
+            {
+                Type t = f.FieldType;
+                if (t.IsValueType || t == typeof(string) || typeof(Object).IsAssignableFrom(t) || f.DeclaringType.Assembly == engineAssembly || f.GetValue(target) != null)
+                    continue;
+                object value = t.IsArray ? Array.CreateInstance(t.GetElementType(), 0) : NewInstance(t);
+                if (!(value is IEnumerable)) FillEmptyFields(value, depth + 1);
+                f.SetValue(target, value);
+            }
+        }
+
         internal static object NewInstance(Type t)
         {
             if (t.IsValueType) return Activator.CreateInstance(t);

@@ -88,6 +88,7 @@ namespace UnityEngine
         internal Component AttachNew(Type componentType)
         {
             Component c = (Component)Activator.CreateInstance(componentType, true);
+            SerializedData.FillEmptyFields(c);
             c.owner = this;
             components.Add(c);
             return c;

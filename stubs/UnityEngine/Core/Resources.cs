@@ -138,6 +138,7 @@ namespace UnityEngine
             {
                 Type type = Resources.FindType(typeName.GetString());
                 Object asset = (Object)SerializedData.NewInstance(type);
+                SerializedData.FillEmptyFields(asset);
                 asset.name = fileName;
                 Resources.Cache(path, asset);
                 Populate(asset, json);

@@ -10,6 +10,7 @@ namespace UnityEngine
         public static ScriptableObject CreateInstance(Type type)
         {
             ScriptableObject so = (ScriptableObject)Activator.CreateInstance(type, true);
+            SerializedData.FillEmptyFields(so);
             so.name = "";
             Wake(so);
             return so;
