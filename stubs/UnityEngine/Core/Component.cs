@@ -62,8 +62,6 @@ namespace UnityEngine
         [NonSerialized] internal bool started;
         [NonSerialized] internal readonly List<Coroutine> coroutines = new List<Coroutine>();
 
-        public bool useGUILayout { get; set; }
-
         /// <summary>Runs the routine at once up to its first yield, then each frame as the engine does.</summary>
         public Coroutine StartCoroutine(IEnumerator routine)
         {
@@ -88,7 +86,5 @@ namespace UnityEngine
         {
             foreach (Coroutine c in coroutines.ToArray()) Coroutines.Stop(c);
         }
-
-        public static void print(object message) { Debug.Log(message); }
     }
 }

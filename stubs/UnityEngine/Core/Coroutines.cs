@@ -28,8 +28,6 @@ namespace UnityEngine
 
     public sealed class WaitForEndOfFrame : YieldInstruction { }
 
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
-
     public abstract class CustomYieldInstruction : IEnumerator
     {
         public abstract bool keepWaiting { get; }
@@ -38,24 +36,15 @@ namespace UnityEngine
         public virtual void Reset() { }
     }
 
-    public class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        readonly float until;
-        public WaitForSecondsRealtime(float time) { until = Time.realtimeSinceStartup + time; }
-        public override bool keepWaiting { get { return Time.realtimeSinceStartup < until; } }
-    }
-
     public class AsyncOperation : YieldInstruction
     {
         public virtual bool isDone { get; internal set; }
         public virtual float progress { get; internal set; }
-        public bool allowSceneActivation { get; set; } = true;
-        public int priority { get; set; }
     }
 
     internal static class Coroutines
     {
-        internal enum Phase { NextFrame, Seconds, Fixed, EndOfFrame, Async, Child }
+        internal enum Phase { NextFrame, Seconds, EndOfFrame, Async, Child }
 
         static readonly List<Coroutine> running = new List<Coroutine>();
 
@@ -96,7 +85,6 @@ namespace UnityEngine
                 {
                     case WaitForSeconds w: c.phase = Phase.Seconds; c.resumeAt = Time.time + w.seconds; return;
                     case WaitForEndOfFrame _: c.phase = Phase.EndOfFrame; return;
-                    case WaitForFixedUpdate _: c.phase = Phase.Fixed; return;
                     case AsyncOperation _: c.phase = Phase.Async; return;
                     case Coroutine other:
                         if (other.finished) continue;
@@ -135,7 +123,6 @@ namespace UnityEngine
                     case Phase.Seconds: ready = phase == Phase.NextFrame && Time.frameCount > c.yieldFrame && Time.time >= c.resumeAt; break;
                     case Phase.Async: ready = phase == Phase.NextFrame && Time.frameCount > c.yieldFrame && ((AsyncOperation)c.waitingOn).isDone; break;
                     case Phase.EndOfFrame: ready = phase == Phase.EndOfFrame; break;
-                    case Phase.Fixed: ready = phase == Phase.Fixed; break;
                     default: ready = false; break;
                 }
                 if (ready) Advance(c);

@@ -11,14 +11,8 @@ namespace UnityEngine
     /// <summary>What the host (the player, or a test) uses to run the engine: reset it and step frames.</summary>
     public static class EngineHost
     {
-        /// <summary>Called at the start of each frame, before any message: the host hands its input over here.</summary>
-        public static event Action FrameStarting;
-        /// <summary>Called at the end of each frame, after deferred destruction.</summary>
-        public static event Action FrameEnded;
         /// <summary>Called after each FixedUpdate pass: the physics step.</summary>
         public static event Action PhysicsStep;
-        /// <summary>Called after LateUpdate: the immediate-mode GUI pass.</summary>
-        public static event Action GUIPass;
 
         /// <summary>Called when the game asks to quit (Application.Quit).</summary>
         public static event Action Quitting;
@@ -37,7 +31,7 @@ namespace UnityEngine
             Application.ClearLogListeners();
             DeviceSettings.Reset();
             Shader.globalMaximumLOD = int.MaxValue;
-            FrameStarting = null; FrameEnded = null; PhysicsStep = null; GUIPass = null; Quitting = null;
+            PhysicsStep = null; Quitting = null;
         }
 
         /// <summary>The folder where the game keeps its saves.</summary>
@@ -67,7 +61,6 @@ namespace UnityEngine
             Time.BeginFrame();
             Input.BeginFrame();
             Engine.RunFrameActions();
-            FrameStarting?.Invoke();
             Engine.RunStarts();
             Time.fixedAccumulator += Time.deltaTime;
             while (Time.fixedAccumulator >= Time.fixedDeltaTime && Time.fixedDeltaTime > 0f)
@@ -76,7 +69,6 @@ namespace UnityEngine
                 Time.BeginFixedStep();
                 Engine.CallAll("FixedUpdate");
                 PhysicsStep?.Invoke();
-                Coroutines.Resume(Coroutines.Phase.Fixed);
                 Time.EndFixedStep();
             }
             Engine.RunStarts();
@@ -84,19 +76,14 @@ namespace UnityEngine
             Coroutines.Resume(Coroutines.Phase.NextFrame);
             Engine.CallAll("LateUpdate");
             GUI.Pass();
-            GUIPass?.Invoke();
             Coroutines.Resume(Coroutines.Phase.EndOfFrame);
             Engine.ProcessDestroys();
-            FrameEnded?.Invoke();
         }
 
         public static void Frames(int count) { for (int i = 0; i < count; i++) Step(); }
 
         /// <summary>Steps as many frames as the given unscaled time takes.</summary>
         public static void Seconds(float seconds) { Frames((int)Math.Ceiling(seconds / Time.frameLength - 1e-4)); }
-
-        /// <summary>Sends a message to every live MonoBehaviour (OnApplicationQuit, OnApplicationPause...).</summary>
-        public static void Broadcast(string message, params object[] args) { Engine.CallAll(message, args); }
     }
 
     internal static class Engine

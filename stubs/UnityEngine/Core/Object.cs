@@ -82,19 +82,17 @@ namespace UnityEngine
 
         public static void Destroy(Object obj) { Destroy(obj, 0f); }
 
+        public static void DestroyImmediate(Object obj)
+        {
+            if (IsNull(obj)) return;
+            Engine.DestroyNow(obj);
+        }
+
         /// <summary>Marks the object for destruction at the end of this frame, or after t seconds.</summary>
         public static void Destroy(Object obj, float t)
         {
             if (IsNull(obj)) return;
             Engine.ScheduleDestroy(obj, t);
-        }
-
-        public static void DestroyImmediate(Object obj) { DestroyImmediate(obj, false); }
-
-        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets)
-        {
-            if (IsNull(obj)) return;
-            Engine.DestroyNow(obj);
         }
 
         public static void DontDestroyOnLoad(Object target)

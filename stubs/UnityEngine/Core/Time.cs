@@ -13,11 +13,8 @@ namespace UnityEngine
         public static int frameCount { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
         public static float unscaledTime { get; private set; }
-        public static float realtimeSinceStartup { get { return unscaledTime; } }
-        public static float fixedTime { get { return fixedStepTime; } }
         public static float time { get { return inFixedStep ? fixedStepTime : frameTime; } }
         public static float deltaTime { get { return inFixedStep ? fixedDeltaTime : frameDelta; } }
-        public static float smoothDeltaTime { get { return frameDelta; } }
 
         internal static void Reset()
         {
