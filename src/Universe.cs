@@ -69,12 +69,6 @@ public class Universe : MonoBehaviour
                 }
             }
         }
-        // The copy wakes under the prefab's own name, as the managers address each other by name.
-        bool active = prefab.activeSelf;
-        prefab.SetActive(false);
-        GameObject manager = Instantiate(prefab, transform);
-        prefab.SetActive(active);
-        manager.name = prefab.name;
-        manager.SetActive(active);
+        Instantiate(prefab, transform);
     }
 }
