@@ -70,23 +70,23 @@ namespace Player
             output?.WriteLine(line);
         }
 
-        /// <summary>Runs one command; false when it is not understood.</summary>
-        public bool Run(string command)
+        /// <summary>Runs one command; one it does not understand is printed back with a "?".</summary>
+        public void Run(string command)
         {
             string[] words = command.Trim().Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
-            if (words.Length == 0 || words[0].StartsWith("#")) return true;
+            if (words.Length == 0 || words[0].StartsWith("#")) return;
             float[] numbers = words.Skip(1).Select(w => float.TryParse(w, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float n) ? n : float.NaN).ToArray();
             switch (words[0])
             {
-                case "frames" when numbers.Length == 1: EngineHost.Frames((int)numbers[0]); return true;
-                case "seconds" when numbers.Length == 1: EngineHost.Seconds(numbers[0]); return true;
-                case "click" when words.Length >= 2: Click(string.Join(" ", words.Skip(1))); return true;
-                case "press" when numbers.Length == 2: EngineHost.Press(numbers[0], numbers[1]); EngineHost.Step(); return true;
-                case "drag" when numbers.Length == 4: Drag(numbers); return true;
-                case "release": EngineHost.Release(); EngineHost.Step(); return true;
-                case "key" when words.Length == 2 && Enum.TryParse(words[1], out KeyCode key): EngineHost.TapKey(key); EngineHost.Step(); return true;
-                case "screen": Print(Screen()); return true;
-                default: Print("? " + command.Trim()); return false;
+                case "frames" when numbers.Length == 1: EngineHost.Frames((int)numbers[0]); return;
+                case "seconds" when numbers.Length == 1: EngineHost.Seconds(numbers[0]); return;
+                case "click" when words.Length >= 2: Click(string.Join(" ", words.Skip(1))); return;
+                case "press" when numbers.Length == 2: EngineHost.Press(numbers[0], numbers[1]); EngineHost.Step(); return;
+                case "drag" when numbers.Length == 4: Drag(numbers); return;
+                case "release": EngineHost.Release(); EngineHost.Step(); return;
+                case "key" when words.Length == 2 && Enum.TryParse(words[1], out KeyCode key): EngineHost.TapKey(key); EngineHost.Step(); return;
+                case "screen": Print(Screen()); return;
+                default: Print("? " + command.Trim()); return;
             }
         }
 

@@ -236,7 +236,7 @@ namespace UnityEngine
                     foreach (Component c in g.components.ToArray())
                         if (c.awoken && c is MonoBehaviour mb) Messages.Send(mb, "OnDestroy");
                     g.destroyed = true;
-                    foreach (Component c in g.components) { c.destroyed = true; if (c is MonoBehaviour mb) { mb.StopAllCoroutines(); behaviours.Remove(mb); } }
+                    foreach (Component c in g.components) { c.destroyed = true; if (c is MonoBehaviour mb) behaviours.Remove(mb); }
                     scene.Remove(g);
                 }
             }
