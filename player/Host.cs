@@ -31,7 +31,7 @@ namespace Player
         public static readonly Dictionary<string, string[]> Scenes = new Dictionary<string, string[]>
         {
             { "00-Boot", new[] { "Scenes/Universe", "Scenes/MenuManager" } },
-            { "02-Game", new string[0] },
+            { "02-Game", new[] { "Scenes/Character", "Scenes/GameCamera", "Scenes/LevelGenerator", "Scenes/JunkManager", "Scenes/Parallax" } },
         };
 
         /// <summary>Everything printed: the game's log, the views shown and closed, the screens.</summary>
@@ -56,6 +56,8 @@ namespace Player
             MiscWrapper.permissionGranted = options.PermissionGranted;
             FreeWheel.sponsorCampaign = options.Sponsor;
             foreach (var scene in Scenes) EngineHost.AddScene(scene.Key, scene.Value);
+            // The project's 2D physics settings: no gravity but the gravity zones'.
+            Physics2D.gravity = Vector2.zero;
             Application.logMessageReceived += (text, stack, type) => host.Lines.Add(text);
             UIManager.OnShowedView += (view, info) => host.Print("view shown: " + view.GetType().Name);
             UIManager.OnClosedView += (view, info) => host.Print("view closed: " + view.GetType().Name);
@@ -137,7 +139,30 @@ namespace Player
             }
             string[] sounds = Audio.AudioManager.GetPlayingAudioObjects().Select(a => a.Item.name).ToArray();
             if (sounds.Length > 0) text.Append("\nsounds: " + string.Join(", ", sounds));
+            if (MainCharacter.Instance != null) DescribeLevel(text);
             return text.ToString();
+        }
+
+        /// <summary>In the game scene: the counters, the character and the islands on screen, at their screen positions.</summary>
+        static void DescribeLevel(StringBuilder text)
+        {
+            MainCharacter character = MainCharacter.Instance;
+            text.Append("\nscore " + ScoreManager.Score + ", cash " + ScoreManager.Cash + ", tokens " + ScoreManager.GachaToken + ", citizens " + ScoreManager.Citizen + "/" + ScoreManager.MaxCitizen);
+            text.Append("\ncharacter " + OnScreen(character.transform.position) + (character.CurrentIsland != null ? " on " + IslandName(character.CurrentIsland) : " in the air"));
+            foreach (Island island in UnityEngine.Object.FindObjectsOfType<Island>().OrderBy(IslandName))
+            {
+                Vector3 viewport = Camera.main.WorldToViewportPoint(island.landing.position);
+                if (viewport.x >= 0f && viewport.x <= 1f && viewport.y >= 0f && viewport.y <= 1f)
+                    text.Append("\nisland " + IslandName(island) + " " + OnScreen(island.landing.position));
+            }
+        }
+
+        static string IslandName(Island island) { return island.GetComponentInParent<Module>().name.Replace("(Clone)", "") + "/" + island.transform.parent.name; }
+
+        static string OnScreen(Vector3 world)
+        {
+            Vector3 point = Camera.main.WorldToScreenPoint(world);
+            return "(" + Mathf.RoundToInt(point.x) + ", " + Mathf.RoundToInt(point.y) + ")";
         }
 
         static void Describe(Transform t, string indent, StringBuilder text)

@@ -14,7 +14,7 @@ using Inspector;
 public class HUD : View
 {
 	private const string HIDE_INVENTORY_TRIGGER = "Close";
-	private const string SAVED_TUTORIAL_KEY 	= "SAVED_TUTORIAL";
+	public const string SAVED_TUTORIAL_KEY 	= "SAVED_TUTORIAL";
 	private const string SHOW_INVENTORY_TRIGGER = "Open";
 
 	/// <summary>

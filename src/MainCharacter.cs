@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using Audio;
 using UnityEngine;
 
@@ -23,6 +24,14 @@ public class MainCharacter : MonoBehaviour
     public event GenericEventHandler OnSpawned;
 
     public float maxVelocity;
+    /// <summary>
+    /// Launch speed per unit of jump strength, capped by maxVelocity.
+    /// </summary>
+    public float jumpForce = 4f;
+    /// <summary>
+    /// Speed of the walk from where the character touches an island to its landing point.
+    /// </summary>
+    public float walkSpeed = 2f;
     public float rewindRatio;
     public GameObject SprayFXPrefab;
 
@@ -32,47 +41,43 @@ public class MainCharacter : MonoBehaviour
     [NonSerialized]
     public AudioObject rewindAudio;
 
-    public Island CurrentIsland
-    {
-        get { throw new System.NotImplementedException(); }
-    }
+    private Rigidbody2D body;
+    private SpriteSheetAnimator spriteAnimator;
+    private Coroutine walkCoroutine;
+    private Vector2 velocityBeforeStep;
+    private float jumpVelocity;
+    private bool endingLevel;
 
-    public bool Dead
-    {
-        get { throw new System.NotImplementedException(); }
-    }
+    /// <summary>
+    /// The island the character stands on; null while in the air.
+    /// </summary>
+    public Island CurrentIsland { get; private set; }
 
-    public bool CompletelyDead
-    {
-        get { throw new System.NotImplementedException(); }
-    }
+    public bool Dead { get; private set; }
 
-    public bool Jumping
-    {
-        get { throw new System.NotImplementedException(); }
-    }
+    public bool CompletelyDead { get; private set; }
 
-    public bool Bouncing
-    {
-        get { throw new System.NotImplementedException(); }
-    }
+    public bool Jumping { get; private set; }
 
-    public bool IsRewinding
-    {
-        get { throw new System.NotImplementedException(); }
-    }
+    public bool Bouncing { get; private set; }
 
-    public bool InJanice
-    {
-        get { throw new System.NotImplementedException(); }
-    }
+    public bool IsRewinding { get; private set; }
 
-    public bool IsFirstTimeOnSpawnIsland
-    {
-        get { throw new System.NotImplementedException(); }
-    }
+    public bool InJanice { get; private set; }
 
-    public bool IsTutorialComplete { get; set; }
+    /// <summary>
+    /// True from a first spawn until the character leaves the starter island.
+    /// </summary>
+    public bool IsFirstTimeOnSpawnIsland { get; private set; } = true;
+
+    /// <summary>
+    /// Kept in the profile: the tutorial level is played until the first win.
+    /// </summary>
+    public bool IsTutorialComplete
+    {
+        get { return Preference.ActiveProfile.GetValue<bool>(HUD.SAVED_TUTORIAL_KEY); }
+        set { Preference.ActiveProfile.SetValue(HUD.SAVED_TUTORIAL_KEY, value); }
+    }
     public bool RewindOnLanding { get; set; }
     public bool Charging { get; set; }
     public bool NewModuleFlag { get; set; }
@@ -81,37 +86,143 @@ public class MainCharacter : MonoBehaviour
     public bool UsingMagnet { get; set; }
     public bool UsingWatch { get; set; }
 
-    public bool EndingLevel()
+    void Awake()
     {
-        throw new System.NotImplementedException();
+        Instance = this;
+        body = GetComponent<Rigidbody2D>();
+        spriteAnimator = GetComponent<SpriteSheetAnimator>();
     }
 
-    public float GetVelocity()
+    void OnDestroy()
     {
-        throw new System.NotImplementedException();
+        if (Instance == this)
+        {
+            Instance = null;
+        }
     }
 
     /// <summary>
-    /// Places the character at the spawn point.
+    /// Runs before the physics step, so a hit knows the velocity the contact stopped.
+    /// </summary>
+    void FixedUpdate()
+    {
+        velocityBeforeStep = body.velocity;
+    }
+
+    public bool EndingLevel()
+    {
+        return endingLevel;
+    }
+
+    /// <summary>
+    /// Launch speed of the last jump.
+    /// </summary>
+    public float GetVelocity()
+    {
+        return jumpVelocity;
+    }
+
+    /// <summary>
+    /// Places the character at the spawn point, standing on its island.
     /// </summary>
     public void Spawn(Transform spawnPoint, bool firstSpawn)
     {
-        throw new System.NotImplementedException();
+        AbortWalkCoroutine();
+        if (firstSpawn)
+        {
+            IsFirstTimeOnSpawnIsland = true;
+        }
+        StandOn(spawnPoint.GetComponentInParent<Island>());
+        transform.position = spawnPoint.position;
+        CameraManager.Instance.ForceSetOnTarget();
+        ChangeAnimationTexture("Idle");
+
+        if (OnSpawned != null)
+        {
+            OnSpawned();
+        }
     }
 
+    /// <summary>
+    /// A slingshot: the character leaves against the drag direction, at strength times jumpForce,
+    /// capped by maxVelocity.
+    /// </summary>
     public void Jump(Vector3 direction, float strength)
     {
-        throw new System.NotImplementedException();
+        AbortWalkCoroutine();
+        if (CurrentIsland != null)
+        {
+            CurrentIsland.SetOnThisIsland(false);
+            CurrentIsland = null;
+        }
+        IsFirstTimeOnSpawnIsland = false;
+        transform.parent = null;
+
+        jumpVelocity = Mathf.Min(strength * jumpForce, maxVelocity);
+        body.isKinematic = false;
+        body.velocity = -(Vector2)direction.normalized * jumpVelocity;
+        Jumping = true;
+        Bouncing = false;
+
+        if (OnJumping != null)
+        {
+            OnJumping();
+        }
     }
 
+    /// <summary>
+    /// Stops on the island, tells it, then walks to its landing point; OnLanding is raised at the
+    /// touch and OnLandingDone once the walk ends.
+    /// </summary>
     public void LandOnIsland(Island island)
     {
-        throw new System.NotImplementedException();
+        StandOn(island);
+        island.SetOnThisIsland(true, RewindOnLanding);
+
+        // Entering a new module moved the camera's next target; the landing hands over to it.
+        if (NewModuleFlag)
+        {
+            NewModuleFlag = false;
+            CameraManager.Instance.TransitionToNextTarget();
+            CameraZoom.Instance.ZoomOutToNextFov();
+        }
+
+        CharacterInput.Instance.BlockJumpInput(false);
+        if (OnLanding != null)
+        {
+            OnLanding(island);
+        }
+
+        walkCoroutine = StartCoroutine(WalkTo(island.landing != null ? island.landing : island.transform));
     }
 
+    /// <summary>
+    /// Bounces off the obstacle: the velocity it had before the contact, mirrored on the normal.
+    /// </summary>
     public void HitObstacle(Transform obstacle, Vector2 point, Vector2 normal)
     {
-        throw new System.NotImplementedException();
+        Bouncing = true;
+        body.velocity = Vector2.Reflect(velocityBeforeStep, normal.normalized);
+    }
+
+    private void StandOn(Island island)
+    {
+        CurrentIsland = island;
+        Jumping = false;
+        Bouncing = false;
+        body.velocity = Vector2.zero;
+        body.isKinematic = true;
+        transform.parent = island.transform;
+    }
+
+    private IEnumerator WalkTo(Transform landingPoint)
+    {
+        while (Vector3.Distance(transform.position, landingPoint.position) > 0.01f)
+        {
+            transform.position = Vector3.MoveTowards(transform.position, landingPoint.position, walkSpeed * Time.deltaTime);
+            yield return null;
+        }
+        StopWalkAction();
     }
 
     public void OutOfScreenHit()
@@ -151,14 +262,33 @@ public class MainCharacter : MonoBehaviour
         throw new System.NotImplementedException();
     }
 
+    /// <summary>
+    /// Ends the walk where the character stands; the landing is done.
+    /// </summary>
     public void StopWalkAction()
     {
-        throw new System.NotImplementedException();
+        if (walkCoroutine == null)
+        {
+            return;
+        }
+        AbortWalkCoroutine();
+
+        if (OnLandingDone != null)
+        {
+            OnLandingDone();
+        }
     }
 
+    /// <summary>
+    /// Stops the walk without finishing the landing.
+    /// </summary>
     public void AbortWalkCoroutine()
     {
-        throw new System.NotImplementedException();
+        if (walkCoroutine != null)
+        {
+            StopCoroutine(walkCoroutine);
+            walkCoroutine = null;
+        }
     }
 
     /// <summary>
@@ -166,6 +296,6 @@ public class MainCharacter : MonoBehaviour
     /// </summary>
     public void ChangeAnimationTexture(string animationName, Action<string> onCompleted = null)
     {
-        throw new System.NotImplementedException();
+        spriteAnimator.ChangeTexture(animationName, onCompleted);
     }
 }

@@ -11,4 +11,24 @@ public class OnRectEvent : MonoBehaviour
     public static OnRectEvent Instance { get; private set; }
 
     public event GenericEventHandler OnOrientationChange;
+
+    private bool portrait;
+
+    void Awake()
+    {
+        Instance = this;
+        portrait = Screen.height >= Screen.width;
+    }
+
+    void Update()
+    {
+        if (portrait != Screen.height >= Screen.width)
+        {
+            portrait = !portrait;
+            if (OnOrientationChange != null)
+            {
+                OnOrientationChange();
+            }
+        }
+    }
 }

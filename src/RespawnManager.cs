@@ -4,23 +4,37 @@
 /// </summary>
 public class RespawnManager : Manager<RespawnManager>
 {
+    private ModuleData respawnModule;
+    private ModuleData watchModule;
+
     public void SetRespawnIsland(ModuleData module, IslandCheckpoint island)
     {
-        throw new System.NotImplementedException();
+        // Only one module keeps a respawn island.
+        if (respawnModule != null && respawnModule != module)
+        {
+            respawnModule.SetRespawnIsland(null);
+        }
+        respawnModule = module;
+        module.SetRespawnIsland(island.islandSpawner);
     }
 
     public void SetWatchIsland(ModuleData module, Island island)
     {
-        throw new System.NotImplementedException();
+        if (watchModule != null && watchModule != module)
+        {
+            watchModule.SetWatchIsland(null);
+        }
+        watchModule = module;
+        module.SetWatchIsland(island.islandSpawner);
     }
 
     public ModuleData CurrentRespawnModule()
     {
-        throw new System.NotImplementedException();
+        return respawnModule;
     }
 
     public ModuleData CurrentWatchModule()
     {
-        throw new System.NotImplementedException();
+        return watchModule;
     }
 }

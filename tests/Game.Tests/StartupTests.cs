@@ -127,12 +127,12 @@ namespace Game.Tests
             Assert.NotNull(Shown<GenericPrompt>());
             Play("click CloseButton", "frames 5", "key Escape", "frames 5");
             Assert.Contains("\"Do you really want to quit the game?\"", host.Screen());
-            Play("click CloseButton", "frames 5", "click PlayButton", "seconds 2");
+            Play("click CloseButton", "frames 5");
+            Assert.False(Shown<HomeScreen>().transform.Find("ShopRays").gameObject.activeSelf);
+            Play("click PlayButton", "seconds 2");
             Assert.True(Printed("Upsight: milestone game_play"));
             Assert.Equal("02-Game", SceneManager.GetActiveScene().name);
-            Assert.NotNull(Shown<LoadingScreen>());
-
-            Assert.False(Shown<HomeScreen>().transform.Find("ShopRays").gameObject.activeSelf);
+            Assert.NotNull(Shown<HUD>());
 
             BootToHome(true, sponsor: true);
             Assert.True(Shown<HomeScreen>().transform.Find("ShopRays").gameObject.activeSelf);

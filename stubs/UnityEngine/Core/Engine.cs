@@ -1,4 +1,4 @@
-// Engine stand-in: the frame loop, the scene's objects, the messages and the host's controls.
+// Engine stand-in: the frame loop (with the physics step and mouse messages), the scene's objects, the messages and the host's controls.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -11,7 +11,7 @@ namespace UnityEngine
     /// <summary>What the host (the player, or a test) uses to run the engine: reset it and step frames.</summary>
     public static class EngineHost
     {
-        /// <summary>Called after each FixedUpdate pass: the physics step.</summary>
+        /// <summary>Called after each FixedUpdate pass and the 2D physics step.</summary>
         public static event Action PhysicsStep;
 
         /// <summary>Called when the game asks to quit (Application.Quit).</summary>
@@ -31,6 +31,7 @@ namespace UnityEngine
             Application.ClearLogListeners();
             DeviceSettings.Reset();
             Shader.globalMaximumLOD = int.MaxValue;
+            Physics2D.Reset(); MouseEvents.Reset();
             PhysicsStep = null; Quitting = null;
         }
 
@@ -68,10 +69,12 @@ namespace UnityEngine
                 Time.fixedAccumulator -= Time.fixedDeltaTime;
                 Time.BeginFixedStep();
                 Engine.CallAll("FixedUpdate");
+                Physics2D.Simulate();
                 PhysicsStep?.Invoke();
                 Time.EndFixedStep();
             }
             Engine.RunStarts();
+            MouseEvents.Send();
             Engine.CallAll("Update");
             Coroutines.Resume(Coroutines.Phase.NextFrame);
             Engine.CallAll("LateUpdate");

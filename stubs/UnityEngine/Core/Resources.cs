@@ -175,7 +175,7 @@ namespace UnityEngine
         {
             foreach (JsonProperty p in json.EnumerateObject())
             {
-                if (p.Name == "type") continue;
+                if (p.Name == "type" && target is Object) continue;
                 MemberInfo member = FindMember(target.GetType(), p.Name);
                 if (member is FieldInfo f) f.SetValue(target, Convert(p.Value, f.FieldType));
                 else if (member is PropertyInfo prop) prop.SetValue(target, Convert(p.Value, prop.PropertyType));

@@ -67,6 +67,8 @@ namespace UnityEngine
 
         public static float Dot(Vector2 a, Vector2 b) { return a.x * b.x + a.y * b.y; }
 
+        public static Vector2 Reflect(Vector2 inDirection, Vector2 inNormal) { return inDirection - 2f * Dot(inNormal, inDirection) * inNormal; }
+
         // Unsigned angle in degrees, 0 when either vector is (near) zero.
         public static float Angle(Vector2 from, Vector2 to)
         {
