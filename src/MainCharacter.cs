@@ -109,6 +109,19 @@ public class MainCharacter : MonoBehaviour
         velocityBeforeStep = body.velocity;
     }
 
+    /// <summary>
+    /// Reaching a citizen collects it.
+    /// </summary>
+    void OnTriggerEnter2D(Collider2D other)
+    {
+        SpawnerCitizen citizen = other.GetComponentInParent<SpawnerCitizen>();
+        if (citizen != null && citizen.instance != null)
+        {
+            citizen.DisableFromModule();
+            Destroy(citizen.instance);
+        }
+    }
+
     public bool EndingLevel()
     {
         return endingLevel;

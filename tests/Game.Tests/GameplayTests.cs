@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using System.Text.RegularExpressions;
 using TMPro;
@@ -23,6 +24,22 @@ namespace Game.Tests
         }
 
         static string Label(string name) { return HUD.Instance.transform.Find(name).GetComponent<TextMeshProUGUI>().text; }
+
+        /// <summary>Where `screen` shows the character or an island.</summary>
+        Vector2 OnScreen(string what)
+        {
+            Match m = Regex.Match(host.Screen(), Regex.Escape(what) + @" \((-?\d+), (-?\d+)\)");
+            Assert.True(m.Success, what + " is not on screen");
+            return new Vector2(int.Parse(m.Groups[1].Value), int.Parse(m.Groups[2].Value));
+        }
+
+        /// <summary>As a player aims: a drag from the character away from a point a little above the island's top, then the release.</summary>
+        void JumpTo(string island, float length = 500f, float wait = 3f)
+        {
+            Vector2 from = OnScreen("character"), target = OnScreen("island " + island) + new Vector2(0f, 80f);
+            Vector2 end = from - (target - from).normalized * length;
+            Play(FormattableString.Invariant($"drag {from.x} {from.y} {end.x:0} {end.y:0}"), "release", FormattableString.Invariant($"seconds {wait}"));
+        }
 
         [Fact]
         public void Play_TutorialLevelUntilTheFirstWin_ThenARegularLevelWhoseModulesStream()
@@ -89,6 +106,111 @@ namespace Game.Tests
             Assert.Equal(1, CitizenManager.Instance.GetCollectedCitizenCount());
             var again = Enumerable.Range(0, 25).Select(i => CitizenManager.Instance.GetAndSpawnRandomCitizen()).ToList();
             Assert.DoesNotContain(shown[0], again);
+        }
+    
+        [Fact]
+        public void Drag_ReleaseJumpsAgainstTheDrag_AShortDragDoesNothing_HoldingInTheAirSlowsTime()
+        {
+            PlayFromHome(true);
+            Play("drag 540 960 530 955", "release", "frames 5");
+            Assert.Contains("character (540, 960) on Start/StarterIsland", host.Screen());
+            Assert.False(MainCharacter.Instance.Jumping);
+
+            Play("press 540 960");
+            Assert.False(MainCharacter.Instance.transform.Find("Arrow").gameObject.activeSelf);
+            Play("drag 540 960 40 960");
+            Assert.True(MainCharacter.Instance.transform.Find("Arrow").gameObject.activeSelf);
+            Assert.True(MainCharacter.Instance.Charging);
+            Play("release");
+            Rigidbody2D body = MainCharacter.Instance.GetComponent<Rigidbody2D>();
+            Assert.True(MainCharacter.Instance.Jumping);
+            Assert.Null(MainCharacter.Instance.CurrentIsland);
+            Assert.True(body.velocity.x > 0f && Math.Abs(body.velocity.y) < 0.01f);
+            Assert.Equal(MainCharacter.Instance.GetVelocity(), body.velocity.magnitude, 3);
+
+            Play("press 100 100", "frames 5");
+            Assert.Equal(0.25f, Time.timeScale, 2);
+            Play("release", "frames 5");
+            Assert.Equal(1f, Time.timeScale, 3);
+
+            PlayFromHome(true);
+            Play("drag 540 960 540 -2000", "release");
+            Assert.Equal(MainCharacter.Instance.maxVelocity, MainCharacter.Instance.GetComponent<Rigidbody2D>().velocity.magnitude, 3);
+        }
+
+        [Fact]
+        public void Landing_FirstVisitScoresTheDifficultysIslandScore_ARevisitFive_TheBestScoreIsKept()
+        {
+            PlayFromHome(true);
+            JumpTo("Start/Island");
+            Assert.Contains("character (540, 960) on Start/Island", host.Screen());
+            Assert.Equal(10, ScoreManager.Score);
+            JumpTo("EasyA/IslandA");
+            Assert.Equal(20, ScoreManager.Score);
+            JumpTo("Start/Island");
+            Assert.Equal(25, ScoreManager.Score);
+            Assert.Equal(25, Preference.ActiveProfile.GetValue<int>("SAVE_BEST_SCORE"));
+            Assert.Equal("25", Label("ScoreLabel"));
+        }
+
+        [Fact]
+        public void Pickups_MoneyOnTheWayAddsToTheCash_TheCitizenIsCollected_NeitherComesBackWithItsModule()
+        {
+            PlayFromHome(true);
+            JumpTo("Start/Island");
+            JumpTo("EasyA/IslandA");
+            JumpTo("EasyA/IslandB");
+            Assert.Contains("score 30, cash 10, tokens 0, citizens 1/2", host.Screen());
+            Assert.Equal(10, ScoreManager.CurrentCash);
+            Assert.Equal("1/2", Label("CitizenLabel"));
+            Assert.True(HUD.Instance.transform.Find("CitizenCollected1").gameObject.activeSelf);
+
+            ModuleData easy = LevelGenerator.Instance.GetCurrentModule();
+            Assert.True(easy.IsCitizenCollected);
+            easy.Unload();
+            easy.Load();
+            Play("frames 1");
+            Assert.Null(easy.module.GetComponentInChildren<Money>());
+            Assert.Null(easy.module.GetComponentInChildren<SpawnerCitizen>(true).instance);
+        }
+
+        [Fact]
+        public void Camera_FollowsTheJump_AFocusModuleTakesTheCameraToItsFocusZoomedOut()
+        {
+            PlayFromHome(true);
+            Transform camera = Camera.main.transform;
+            float fov = Camera.main.fieldOfView, start = camera.position.x;
+            JumpTo("Start/Island", wait: 0.5f);
+            Assert.True(camera.position.x > start + 2f);
+            Assert.InRange(MainCharacter.Instance.transform.position.x - camera.position.x, 0f, 0.5f);
+            Play("seconds 3");
+            foreach (string island in new[] { "EasyA/IslandA", "EasyA/IslandB", "EasyB/IslandA", "EasyB/IslandB", "Transition/IslandA" })
+                JumpTo(island);
+            Module transition = LevelGenerator.Instance.GetCurrentModule().module;
+            Assert.Equal("Transition", LevelGenerator.Instance.GetCurrentModule().name);
+            Assert.Equal(transition.focusPoint.position.x, camera.position.x, 1);
+            Assert.Equal(fov + transition.focusFovChange, Camera.main.fieldOfView, 1);
+        }
+
+        [Fact]
+        public void SolidIsland_LandingOnTopCounts_ASideHitBounces()
+        {
+            PlayFromHome(true);
+            Island island = LevelGenerator.Instance.GetAllModules().First(m => m.name == "MediumA").module.GetComponentInChildren<Island>();
+            MainCharacter character = MainCharacter.Instance;
+            character.Jump(Vector3.up, 1f);
+            character.transform.position = island.landing.position + new Vector3(-2.5f, -1f, 0f);
+            character.Jump(Vector3.left, 1f);
+            Play("frames 10");
+            Assert.True(character.Bouncing);
+            Assert.True(character.GetComponent<Rigidbody2D>().velocity.x < 0f);
+            Assert.Null(character.CurrentIsland);
+
+            character.Jump(Vector3.up, 1f);
+            character.transform.position = island.landing.position + new Vector3(0f, 1.5f, 0f);
+            Play("frames 20");
+            Assert.Same(island, character.CurrentIsland);
+            Assert.False(character.Bouncing);
         }
     }
 }
