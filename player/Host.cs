@@ -31,6 +31,7 @@ namespace Player
         public static readonly Dictionary<string, string[]> Scenes = new Dictionary<string, string[]>
         {
             { "00-Boot", new[] { "Scenes/Universe", "Scenes/MenuManager" } },
+            { "01-Menu", new string[0] },
             { "02-Game", new[] { "Scenes/Character", "Scenes/GameCamera", "Scenes/LevelGenerator", "Scenes/JunkManager", "Scenes/Parallax" } },
         };
 

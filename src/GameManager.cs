@@ -1,3 +1,5 @@
+using System;
+using UI;
 using UnityEngine;
 
 /// <summary>
@@ -26,18 +28,46 @@ public class GameManager : Manager<GameManager>
     /// </summary>
     public float GameTimeScale { get; set; } = 1f;
 
+    /// <summary>
+    /// A new run of the game scene.
+    /// </summary>
     public static void RestartLevel()
     {
-        throw new System.NotImplementedException();
+        Instance.FlushLevel();
+        LoadingScreen.TransitionTo(MenuManager.gameScene, typeof(HUD));
     }
 
     public void QuitToMainMenu()
     {
-        throw new System.NotImplementedException();
+        LeaveLevel(typeof(HomeScreen));
     }
 
     public void QuitToYearbook()
     {
-        throw new System.NotImplementedException();
+        LeaveLevel(typeof(YearbookScreen));
+    }
+
+    private void LeaveLevel(Type screen)
+    {
+        leavingGame = true;
+        FlushLevel();
+        LoadingScreen.TransitionTo(MenuManager.mainScene, screen);
+    }
+
+    /// <summary>
+    /// Throws the run away: its prompts, its counters and what the HUD shows of it.
+    /// </summary>
+    private void FlushLevel()
+    {
+        UIManager.CloseAllViewOfLayer(ViewLayers.Prompt);
+        ScoreManager.Score = 0;
+        ScoreManager.Citizen = 0;
+        ScoreManager.CurrentCash = 0;
+        HUD.Instance.ClearHUD();
+
+        if (OnLevelFlushed != null)
+        {
+            OnLevelFlushed();
+        }
     }
 }

@@ -1,6 +1,8 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using Audio;
+using UI;
 using UnityEngine;
 
 /// <summary>
@@ -47,6 +49,13 @@ public class MainCharacter : MonoBehaviour
     private Vector2 velocityBeforeStep;
     private float jumpVelocity;
     private bool endingLevel;
+    private bool respawnPending;
+    // At take-off the character still touches the island it leaves: that touch is no landing.
+    private const float TAKE_OFF_TIME = 0.1f;
+    private float takeOffTime;
+    // The way flown since the last jump, and the island it started from, for a rewind.
+    private readonly List<Vector3> path = new List<Vector3>();
+    private Island islandLeft;
 
     /// <summary>
     /// The island the character stands on; null while in the air.
@@ -107,10 +116,14 @@ public class MainCharacter : MonoBehaviour
     void FixedUpdate()
     {
         velocityBeforeStep = body.velocity;
+        if ((Jumping || Bouncing) && !Dead)
+        {
+            path.Add(transform.position);
+        }
     }
 
     /// <summary>
-    /// Reaching a citizen collects it.
+    /// Reaching a citizen collects it; reaching Janice ends the level.
     /// </summary>
     void OnTriggerEnter2D(Collider2D other)
     {
@@ -119,6 +132,15 @@ public class MainCharacter : MonoBehaviour
         {
             citizen.DisableFromModule();
             Destroy(citizen.instance);
+        }
+
+        if (other.GetComponentInParent<Janice>() != null && !InJanice && !Dead)
+        {
+            InJanice = true;
+            endingLevel = true;
+            body.velocity = Vector2.zero;
+            body.isKinematic = true;
+            UIManager.ShowView<ResultPromptWin>(ViewLayers.Prompt);
         }
     }
 
@@ -148,6 +170,7 @@ public class MainCharacter : MonoBehaviour
         StandOn(spawnPoint.GetComponentInParent<Island>());
         transform.position = spawnPoint.position;
         CameraManager.Instance.ForceSetOnTarget();
+        CharacterInput.Instance.BlockJumpInput(false);
         ChangeAnimationTexture("Idle");
 
         if (OnSpawned != null)
@@ -165,9 +188,13 @@ public class MainCharacter : MonoBehaviour
         AbortWalkCoroutine();
         if (CurrentIsland != null)
         {
+            islandLeft = CurrentIsland;
+            path.Clear();
             CurrentIsland.SetOnThisIsland(false);
             CurrentIsland = null;
         }
+        path.Add(transform.position);
+        takeOffTime = Time.time;
         IsFirstTimeOnSpawnIsland = false;
         transform.parent = null;
 
@@ -185,11 +212,20 @@ public class MainCharacter : MonoBehaviour
 
     /// <summary>
     /// Stops on the island, tells it, then walks to its landing point; OnLanding is raised at the
-    /// touch and OnLandingDone once the walk ends.
+    /// touch, before the island learns whether the landing rewinds, and OnLandingDone once the
+    /// walk ends.
     /// </summary>
     public void LandOnIsland(Island island)
     {
+        if (island == islandLeft && Time.time < takeOffTime + TAKE_OFF_TIME)
+        {
+            return;
+        }
         StandOn(island);
+        if (OnLanding != null)
+        {
+            OnLanding(island);
+        }
         island.SetOnThisIsland(true, RewindOnLanding);
 
         // Entering a new module moved the camera's next target; the landing hands over to it.
@@ -201,11 +237,6 @@ public class MainCharacter : MonoBehaviour
         }
 
         CharacterInput.Instance.BlockJumpInput(false);
-        if (OnLanding != null)
-        {
-            OnLanding(island);
-        }
-
         walkCoroutine = StartCoroutine(WalkTo(island.landing != null ? island.landing : island.transform));
     }
 
@@ -238,24 +269,63 @@ public class MainCharacter : MonoBehaviour
         StopWalkAction();
     }
 
+    /// <summary>
+    /// Leaving the screen kills, or rewinds when a rewind is pending.
+    /// </summary>
     public void OutOfScreenHit()
     {
-        throw new System.NotImplementedException();
+        Die(true);
     }
 
+    /// <summary>
+    /// With rewind, and the remote (UsingWatch) or a wrong landing (RewindOnLanding) pending, the
+    /// character flies back along its path; otherwise it dies and CheckpointPrompt shows.
+    /// </summary>
     public void Die(bool rewind)
     {
-        throw new System.NotImplementedException();
+        if (Dead)
+        {
+            return;
+        }
+        AbortWalkCoroutine();
+        Dead = true;
+        body.velocity = Vector2.zero;
+        body.isKinematic = true;
+
+        if (rewind && (UsingWatch || RewindOnLanding))
+        {
+            StartCoroutine(Rewind());
+        }
+        else
+        {
+            CompletelyDead = true;
+            UIManager.ShowView<CheckpointPrompt>(ViewLayers.Prompt);
+        }
+
+        if (OnDeathStateChanged != null)
+        {
+            OnDeathStateChanged();
+        }
     }
 
     public void Electrocute()
     {
-        throw new System.NotImplementedException();
+        Die(true);
     }
 
+    /// <summary>
+    /// Back on screen after a hit that did not kill for good.
+    /// </summary>
     public void Revive()
     {
-        throw new System.NotImplementedException();
+        if (Dead && !CompletelyDead && !IsRewinding)
+        {
+            Dead = false;
+            if (OnDeathStateChanged != null)
+            {
+                OnDeathStateChanged();
+            }
+        }
     }
 
     /// <summary>
@@ -263,7 +333,18 @@ public class MainCharacter : MonoBehaviour
     /// </summary>
     public void Respawn(bool useRespawn, bool useWatch)
     {
-        throw new System.NotImplementedException();
+        respawnPending = true;
+        if (OnRespawn != null)
+        {
+            OnRespawn();
+        }
+        LevelGenerator.Instance.Respawn(useRespawn, useWatch);
+
+        // A module that was loaded already spawns nothing, so nothing finished the respawn.
+        if (respawnPending)
+        {
+            FinishRespawn(useWatch);
+        }
     }
 
     /// <summary>
@@ -272,7 +353,70 @@ public class MainCharacter : MonoBehaviour
     /// </summary>
     public void FinishRespawn(bool useWatch)
     {
-        throw new System.NotImplementedException();
+        respawnPending = false;
+        StartCoroutine(SpawnOnIsland(useWatch));
+    }
+
+    /// <summary>
+    /// Waits a frame, as the module's spawner asks before it spawns the island.
+    /// </summary>
+    private IEnumerator SpawnOnIsland(bool useWatch)
+    {
+        yield return null;
+        Island island = useWatch ? RespawnManager.Instance.CurrentWatchModule().GetWatchIsland() : RespawnManager.Instance.CurrentRespawnModule().GetRespawnIsland();
+        Dead = false;
+        CompletelyDead = false;
+        Spawn(island.respawnPoint, false);
+        if (OnDeathStateChanged != null)
+        {
+            OnDeathStateChanged();
+        }
+    }
+
+    /// <summary>
+    /// Plays the path back to the island the character jumped from, rewindRatio points a frame.
+    /// </summary>
+    private IEnumerator Rewind()
+    {
+        IsRewinding = true;
+        transform.parent = null;
+        rewindAudio = AudioManager.Play(AudioTag.SFX_RemoteRewind);
+        if (OnRewind != null)
+        {
+            OnRewind();
+        }
+
+        for (float i = path.Count - 1; i >= 0; i -= Mathf.Max(rewindRatio, 1f))
+        {
+            transform.position = path[(int)i];
+            yield return null;
+        }
+
+        rewindAudio.Stop();
+        rewindAudio = null;
+        AudioManager.Play(AudioTag.SFX_RemoteRewindFinished);
+        Island island = islandLeft != null ? islandLeft : CurrentIsland;
+        StandOn(island);
+        if (path.Count > 0)
+        {
+            transform.position = path[0];
+        }
+        path.Clear();
+
+        // The remote is spent; the tutorial sets a wrong landing's rewind again where it needs one.
+        UsingWatch = false;
+        RewindOnLanding = false;
+        IsRewinding = false;
+        Dead = false;
+        CharacterInput.Instance.BlockJumpInput(false);
+        if (OnDeathStateChanged != null)
+        {
+            OnDeathStateChanged();
+        }
+        if (OnRewindCompleted != null)
+        {
+            OnRewindCompleted();
+        }
     }
 
     /// <summary>
@@ -289,6 +433,12 @@ public class MainCharacter : MonoBehaviour
         if (OnLandingDone != null)
         {
             OnLandingDone();
+        }
+
+        // A wrong landing flies back once the landing is done.
+        if (RewindOnLanding)
+        {
+            Die(true);
         }
     }
 

@@ -9,38 +9,8 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>J09 and J32: a run of the game scene, from Play on home.</summary>
-    public class GameplayTests : GameTest
+    public class GameplayTests : GameplayTest
     {
-        /// <summary>A returning player presses Play on home; tutorialDone is the profile's tutorial state, null leaving it as saved.</summary>
-        void PlayFromHome(bool? tutorialDone = null)
-        {
-            EngineHost.SaveFolder = saveFolder;
-            Preference.Load("0");
-            Preference.ActiveProfile.SetValue(AgreementPrompt.AGREEMENT_KEY, true);
-            Preference.ActiveProfile.SetValue(StoryScreen.STORY_SAVE, true);
-            if (tutorialDone.HasValue) Preference.ActiveProfile.SetValue(HUD.SAVED_TUTORIAL_KEY, tutorialDone.Value);
-            Boot();
-            Play("seconds 6", "click PlayButton", "seconds 3");
-        }
-
-        static string Label(string name) { return HUD.Instance.transform.Find(name).GetComponent<TextMeshProUGUI>().text; }
-
-        /// <summary>Where `screen` shows the character or an island.</summary>
-        Vector2 OnScreen(string what)
-        {
-            Match m = Regex.Match(host.Screen(), Regex.Escape(what) + @" \((-?\d+), (-?\d+)\)");
-            Assert.True(m.Success, what + " is not on screen");
-            return new Vector2(int.Parse(m.Groups[1].Value), int.Parse(m.Groups[2].Value));
-        }
-
-        /// <summary>As a player aims: a drag from the character away from a point a little above the island's top, then the release.</summary>
-        void JumpTo(string island, float length = 500f, float wait = 3f)
-        {
-            Vector2 from = OnScreen("character"), target = OnScreen("island " + island) + new Vector2(0f, 80f);
-            Vector2 end = from - (target - from).normalized * length;
-            Play(FormattableString.Invariant($"drag {from.x} {from.y} {end.x:0} {end.y:0}"), "release", FormattableString.Invariant($"seconds {wait}"));
-        }
-
         [Fact]
         public void Play_TutorialLevelUntilTheFirstWin_ThenARegularLevelWhoseModulesStream()
         {
