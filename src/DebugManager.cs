@@ -1,13 +1,18 @@
+using UnityEngine;
+
 /// <summary>
 /// Debug switches for testing the game.
 /// </summary>
 public class DebugManager : Manager<DebugManager>
 {
+    [SerializeField]
+    private bool unlockAllItems;
+
     /// <summary>
     /// When true every item counts as unlocked.
     /// </summary>
     public bool UnlockAllItems
     {
-        get { throw new System.NotImplementedException(); }
+        get { return unlockAllItems; }
     }
 }

@@ -1,9 +1,58 @@
 using UnityEngine;
 
 /// <summary>
-/// One item button of the HUD's inventory.
+/// One item button of the HUD's inventory: it shows the item's stock and whether its power can be
+/// used; a tap uses the power, or cancels it while it can be cancelled. Each use the power confirms
+/// takes one from the stock, which is saved.
 /// </summary>
-public class InventoryItemDisplay : MonoBehaviour
+public class InventoryItemDisplay : ItemDisplay
 {
-    public Item Item { get; set; }
+    protected override void Initialize()
+    {
+        // The slot is known by its item's type.
+        name = item.ItemType.ToString();
+        quantityDisplay.Item = item;
+        item.Power.Initialize();
+        item.OnAvailabilityChanged += Refresh;
+        item.Power.OnAvailabilityChanged += Refresh;
+        item.Power.OnItemUsageConfirmed += OnItemUsageConfirmed;
+        button.onClick.AddListener(OnTap);
+        Refresh();
+    }
+
+    protected override void Deinitialize()
+    {
+        item.OnAvailabilityChanged -= Refresh;
+        item.Power.OnAvailabilityChanged -= Refresh;
+        item.Power.OnItemUsageConfirmed -= OnItemUsageConfirmed;
+        item.Power.Deinitialize();
+    }
+
+    private bool CanUse()
+    {
+        return item.Quantity > 0 && item.Power.IsAvailable && !item.Power.InUse;
+    }
+
+    private void OnTap()
+    {
+        if (item.Power.InUse)
+        {
+            item.Power.Cancel();
+        }
+        else if (CanUse())
+        {
+            item.Power.Activate();
+        }
+    }
+
+    private void OnItemUsageConfirmed()
+    {
+        item.Quantity--;
+        Manager<InventoryManager>.Instance.SaveItems();
+    }
+
+    private void Refresh()
+    {
+        button.Interactable = item.Power.InUse ? item.Power.IsCancelable : CanUse();
+    }
 }

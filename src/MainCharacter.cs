@@ -75,7 +75,7 @@ public class MainCharacter : MonoBehaviour
     public bool InJanice { get; private set; }
 
     /// <summary>
-    /// True from a first spawn until the character leaves the starter island.
+    /// True from a first spawn until the character lands on an island.
     /// </summary>
     public bool IsFirstTimeOnSpawnIsland { get; private set; } = true;
 
@@ -195,7 +195,6 @@ public class MainCharacter : MonoBehaviour
         }
         path.Add(transform.position);
         takeOffTime = Time.time;
-        IsFirstTimeOnSpawnIsland = false;
         transform.parent = null;
 
         jumpVelocity = Mathf.Min(strength * jumpForce, maxVelocity);
@@ -222,6 +221,7 @@ public class MainCharacter : MonoBehaviour
             return;
         }
         StandOn(island);
+        IsFirstTimeOnSpawnIsland = false;
         if (OnLanding != null)
         {
             OnLanding(island);
@@ -254,6 +254,8 @@ public class MainCharacter : MonoBehaviour
         CurrentIsland = island;
         Jumping = false;
         Bouncing = false;
+        UsingJetPack = false;
+        HasJetPacked = false;
         body.velocity = Vector2.zero;
         body.isKinematic = true;
         transform.parent = island.transform;

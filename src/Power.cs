@@ -52,13 +52,12 @@ public abstract class Power : PowerScript
         }
         set
         {
-            // The event fires before the value is stored, so listeners still see the old value.
+            isAvailable = value;
+
             if (OnAvailabilityChanged != null)
             {
                 OnAvailabilityChanged();
             }
-
-            isAvailable = value;
         }
     }
 

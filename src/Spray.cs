@@ -6,4 +6,15 @@ using UnityEngine;
 public class Spray : MonoBehaviour
 {
     public event SenderEventHandler OnAnimationEnd;
+
+    void Start()
+    {
+        GetComponent<SpriteSheetAnimator>().ChangeTexture("Spray", animationName =>
+        {
+            if (OnAnimationEnd != null)
+            {
+                OnAnimationEnd(gameObject);
+            }
+        });
+    }
 }
