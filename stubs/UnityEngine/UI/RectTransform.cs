@@ -1,4 +1,4 @@
-// Engine stand-in: RectTransform's rectangle; anchors and sizes are plain state, the layout maths come with the UI issues.
+// Engine stand-in: RectTransform's rectangle; anchors and sizes are plain state, the rectangle is worked out from them with the pivot in the middle.
 using System;
 
 namespace UnityEngine
@@ -13,9 +13,29 @@ namespace UnityEngine
         public Vector2 sizeDelta { get; set; } = new Vector2(100f, 100f);
 
         /// <summary>The rectangle in local space, worked out from the parent's rectangle, the anchors and the size.</summary>
-        public Rect rect { get { throw new NotImplementedException(); } }
+        public Rect rect
+        {
+            get
+            {
+                Vector2 size = Vector2.Scale(ParentSize(), anchorMax - anchorMin) + sizeDelta;
+                return new Rect(size * -0.5f, size);
+            }
+        }
 
-        public void SetSizeWithCurrentAnchors(Axis axis, float size) { throw new NotImplementedException(); }
+        /// <summary>Sets sizeDelta so that the rectangle is that size along the axis.</summary>
+        public void SetSizeWithCurrentAnchors(Axis axis, float size)
+        {
+            Vector2 delta = sizeDelta;
+            delta[(int)axis] = size - ParentSize()[(int)axis] * (anchorMax[(int)axis] - anchorMin[(int)axis]);
+            sizeDelta = delta;
+        }
+
+        /// <summary>A root rectangle's size is its sizeDelta alone.</summary>
+        Vector2 ParentSize()
+        {
+            RectTransform parentRect = parent as RectTransform;
+            return parentRect != null ? parentRect.rect.size : Vector2.zero;
+        }
     }
 
     /// <summary>Which of a RectTransform's properties a layout drives.</summary>
