@@ -127,11 +127,11 @@ namespace Player
 
         static string PathOf(Transform t) { return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name; }
 
-        /// <summary>The views shown, front last, with their texts and buttons as the screen shows them.</summary>
+        /// <summary>The views shown (a view whose canvas is off is hidden), front last, with their texts and buttons as the screen shows them.</summary>
         public string Screen()
         {
             var text = new StringBuilder("-- screen --");
-            IEnumerable<View> views = UIManager.GetInstances<View>().Where(v => v.Visual != null && v.Visual.activeInHierarchy)
+            IEnumerable<View> views = UIManager.GetInstances<View>().Where(v => v.Visual != null && v.Visual.activeInHierarchy && v.Visual.GetComponent<Canvas>()?.enabled != false)
                 .OrderBy(v => v.Visual.GetComponent<Canvas>()?.sortingOrder ?? 0);
             foreach (View view in views)
             {
