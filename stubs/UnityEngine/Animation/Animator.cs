@@ -1,6 +1,7 @@
 // Engine stand-in: Animator, a state machine over the states the designer lists, advancing with scaled time.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -8,9 +9,10 @@ namespace UnityEngine
     /// Plays one state at a time on layer 0, the only layer here. Without a controller's data, the states
     /// and their lengths are what the designer lists in <see cref="states"/>; the first listed state is the
     /// default one, and a state that is not listed lasts 1 s. Play and CrossFade act at once; a cross-fade
-    /// lasts its normalized duration times the length of the state it leaves. Triggers are recorded only,
-    /// since there are no transitions to fire. Time advances with Time.deltaTime times speed while the
-    /// Animator is enabled on an active object.
+    /// lasts its normalized duration times the length of the state it leaves. A trigger plays the state
+    /// that names it (a transition from any state); other triggers are recorded only. Time advances with
+    /// Time.deltaTime times speed while the Animator is enabled on an active object; each frame, after
+    /// Update, the state being played sends the animation events its play has passed to the Animator's object.
     /// </summary>
     public class Animator : Behaviour
     {
@@ -20,6 +22,9 @@ namespace UnityEngine
         {
             public string name;
             public float length = 1f;
+            /// <summary>The trigger that enters this state from any state.</summary>
+            public string trigger;
+            public List<AnimationEvent> events = new List<AnimationEvent>();
         }
 
         /// <summary>A state being played: which one, and how long it has played (speed included).</summary>
@@ -28,7 +33,11 @@ namespace UnityEngine
             public string name;
             public float length;
             public float elapsed;
+            public List<AnimationEvent> events;
         }
+
+        /// <summary>The Animators playing a state with animation events, advanced each frame.</summary>
+        static readonly List<Animator> withEvents = new List<Animator>();
 
         public List<State> states = new List<State>();
 
@@ -79,7 +88,24 @@ namespace UnityEngine
             transitionElapsed = 0f;
         }
 
-        public void SetTrigger(string name) { triggers.Add(name); }
+        public void SetTrigger(string name)
+        {
+            triggers.Add(name);
+            State state = states.Find(s => s.trigger == name);
+            if (state != null) Play(state.name);
+        }
+
+        /// <summary>Advances the Animators whose state has events still to send (the engine's animation pass).</summary>
+        internal static void AdvanceAll()
+        {
+            foreach (Animator animator in withEvents.ToArray())
+            {
+                if (!animator.destroyed) animator.Advance();
+                Playing state = animator.current;
+                if (animator.destroyed || state == null || state.events == null || state.events.TrueForAll(e => e.time < state.elapsed))
+                    withEvents.Remove(animator);
+            }
+        }
 
         public bool IsInTransition(int layerIndex)
         {
@@ -102,7 +128,8 @@ namespace UnityEngine
         Playing Enter(string stateName)
         {
             State state = states.Find(s => s.name == stateName);
-            return new Playing { name = stateName, length = state != null ? state.length : 1f };
+            if (state != null && state.events.Count > 0 && !withEvents.Contains(this)) withEvents.Add(this);
+            return new Playing { name = stateName, length = state != null ? state.length : 1f, events = state?.events };
         }
 
         static AnimatorStateInfo Info(Playing state)
@@ -129,7 +156,14 @@ namespace UnityEngine
             float delta = (now - lastTime) * m_Speed;
             lastTime = now;
             if (!isActiveAndEnabled) return;
-            if (current != null) current.elapsed += delta;
+            if (current != null)
+            {
+                float before = current.elapsed;
+                current.elapsed += delta;
+                if (current.events != null)
+                    foreach (AnimationEvent e in current.events.Where(e => e.time >= before && e.time < current.elapsed).ToArray())
+                        SendMessage(e.functionName);
+            }
             if (next == null) return;
             next.elapsed += delta;
             transitionElapsed += delta;
@@ -139,6 +173,14 @@ namespace UnityEngine
                 next = null;
             }
         }
+    }
+
+    /// <summary>A call a clip makes when its play passes the time, in seconds from the clip's start.</summary>
+    [Serializable]
+    public class AnimationEvent
+    {
+        public float time;
+        public string functionName;
     }
 
     /// <summary>What the Animator reports about a state of one layer.</summary>

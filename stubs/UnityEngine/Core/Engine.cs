@@ -77,6 +77,7 @@ namespace UnityEngine
             MouseEvents.Send();
             Engine.CallAll("Update");
             Coroutines.Resume(Coroutines.Phase.NextFrame);
+            Animator.AdvanceAll();
             Engine.CallAll("LateUpdate");
             GUI.Pass();
             Coroutines.Resume(Coroutines.Phase.EndOfFrame);
