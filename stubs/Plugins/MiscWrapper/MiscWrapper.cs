@@ -1,5 +1,4 @@
-// Stand-in for the native device bridge MiscWrapper: answers permission questions as the host's device does.
-using System;
+// Stand-in for the native device bridge MiscWrapper: answers permission questions as the host's device does and gives the build's version.
 using UnityEngine;
 
 /// <summary>Permission answers come back as "True" or "False", sent to the named GameObject's callback method.</summary>
@@ -11,16 +10,20 @@ public static class MiscWrapper
     /// <summary>What the user answers when asked: the host's device setting.</summary>
     public static bool permissionGranted = true;
 
-    /// <summary>The app's version name, such as "1.2.0".</summary>
+    /// <summary>The app's version name, such as "1.2.0": the build's setting.</summary>
+    public static string versionName = "1.0.0";
+
+    /// <summary>The app's version code, the build number: the build's setting.</summary>
+    public static int versionCode = 1;
+
     public static string GetVersionName()
     {
-        throw new NotImplementedException();
+        return versionName;
     }
 
-    /// <summary>The app's version code, the build number.</summary>
     public static int GetVersionCode()
     {
-        throw new NotImplementedException();
+        return versionCode;
     }
 
     /// <summary>Answers whether the app holds all the permissions (asking the user when it does not).</summary>
