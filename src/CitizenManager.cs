@@ -110,6 +110,11 @@ public class CitizenManager : Manager<CitizenManager>
         return unlockedCitizens.Count;
     }
 
+    public bool IsCitizenCollected(ECitizen citizen)
+    {
+        return unlockedCitizens.Contains(citizen.ToString());
+    }
+
     public bool AreAllCitizenCollected()
     {
         return GetCollectedCitizenCount() >= GetCitizenCount();
