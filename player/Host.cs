@@ -170,7 +170,7 @@ namespace Player
         {
             foreach (Transform child in t)
             {
-                if (!child.gameObject.activeSelf) continue;
+                if (!child.gameObject.activeSelf || child.GetComponent<CanvasGroup>()?.alpha == 0f) continue;
                 Button button = child.GetComponent<Button>();
                 TextMeshProUGUI label = child.GetComponent<TextMeshProUGUI>();
                 if (button != null) text.Append("\n" + indent + "[" + child.name + "]" + (button.interactable ? "" : " (disabled)"));

@@ -216,7 +216,8 @@ public class MainCharacter : MonoBehaviour
     /// </summary>
     public void LandOnIsland(Island island)
     {
-        if (island == islandLeft && Time.time < takeOffTime + TAKE_OFF_TIME)
+        // A rewind passes islands without landing on them.
+        if (IsRewinding || (island == islandLeft && Time.time < takeOffTime + TAKE_OFF_TIME))
         {
             return;
         }

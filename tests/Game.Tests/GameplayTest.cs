@@ -38,5 +38,15 @@ namespace Game.Tests
             Vector2 end = from - (target - from).normalized * length;
             Play(FormattableString.Invariant($"drag {from.x} {from.y} {end.x:0} {end.y:0}"), "release", FormattableString.Invariant($"seconds {wait}"));
         }
+
+        /// <summary>In the tutorial level: Janice shows once the last step's island is reached; the character drops onto her.</summary>
+        protected void ReachTheTutorialsJanice()
+        {
+            Transform tutorial = LevelGenerator.Instance.GetCurrentModule().module.transform;
+            tutorial.Find("Island9").GetComponent<TutorialRevealIsland>().Reveal();
+            MainCharacter.Instance.Jump(Vector3.up, 1f);
+            MainCharacter.Instance.transform.position = tutorial.Find("Janice").position + Vector3.up;
+            Play("frames 20");
+        }
     }
 }

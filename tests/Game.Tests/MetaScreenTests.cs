@@ -109,7 +109,7 @@ namespace Game.Tests
             Assert.NotNull(Shown<HomeScreen>());
 
             PlayFromHome(false);
-            JumpTo("Tutorial/Island");
+            ReachTheTutorialsJanice();
             Play("click YearbookButton", "seconds 3");
             Assert.NotNull(Shown<YearbookScreen>());
         }

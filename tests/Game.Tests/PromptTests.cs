@@ -76,7 +76,8 @@ namespace Game.Tests
             Assert.Null(Shown<PauseMenuPrompt>());
 
             PlayFromHome(false);
-            Play("click PauseButton", "frames 2");
+            // The tutorial's first card waits for a tap.
+            Play("press 100 100", "release", "seconds 1", "click PauseButton", "frames 2");
             Assert.NotNull(Shown<PauseMenuPrompt>());
             Assert.DoesNotContain("[RetryButton]", host.Screen());
         }

@@ -68,12 +68,7 @@ namespace Game.Tests
         public void Janice_TheFirstWinEndsTheTutorial_HomeAndRetryLeadOn()
         {
             PlayFromHome(false);
-            // Janice shows once the last step's island is reached; the character then drops onto her.
-            Transform tutorial = LevelGenerator.Instance.GetCurrentModule().module.transform;
-            tutorial.Find("Island9").GetComponent<TutorialRevealIsland>().Reveal();
-            MainCharacter.Instance.Jump(Vector3.up, 1f);
-            MainCharacter.Instance.transform.position = tutorial.Find("Janice").position + Vector3.up;
-            Play("frames 20");
+            ReachTheTutorialsJanice();
             Assert.True(MainCharacter.Instance.InJanice);
             Assert.NotNull(Shown<ResultPromptWin>());
             Assert.True(MainCharacter.Instance.IsTutorialComplete);
