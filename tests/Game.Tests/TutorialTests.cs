@@ -57,9 +57,12 @@ namespace Game.Tests
             Drag(OnScreen("island Tutorial/Island8") - new Vector2(0f, 50f), new Vector2(0f, 420f));
             JumpTo("Tutorial/Island8");
             Drag(OnScreen("island Tutorial/Island9") - new Vector2(0f, 110f), new Vector2(-100f, -250f));
+            // The last step's island is a shop: the cards come once it is closed.
             JumpTo("Tutorial/Island9");
-            Assert.Equal("Well done! | Island turned!", cards.Last());
+            Assert.NotNull(UIManager.GetInstance<ShopIngamePrompt>());
+            Play("click CloseButton", "seconds 3");
             Assert.Contains("Tutorial 8 done", host.Lines);
+            Assert.StartsWith("Janice", cards.Last());
 
             JumpTo("Tutorial/JaniceIsland");
             Assert.NotNull(UIManager.GetInstance<ResultPromptWin>());
