@@ -23,6 +23,8 @@ namespace Player
         public int ScreenWidth = 1080, ScreenHeight = 1920;
         /// <summary>A device settings file (cores, clock, memory, quality levels); none means this machine.</summary>
         public string DeviceFile;
+        /// <summary>"127.0.0.1:PORT": a web server on this machine that answers the requests to other hosts, when online.</summary>
+        public string WebServer;
     }
 
     public class Host
@@ -51,6 +53,7 @@ namespace Player
             Host host = new Host(output);
             EngineHost.SaveFolder = options.SaveFolder;
             EngineHost.Online = options.Online;
+            EngineHost.WebServer = options.WebServer;
             EngineHost.SetScreen(options.ScreenWidth, options.ScreenHeight);
             if (options.DeviceFile != null) DeviceSettings.Load(options.DeviceFile);
             MiscWrapper.permissionNeeded = options.PermissionNeeded;

@@ -6,7 +6,7 @@ namespace Player
 {
     static class Program
     {
-        const string Usage = "usage: Player [--save DIR] [--online] [--sponsor] [--ask-permission] [--deny-permission] [--screen WxH] [--device FILE] [commands-file]";
+        const string Usage = "usage: Player [--save DIR] [--online] [--sponsor] [--ask-permission] [--deny-permission] [--screen WxH] [--device FILE] [--web-server 127.0.0.1:PORT] [commands-file]";
 
         static int Main(string[] args)
         {
@@ -22,6 +22,7 @@ namespace Player
                     case "--ask-permission": options.PermissionNeeded = true; break;
                     case "--deny-permission": options.PermissionGranted = false; break;
                     case "--device" when i + 1 < args.Length: options.DeviceFile = args[++i]; break;
+                    case "--web-server" when i + 1 < args.Length: options.WebServer = args[++i]; break;
                     case "--screen" when i + 1 < args.Length:
                         string[] size = args[++i].Split('x');
                         options.ScreenWidth = int.Parse(size[0]);

@@ -28,6 +28,7 @@ namespace UnityEngine
             SceneManager.Reset();
             Screen.width = 1080; Screen.height = 1920;
             Application.online = false;
+            WWW.webServer = null;
             Application.ClearLogListeners();
             DeviceSettings.Reset();
             Shader.globalMaximumLOD = int.MaxValue;
@@ -40,6 +41,9 @@ namespace UnityEngine
 
         /// <summary>Whether the device reaches the internet.</summary>
         public static bool Online { get { return Application.online; } set { Application.online = value; } }
+
+        /// <summary>"127.0.0.1:PORT": the web server on this machine that answers the requests to other hosts; null, none.</summary>
+        public static string WebServer { get { return WWW.webServer; } set { WWW.webServer = value; } }
 
         public static void SetScreen(int width, int height) { Screen.width = width; Screen.height = height; }
 

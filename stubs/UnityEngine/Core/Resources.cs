@@ -75,7 +75,7 @@ namespace UnityEngine
             return all.Where(o => o != null).Distinct().OfType<T>().ToArray();
         }
 
-        static Object Pick(Object asset, Type type)
+        internal static Object Pick(Object asset, Type type)
         {
             if (asset == null) return null;
             if (type.IsInstanceOfType(asset)) return asset;
@@ -123,10 +123,12 @@ namespace UnityEngine
     internal class AssetReader
     {
         readonly string path;
+        readonly bool cache;
         GameObject prefabRoot;
         readonly List<KeyValuePair<object, JsonElement>> pending = new List<KeyValuePair<object, JsonElement>>();
 
-        internal AssetReader(string path) { this.path = path; }
+        /// <summary>Reads the asset at that path; an asset read with cache false (from a bundle) is not kept as a Resources asset.</summary>
+        internal AssetReader(string path, bool cache = true) { this.path = path; this.cache = cache; }
 
         internal Object Read(JsonElement json)
         {
@@ -137,13 +139,13 @@ namespace UnityEngine
                 Object asset = (Object)SerializedData.NewInstance(type);
                 SerializedData.FillEmptyFields(asset);
                 asset.name = fileName;
-                Resources.Cache(path, asset);
+                if (cache) Resources.Cache(path, asset);
                 Populate(asset, json);
                 if (asset is ScriptableObject so) ScriptableObject.Wake(so);
                 return asset;
             }
             prefabRoot = Build(json, null, fileName);
-            Resources.Cache(path, prefabRoot);
+            if (cache) Resources.Cache(path, prefabRoot);
             foreach (var p in pending) Populate(p.Key, p.Value);
             return prefabRoot;
         }
