@@ -1,5 +1,5 @@
 // Engine stand-in: the Social API and its platform interfaces. No sign-in service is rebuilt: the local
-// user is a player who is not signed in, and the platform has no achievements.
+// user is a player who is not signed in, the platform has no achievements, and its screens are logged.
 using System;
 using UnityEngine.SocialPlatforms;
 
@@ -7,7 +7,7 @@ namespace UnityEngine
 {
     public static class Social
     {
-        public static ISocialPlatform Active { get { throw new NotImplementedException(); } }
+        public static ISocialPlatform Active { get; } = new Platform();
 
         public static ILocalUser localUser { get; } = new LocalUser();
 
@@ -15,9 +15,20 @@ namespace UnityEngine
 
         public static void LoadAchievementDescriptions(Action<IAchievementDescription[]> callback) { callback(new IAchievementDescription[0]); }
 
-        public static void ShowAchievementsUI() { throw new NotImplementedException(); }
+        public static void ShowAchievementsUI() { Debug.Log("Social.ShowAchievementsUI"); }
 
-        public static void ShowLeaderboardUI() { throw new NotImplementedException(); }
+        public static void ShowLeaderboardUI() { Debug.Log("Social.ShowLeaderboardUI"); }
+
+        /// <summary>The platform: a new achievement entry is blank until its id is set.</summary>
+        class Platform : ISocialPlatform
+        {
+            public IAchievement CreateAchievement() { return new PlatformAchievement(); }
+        }
+
+        class PlatformAchievement : IAchievement
+        {
+            public string id { get; set; }
+        }
 
         /// <summary>The player on this device: never signed in, so sign-in answers false.</summary>
         class LocalUser : ILocalUser
