@@ -1,19 +1,33 @@
+using Social;
 using UnityEngine;
 
 /// <summary>
 /// An achievement asset of the social module: its description, icons and progress. SocialManager
 /// loads them from Resources/Achievements/ or a downloaded bundle and polls the unfinished ones.
+/// It is completed with the in-game achievement it reports, and the completion is saved in the
+/// active profile under its id.
 /// </summary>
 public class AchievementBase : ScriptableObject
 {
+    private const string SAVE_KEY_PREFIX = "SOCIAL_ACHIEVEMENT_";
+
     public AchievementDescription Description;
     public TextureReference achievedIcon;
     public TextureReference unachievedIcon;
     public TextureReference notification;
 
+    /// <summary>
+    /// The in-game achievement whose completion this one reports.
+    /// </summary>
+    [SerializeField]
+    private UAchievement goal;
+
+    [System.NonSerialized]
+    private bool completed;
+
     public bool Completed
     {
-        get { throw new System.NotImplementedException(); }
+        get { return completed; }
     }
 
     /// <summary>
@@ -21,7 +35,7 @@ public class AchievementBase : ScriptableObject
     /// </summary>
     public void Load()
     {
-        throw new System.NotImplementedException();
+        completed = Preference.ActiveProfile.GetValue<bool>(SAVE_KEY_PREFIX + Description.id);
     }
 
     /// <summary>
@@ -29,6 +43,11 @@ public class AchievementBase : ScriptableObject
     /// </summary>
     public void Update()
     {
-        throw new System.NotImplementedException();
+        if (goal == null || !goal.Completed)
+            return;
+        completed = true;
+        Preference.ActiveProfile.SetValue(SAVE_KEY_PREFIX + Description.id, true);
+        Debug.Log("Social: achievement " + Description.id + " completed");
+        SocialManager.AchievementCompleted(this);
     }
 }

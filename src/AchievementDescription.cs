@@ -1,4 +1,5 @@
 using System;
+using UnityEngine;
 using UnityEngine.SocialPlatforms;
 
 /// <summary>
@@ -7,8 +8,11 @@ using UnityEngine.SocialPlatforms;
 [Serializable]
 public class AchievementDescription : IAchievementDescription
 {
+    [SerializeField]
+    private string identifier = string.Empty;
+
     public string id
     {
-        get { throw new System.NotImplementedException(); }
+        get { return identifier; }
     }
 }
