@@ -11,6 +11,7 @@ public class DebugManager : Manager<DebugManager>
     /// <summary>
     /// When true every item counts as unlocked.
     /// </summary>
+    [Cheat("Unlock All Items")]
     public bool UnlockAllItems
     {
         get { return unlockAllItems; }
