@@ -1,4 +1,4 @@
-// Stand-in for the native device bridge MiscWrapper: answers permission questions as the host's device does.
+// Stand-in for the native device bridge MiscWrapper: answers permission questions as the host's device does, and gives this build's version.
 using System;
 using UnityEngine;
 
@@ -11,16 +11,20 @@ public static class MiscWrapper
     /// <summary>What the user answers when asked: the host's device setting.</summary>
     public static bool permissionGranted = true;
 
+    /// <summary>The installed app's version name and code (the build number), as the device reports them: this build's.</summary>
+    public static string versionName = "1.0";
+    public static int versionCode = 1;
+
     /// <summary>The app's version name, such as "1.2.0".</summary>
     public static string GetVersionName()
     {
-        throw new NotImplementedException();
+        return versionName;
     }
 
     /// <summary>The app's version code, the build number.</summary>
     public static int GetVersionCode()
     {
-        throw new NotImplementedException();
+        return versionCode;
     }
 
     /// <summary>Answers whether the app holds all the permissions (asking the user when it does not).</summary>

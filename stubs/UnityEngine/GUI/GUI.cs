@@ -107,6 +107,6 @@ namespace UnityEngine
     {
         public static Color color { get; set; } = Color.white;
 
-        public static void DrawSphere(Vector3 center, float radius) { throw new NotImplementedException(); }
+        public static void DrawSphere(Vector3 center, float radius) { }
     }
 }

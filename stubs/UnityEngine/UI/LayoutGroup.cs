@@ -1,4 +1,4 @@
-// Engine stand-in: the layout groups' settings and the helpers a derived layout uses; the layout maths come with the UI issues.
+// Engine stand-in: the layout groups' settings, the helpers a derived layout uses, and the grid's placement of its children (children aligned to the upper left).
 using System;
 using System.Collections.Generic;
 using UnityEngine.EventSystems;
@@ -30,10 +30,17 @@ namespace UnityEngine.UI
         public abstract void SetLayoutVertical();
 
         /// <summary>Where the children start along the axis, from the padding, the alignment and the space they need.</summary>
-        protected float GetStartOffset(int axis, float requiredSpaceWithoutPadding) { throw new NotImplementedException(); }
+        protected float GetStartOffset(int axis, float requiredSpaceWithoutPadding) { return axis == 0 ? padding.left : padding.top; }
 
         /// <summary>Anchors the child to the top-left and places it at pos with the size along the axis.</summary>
-        protected void SetChildAlongAxis(RectTransform rect, int axis, float pos, float size) { throw new NotImplementedException(); }
+        protected void SetChildAlongAxis(RectTransform rect, int axis, float pos, float size)
+        {
+            Vector2 anchorMin = rect.anchorMin, anchorMax = rect.anchorMax, sizeDelta = rect.sizeDelta, position = rect.anchoredPosition;
+            anchorMin[axis] = anchorMax[axis] = axis == 0 ? 0f : 1f;
+            sizeDelta[axis] = size;
+            position[axis] = axis == 0 ? pos + size * 0.5f : -pos - size * 0.5f;
+            rect.anchorMin = anchorMin; rect.anchorMax = anchorMax; rect.sizeDelta = sizeDelta; rect.anchoredPosition = position;
+        }
     }
 
     public class GridLayoutGroup : LayoutGroup
@@ -56,8 +63,27 @@ namespace UnityEngine.UI
         public Vector2 cellSize { get; set; } = new Vector2(100f, 100f);
         public Vector2 spacing { get; set; } = Vector2.zero;
 
-        public override void SetLayoutHorizontal() { throw new NotImplementedException(); }
+        public override void SetLayoutHorizontal() { SetCellsAlongAxis(0); }
 
-        public override void SetLayoutVertical() { throw new NotImplementedException(); }
+        public override void SetLayoutVertical() { SetCellsAlongAxis(1); }
+
+        /// <summary>Rows (or columns) of cells from the start corner, as many per line as the constraint or the width allows.</summary>
+        void SetCellsAlongAxis(int axis)
+        {
+            List<RectTransform> children = rectChildren;
+            Vector2 size = rectTransform.rect.size;
+            int perLine = m_Constraint == Constraint.FixedColumnCount ? m_ConstraintCount
+                : m_Constraint == Constraint.FixedRowCount ? Mathf.CeilToInt(children.Count / (float)m_ConstraintCount - 0.001f)
+                : Mathf.Max(1, Mathf.FloorToInt((size.x - padding.horizontal + spacing.x + 0.001f) / (cellSize.x + spacing.x)));
+            int columns = Mathf.Clamp(perLine, 1, Mathf.Max(1, children.Count)), rows = Mathf.Max(1, Mathf.CeilToInt(children.Count / (float)columns));
+            float start = GetStartOffset(axis, axis == 0 ? columns * cellSize.x + (columns - 1) * spacing.x : rows * cellSize.y + (rows - 1) * spacing.y);
+            for (int i = 0; i < children.Count; i++)
+            {
+                int column = i % columns, row = i / columns;
+                if ((int)startCorner % 2 == 1) column = columns - 1 - column;
+                if ((int)startCorner / 2 == 1) row = rows - 1 - row;
+                SetChildAlongAxis(children[i], axis, start + (cellSize[axis] + spacing[axis]) * (axis == 0 ? column : row), cellSize[axis]);
+            }
+        }
     }
 }
