@@ -1,4 +1,4 @@
-// Engine stand-in: RectTransform's rectangle; anchors and sizes are plain state, the rectangle is worked out from them with the pivot in the middle.
+// Engine stand-in: RectTransform's rectangle, worked out from the parent's, the anchors and the size, about a centred pivot.
 using System;
 
 namespace UnityEngine
@@ -12,17 +12,19 @@ namespace UnityEngine
         public Vector2 anchoredPosition { get; set; }
         public Vector2 sizeDelta { get; set; } = new Vector2(100f, 100f);
 
-        /// <summary>The rectangle in local space, worked out from the parent's rectangle, the anchors and the size.</summary>
+        /// <summary>The rectangle in local space, worked out from the parent's rectangle, the anchors and the size;
+        /// a root canvas covers the screen.</summary>
         public Rect rect
         {
             get
             {
-                Vector2 size = Vector2.Scale(ParentSize(), anchorMax - anchorMin) + sizeDelta;
-                return new Rect(size * -0.5f, size);
+                Vector2 size = parent == null && GetComponent<Canvas>() != null ? new Vector2(Screen.width, Screen.height)
+                    : Vector2.Scale(ParentSize(), anchorMax - anchorMin) + sizeDelta;
+                return new Rect(-size * 0.5f, size);
             }
         }
 
-        /// <summary>Sets sizeDelta so that the rectangle is that size along the axis.</summary>
+        /// <summary>Sets the size along the axis, keeping the anchors.</summary>
         public void SetSizeWithCurrentAnchors(Axis axis, float size)
         {
             Vector2 delta = sizeDelta;
@@ -30,12 +32,7 @@ namespace UnityEngine
             sizeDelta = delta;
         }
 
-        /// <summary>A root rectangle's size is its sizeDelta alone.</summary>
-        Vector2 ParentSize()
-        {
-            RectTransform parentRect = parent as RectTransform;
-            return parentRect != null ? parentRect.rect.size : Vector2.zero;
-        }
+        Vector2 ParentSize() { return parent is RectTransform p ? p.rect.size : Vector2.zero; }
     }
 
     /// <summary>Which of a RectTransform's properties a layout drives.</summary>
