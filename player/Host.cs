@@ -90,7 +90,10 @@ namespace Player
                 case "press" when numbers.Length == 2: EngineHost.Press(numbers[0], numbers[1]); EngineHost.Step(); return;
                 case "drag" when numbers.Length == 4: Drag(numbers); return;
                 case "release": EngineHost.Release(); EngineHost.Step(); return;
-                case "key" when words.Length == 2 && Enum.TryParse(words[1], out KeyCode key): EngineHost.TapKey(key); EngineHost.Step(); return;
+                case "key" when words.Length == 2 && words[1].Split('+').All(k => Enum.TryParse(k, out KeyCode _)):
+                    foreach (string key in words[1].Split('+')) EngineHost.TapKey(Enum.Parse<KeyCode>(key));
+                    EngineHost.Step();
+                    return;
                 case "screen": Print(Screen()); return;
                 default: Print("? " + command.Trim()); return;
             }
@@ -144,6 +147,8 @@ namespace Player
             string[] sounds = Audio.AudioManager.GetPlayingAudioObjects().Select(a => a.Item.name).ToArray();
             if (sounds.Length > 0) text.Append("\nsounds: " + string.Join(", ", sounds));
             if (MainCharacter.Instance != null) DescribeLevel(text);
+            foreach (CheatContent row in UnityEngine.Object.FindObjectsOfType<CheatContent>())
+                text.Append("\ncheat " + row.text.text + (row.inputField.gameObject.activeSelf ? " = " + row.inputField.Input.text : ""));
             return text.ToString();
         }
 
