@@ -95,7 +95,7 @@ namespace Game.Tests
             Assert.Contains("\"3/3\"\n  [LeftArrow]\n  [CloseButton]", host.Screen());
             Play("click LeftArrow");
             Assert.Contains("\"2/3\"\n  [LeftArrow]\n  [RightArrow]", host.Screen());
-            Assert.Single(Object.FindObjectsOfType<Animator>().Where(a => a.name == "Page(Clone)"));
+            Assert.Single(Object.FindObjectsOfType<Animator>(), a => a.name == "Page(Clone)");
 
             Play("click CloseButton", "frames 3");
             Assert.Null(Shown<HowToPrompt>());
@@ -190,7 +190,7 @@ namespace Game.Tests
             }
             else
             {
-                Assert.Single(gained.Where(g => g != 0));
+                Assert.Single(gained, g => g != 0);
                 Assert.InRange(gained.Sum(), 2, 5);
             }
             int tokens = ScoreManager.GachaToken;
