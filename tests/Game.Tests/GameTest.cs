@@ -12,6 +12,26 @@ namespace Game.Tests
         protected readonly string saveFolder = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
         protected Host host;
 
+        protected static T Shown<T>() where T : UI.View { return UI.UIManager.GetInstance<T>(); }
+
+        /// <summary>A save folder where the agreement was accepted and the story seen.</summary>
+        protected void ReturningPlayer()
+        {
+            UnityEngine.EngineHost.SaveFolder = saveFolder;
+            Preference.Load("0");
+            Preference.ActiveProfile.SetValue(AgreementPrompt.AGREEMENT_KEY, true);
+            Preference.ActiveProfile.SetValue(StoryScreen.STORY_SAVE, true);
+        }
+
+        /// <summary>A returning player starts the game and waits on home.</summary>
+        protected void BootToHome(bool online, bool sponsor = false, string webServer = null)
+        {
+            ReturningPlayer();
+            Boot(device => { device.Online = online; device.Sponsor = sponsor; device.WebServer = webServer; });
+            Play("seconds 6");
+            Xunit.Assert.NotNull(Shown<HomeScreen>());
+        }
+
         protected Host Boot(Action<Options> device = null)
         {
             Options options = new Options { SaveFolder = saveFolder };

@@ -12,10 +12,7 @@ namespace Game.Tests
         /// <summary>A returning player presses Play on home; tutorialDone is the profile's tutorial state, null leaving it as saved.</summary>
         protected void PlayFromHome(bool? tutorialDone = null, bool online = false)
         {
-            EngineHost.SaveFolder = saveFolder;
-            Preference.Load("0");
-            Preference.ActiveProfile.SetValue(AgreementPrompt.AGREEMENT_KEY, true);
-            Preference.ActiveProfile.SetValue(StoryScreen.STORY_SAVE, true);
+            ReturningPlayer();
             if (tutorialDone.HasValue) Preference.ActiveProfile.SetValue(HUD.SAVED_TUTORIAL_KEY, tutorialDone.Value);
             Boot(device => device.Online = online);
             Play("seconds 6", "click PlayButton", "seconds 3");

@@ -13,8 +13,6 @@ namespace Game.Tests
     {
         const string STATS_KEY = "SAVED_ACHIEVEMENTS";
 
-        static T Shown<T>() where T : View { return UIManager.GetInstance<T>(); }
-
         /// <summary>The save profile, before the game starts.</summary>
         Preference.Profile Profile()
         {

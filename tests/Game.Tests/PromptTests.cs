@@ -10,8 +10,6 @@ namespace Game.Tests
     /// <summary>J25 to J30: the in-game prompts, and the magic ball, gacha and shop islands left of the Start module's starter island.</summary>
     public class PromptTests : GameplayTest
     {
-        static T Shown<T>() where T : View { return UIManager.GetInstance<T>(); }
-
         static AudioManager Audio { get { return Manager<AudioManager>.Instance; } }
 
         /// <summary>Jumps left from the starter island, one special island after another, closing the prompt of each one passed.</summary>

@@ -8,8 +8,6 @@ namespace Game.Tests
     /// <summary>J14, J15, J23 and J24: a run's end: death and the checkpoint, the rewind, the win at Janice and the fail.</summary>
     public class RunEndTests : GameplayTest
     {
-        static T Shown<T>() where T : View { return UIManager.GetInstance<T>(); }
-
         /// <summary>A drag down from the character: it flies up, where no island is, and leaves the level.</summary>
         void JumpIntoTheVoid()
         {

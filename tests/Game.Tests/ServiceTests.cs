@@ -21,24 +21,6 @@ namespace Game.Tests
 
         const string AchievementBundle = "{ \"ScoreFromServer\": { \"type\": \"AchievementBase\", \"Description\": { \"identifier\": \"Score\" }, \"goal\": \"@Achievements/Definitions/LandIslands\" } }";
 
-        static T Shown<T>() where T : View { return UIManager.GetInstance<T>(); }
-
-        void ReturningPlayer()
-        {
-            EngineHost.SaveFolder = saveFolder;
-            Preference.Load("0");
-            Preference.ActiveProfile.SetValue(AgreementPrompt.AGREEMENT_KEY, true);
-            Preference.ActiveProfile.SetValue(StoryScreen.STORY_SAVE, true);
-        }
-
-        void BootToHome(bool online, string webServer = null)
-        {
-            ReturningPlayer();
-            Boot(device => { device.Online = online; device.WebServer = webServer; });
-            Play("seconds 6");
-            Assert.NotNull(Shown<HomeScreen>());
-        }
-
         int Count(string line) { return host.Lines.Count(l => l == line); }
 
         static string[] Blocks(View view) { return view.GetComponentsInChildren<TMPro.TextMeshProUGUI>().Where(t => t.name.StartsWith("TextBlock")).Select(t => t.text).ToArray(); }
@@ -63,7 +45,7 @@ namespace Game.Tests
 
             using (LocalServer server = new LocalServer(("/legal/priv_tou.html", LegalPage)))
             {
-                BootToHome(true, server.Address);
+                BootToHome(true, webServer: server.Address);
                 UIManager.ShowView<TermsOfUsePrompt>(ViewLayers.Prompt);
                 Play("frames 3");
                 Assert.Contains("The served terms of use.", Assert.Single(Blocks(Shown<TermsOfUsePrompt>())));
@@ -80,7 +62,7 @@ namespace Game.Tests
         {
             using (LocalServer server = new LocalServer(("/api/hello", "{\"hello\":\"world\"}")))
             {
-                BootToHome(true, server.Address);
+                BootToHome(true, webServer: server.Address);
                 var answers = new List<string>();
                 WebService.Call("/api/hello", call => answers.Add(call.CheckCall() + " " + call.WWW.text));
                 WebService.Call("http://" + server.Address + "/api/hello", Encoding.UTF8.GetBytes("{\"q\":1}"), call => answers.Add("posted " + call.CheckCall()));
@@ -104,7 +86,7 @@ namespace Game.Tests
         {
             using (LocalServer server = new LocalServer(("/bundles/achievements", AchievementBundle)))
             {
-                BootToHome(true, server.Address);
+                BootToHome(true, webServer: server.Address);
                 Assert.True(Printed("AssetBundleDatabase: Achievement bundle /bundles/achievements loaded"));
                 Assert.Equal(9, SocialManager.Achievements.Length);
                 Assert.Equal("ScoreFromServer(Clone)", SocialManager.GetAchievement("Score").name);

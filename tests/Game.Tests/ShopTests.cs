@@ -7,18 +7,13 @@ namespace Game.Tests
     /// <summary>J33, J34, J35 and J46: the shop, buying items, the sponsor prompts and the saved currency.</summary>
     public class ShopTests : GameplayTest
     {
-        static T Shown<T>() where T : View { return UIManager.GetInstance<T>(); }
-
         static Item Stock(EItem type) { return Manager<InventoryManager>.Instance.GetItem(type); }
 
-        /// <summary>A returning player starts the game and waits on home; cash, if given, is what the save holds.</summary>
-        void BootToHome(bool online, bool sponsor = false, int? cash = null)
+        /// <summary>A returning player whose save holds that cash starts the game and waits on home.</summary>
+        void BootToHomeWithCash(bool online, int cash, bool sponsor = false)
         {
-            EngineHost.SaveFolder = saveFolder;
-            Preference.Load("0");
-            Preference.ActiveProfile.SetValue(AgreementPrompt.AGREEMENT_KEY, true);
-            Preference.ActiveProfile.SetValue(StoryScreen.STORY_SAVE, true);
-            if (cash.HasValue) Preference.ActiveProfile.SetValue("SAVE_SCORE", new ScoreManager.CurrencySave { cash = cash.Value });
+            ReturningPlayer();
+            Preference.ActiveProfile.SetValue("SAVE_SCORE", new ScoreManager.CurrencySave { cash = cash });
             Boot(device => { device.Online = online; device.Sponsor = sponsor; });
             Play("seconds 6");
         }
@@ -86,7 +81,7 @@ namespace Game.Tests
         [Fact]
         public void Buy_TwoHooksTakeTwiceThePriceAndAddTwo_BothAreSaved()
         {
-            BootToHome(false, cash: 1000);
+            BootToHomeWithCash(false, 1000);
             Play("click ShopButton", "frames 5", "click HOOK", "frames 5");
             Assert.Contains("\"Gummy Hand\"\n  \"Grab a far island and pull yourself onto it.\"\n  \"x1\"\n  \"1\"", host.Screen());
             Play("click PlusButton");
@@ -105,7 +100,7 @@ namespace Game.Tests
         [Fact]
         public void Quantity_StaysFromOneToTheLesserOf50AndTheRoomLeft_TooLittleCashDisablesTheBuy()
         {
-            BootToHome(true, sponsor: true, cash: 250);
+            BootToHomeWithCash(true, 250, sponsor: true);
             Play("click ShopButton", "frames 5", "click HOOK", "frames 5");
             PowerupInfoPrompt prompt = Shown<PowerupInfoPrompt>();
             Assert.False(prompt.transform.Find("MinusButton").gameObject.activeSelf);
@@ -120,7 +115,7 @@ namespace Game.Tests
             for (int i = 0; i < 7; i++) Play("click MinusButton");
             Assert.Contains("[PurchaseButton]\n    \"Buy\"\n    \"200\"", host.Screen());
 
-            BootToHome(false, cash: 0);
+            BootToHomeWithCash(false, 0);
             Play("click ShopButton", "frames 5", "click HOOK", "frames 5");
             prompt = Shown<PowerupInfoPrompt>();
             Assert.Contains("[PurchaseButton] (disabled)\n    \"Buy\"\n    \"100\"", host.Screen());

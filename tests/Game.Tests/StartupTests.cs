@@ -9,25 +9,6 @@ namespace Game.Tests
     /// <summary>J02 to J07: from the splash screen to home and the menu.</summary>
     public class StartupTests : GameTest
     {
-        static T Shown<T>() where T : View { return UIManager.GetInstance<T>(); }
-
-        /// <summary>A save folder where the agreement was accepted and the story seen.</summary>
-        void ReturningPlayer()
-        {
-            EngineHost.SaveFolder = saveFolder;
-            Preference.Load("0");
-            Preference.ActiveProfile.SetValue(AgreementPrompt.AGREEMENT_KEY, true);
-            Preference.ActiveProfile.SetValue(StoryScreen.STORY_SAVE, true);
-        }
-
-        void BootToHome(bool online, bool sponsor = false)
-        {
-            ReturningPlayer();
-            Boot(device => { device.Online = online; device.Sponsor = sponsor; });
-            Play("seconds 6");
-            Assert.NotNull(Shown<HomeScreen>());
-        }
-
         [Fact]
         public void FirstStart_AgreementAndStoryLeadHome_SecondStartGoesFromTheBillboardStraightHome()
         {

@@ -9,8 +9,6 @@ namespace Game.Tests
     /// <summary>J01 boot and permission, J08 the back key, J48 the view system, J56 localized labels.</summary>
     public class ViewSystemTests : GameTest
     {
-        static T Shown<T>() where T : View { return UIManager.GetInstance<T>(); }
-
         static Canvas CanvasOf(View view) { return view.Visual.GetComponent<Canvas>(); }
 
         [Fact]
