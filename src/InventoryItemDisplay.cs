@@ -16,7 +16,18 @@ public class InventoryItemDisplay : ItemDisplay
         item.OnAvailabilityChanged += Refresh;
         item.Power.OnAvailabilityChanged += Refresh;
         item.Power.OnItemUsageConfirmed += OnItemUsageConfirmed;
+        LevelGenerator.OnGenerationFinished += OnNewLevel;
         button.onClick.AddListener(OnTap);
+        Refresh();
+    }
+
+    /// <summary>
+    /// The HUD outlives a level; the power follows the new level's character.
+    /// </summary>
+    private void OnNewLevel()
+    {
+        item.Power.Deinitialize();
+        item.Power.Initialize();
         Refresh();
     }
 
@@ -25,6 +36,7 @@ public class InventoryItemDisplay : ItemDisplay
         item.OnAvailabilityChanged -= Refresh;
         item.Power.OnAvailabilityChanged -= Refresh;
         item.Power.OnItemUsageConfirmed -= OnItemUsageConfirmed;
+        LevelGenerator.OnGenerationFinished -= OnNewLevel;
         item.Power.Deinitialize();
     }
 

@@ -48,7 +48,6 @@ public class MainCharacter : MonoBehaviour
     private Coroutine walkCoroutine;
     private Vector2 velocityBeforeStep;
     private float jumpVelocity;
-    private bool endingLevel;
     private bool respawnPending;
     // At take-off the character still touches the island it leaves: that touch is no landing.
     private const float TAKE_OFF_TIME = 0.1f;
@@ -137,16 +136,18 @@ public class MainCharacter : MonoBehaviour
         if (other.GetComponentInParent<Janice>() != null && !InJanice && !Dead)
         {
             InJanice = true;
-            endingLevel = true;
             body.velocity = Vector2.zero;
             body.isKinematic = true;
             UIManager.ShowView<ResultPromptWin>(ViewLayers.Prompt);
         }
     }
 
+    /// <summary>
+    /// The level ends once Janice is reached.
+    /// </summary>
     public bool EndingLevel()
     {
-        return endingLevel;
+        return InJanice;
     }
 
     /// <summary>

@@ -82,7 +82,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void Fail_RetryStartsANewRun_HomeGoesHome()
+        public void Fail_RetryStartsANewRunWhoseItemsWork_HomeGoesHome()
         {
             PlayFromHome(true);
             JumpTo("Start/Island");
@@ -92,6 +92,10 @@ namespace Game.Tests
             Assert.Equal(0, ScoreManager.Score);
             Assert.Contains("character (540, 960) on Start/StarterIsland", host.Screen());
             Assert.Equal(1f, Time.timeScale);
+            // The HUD outlives the run: its items serve the new run's character.
+            Play("click REMOTE", "frames 2");
+            Assert.True(MainCharacter.Instance.UsingWatch);
+            MainCharacter.Instance.UsingWatch = false;
 
             JumpIntoTheVoid();
             Play("click BackButton", "frames 5", "click HomeButton", "seconds 3");
