@@ -39,7 +39,8 @@ public class Tutorial : MonoBehaviour
     private static TutorialData wrongIslandData = null;
 
     /// <summary>
-    /// Counts enabled steps as their Start runs; it is static and never decremented here.
+    /// Counts enabled steps as their Start runs; the steps' Awake sets it back to zero first, so
+    /// each tutorial level counts its own.
     /// </summary>
     private static int totalTutorialCount = 0;
 
@@ -65,6 +66,7 @@ public class Tutorial : MonoBehaviour
     void Awake()
     {
         CurrentTutorialID = 0;
+        totalTutorialCount = 0;
     }
 
     private void Start()
