@@ -116,6 +116,7 @@ namespace Game.Tests
             var modules = LevelGenerator.Instance.GetAllModules();
             Transform frames = Shown<MapPrompt>().transform.Find("Frames");
             Assert.Equal(modules.Count, frames.childCount);
+            Assert.Equal(modules.Count, frames.Cast<Transform>().Select(f => f.localPosition).Distinct().Count());
             int easy = modules.FindIndex(m => m.name == "EasyA"), next = modules.FindIndex(m => m.name == "EasyB");
             Assert.Equal(modules[easy].GetDifficultyColor(), frames.GetChild(easy).GetComponent<Image>().color);
             Assert.Equal(Color.white, frames.GetChild(next).GetComponent<Image>().color);
