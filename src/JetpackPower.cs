@@ -92,6 +92,14 @@ public sealed class JetpackPower : Power
     /// </summary>
     void ValidateQuantity()
     {
+        // A take-off with the hairspray armed keeps it armed: activating it again would make the
+        // jump in the air use two, so only the jump input that the take-off blocked is freed.
+        if (InUse && !MainCharacter.Instance.Jumping)
+        {
+            CharacterInput.Instance.BlockJumpInput(false);
+            return;
+        }
+
         Item i = Manager<InventoryManager>.Instance.GetItem(EItem.JETPACK);
 
         if ((MainCharacter.Instance.UsingJetPack && i.Quantity > 1) || (!MainCharacter.Instance.UsingJetPack && i.Quantity > 0))

@@ -201,13 +201,14 @@ public class MainCharacter : MonoBehaviour
         jumpVelocity = Mathf.Min(strength * jumpForce, maxVelocity);
         body.isKinematic = false;
         body.velocity = -(Vector2)direction.normalized * jumpVelocity;
-        Jumping = true;
         Bouncing = false;
 
+        // Raised before Jumping is set, so a handler tells a take-off from a jump in the air.
         if (OnJumping != null)
         {
             OnJumping();
         }
+        Jumping = true;
     }
 
     /// <summary>

@@ -61,6 +61,19 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void Hairspray_ArmedOnTheGround_TheTakeOffKeepsIt_TheJumpInTheAirUsesOne()
+        {
+            PlayFromHome(true);
+            Stock(EItem.JETPACK).Quantity = 3;
+            Play("click JETPACK", "drag 540 960 540 460", "release", "frames 10");
+            Assert.Equal(3, Stock(EItem.JETPACK).Quantity);
+            Vector2 at = OnScreen("character") + new Vector2(0f, 40f);
+            Play(FormattableString.Invariant($"drag {at.x} {at.y} {at.x} {at.y + 500}"), "release");
+            Assert.True(MainCharacter.Instance.HasJetPacked);
+            Assert.Equal(2, Saved(EItem.JETPACK));
+        }
+
+        [Fact]
         public void Remote_DyingRewindsInsteadOfTheCheckpointPrompt_UsesOne()
         {
             PlayFromHome(true);
