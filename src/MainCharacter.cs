@@ -422,6 +422,11 @@ public class MainCharacter : MonoBehaviour
         {
             OnRewindCompleted();
         }
+        // Back on the island, as after a respawn.
+        if (OnSpawned != null)
+        {
+            OnSpawned();
+        }
     }
 
     /// <summary>

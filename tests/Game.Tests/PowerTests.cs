@@ -83,6 +83,7 @@ namespace Game.Tests
             Play("drag 540 960 540 460", "release", "seconds 4");
             Assert.Null(UIManager.GetInstance<CheckpointPrompt>());
             Assert.Contains("character (540, 960) on Start/Island", host.Screen());
+            Assert.DoesNotContain("[HOOK] (disabled)", host.Screen());
             Assert.Equal(0, Saved(EItem.REMOTE));
         }
 
