@@ -294,6 +294,11 @@ public class MainCharacter : MonoBehaviour
         }
         AbortWalkCoroutine();
         Dead = true;
+        // A death leaves the island, as a jump does, so the rewind or the respawn that follows is off it.
+        if (CurrentIsland != null)
+        {
+            CurrentIsland.SetOnThisIsland(false);
+        }
         body.velocity = Vector2.zero;
         body.isKinematic = true;
 

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>J12: the special islands and zones, played in MediumB, which the generator places after MediumA.</summary>
+    /// <summary>J12: the special islands and zones, played in MediumB, which the generator places after MediumA, and MediumC.</summary>
     public class SpecialIslandTests : GameplayTest
     {
         [Fact]
@@ -54,6 +54,24 @@ namespace Game.Tests
             Play("click WatchVideoButton", "seconds 2");
             Assert.False(character.Dead);
             Assert.Contains("on MediumB/Checkpoint", host.Screen());
+        }
+
+        [Fact]
+        public void CubeDog_KillsTheCharacterOnIt_TheRespawnAfterwardsGoesOn()
+        {
+            PlayFromHome(true, online: true);
+            MainCharacter character = MainCharacter.Instance;
+            ModuleData specials = LevelGenerator.Instance.GetAllModules().First(m => m.name == "MediumC");
+            character.Jump(Vector3.up, 1f);
+            character.transform.position = specials.position + Vector3.up * 5f;
+            Play("frames 2");
+            character.transform.position = specials.module.transform.Find("CubeDog").position + Vector3.up * 1.5f;
+            Play("seconds 6");
+            Assert.True(character.CompletelyDead);
+            Assert.Contains("on MediumC/CubeDog", host.Screen());
+
+            Play("click WatchVideoButton", "seconds 6");
+            Assert.False(character.Dead);
         }
     }
 }
