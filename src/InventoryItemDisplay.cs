@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// One item button of the HUD's inventory: it shows the item's stock and whether its power can be
 /// used; a tap uses the power, or cancels it while it can be cancelled. Each use the power confirms
-/// takes one from the stock, which is saved.
+/// takes one from the stock, which is saved once the tutorial is complete.
 /// </summary>
 public class InventoryItemDisplay : ItemDisplay
 {
@@ -60,7 +60,11 @@ public class InventoryItemDisplay : ItemDisplay
     private void OnItemUsageConfirmed()
     {
         item.Quantity--;
-        Manager<InventoryManager>.Instance.SaveItems();
+        // The tutorial hands out its own items; the first win brings back the saved stock.
+        if (MainCharacter.Instance.IsTutorialComplete)
+        {
+            Manager<InventoryManager>.Instance.SaveItems();
+        }
     }
 
     private void Refresh()

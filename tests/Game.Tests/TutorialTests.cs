@@ -66,6 +66,8 @@ namespace Game.Tests
 
             JumpTo("Tutorial/JaniceIsland");
             Assert.NotNull(UIManager.GetInstance<ResultPromptWin>());
+            // The items used in the tutorial were its own: the win brings back the saved stock.
+            Assert.Equal(1, Manager<InventoryManager>.Instance.GetItem(EItem.HOOK).Quantity);
             Play("click RetryButton", "seconds 3");
             Assert.Contains("character (540, 960) on Start/StarterIsland", host.Screen());
             Assert.Null(UIManager.GetInstance<TutorialPrompt>());
