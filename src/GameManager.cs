@@ -28,6 +28,12 @@ public class GameManager : Manager<GameManager>
     /// </summary>
     public float GameTimeScale { get; set; } = 1f;
 
+    void Awake()
+    {
+        // Each run plays the game music once its level is made, as the home screen plays the menu's.
+        LevelGenerator.OnGenerationFinished += () => Audio.AudioManager.Play(AudioTag.MUSIC_Game, true);
+    }
+
     /// <summary>
     /// A new run of the game scene.
     /// </summary>

@@ -51,7 +51,7 @@ namespace Game.Tests
             Play("drag 540 960 540 460", "release");
             for (int frame = 0; frame < 60 && !character.IsRewinding; frame++) Play("frames 1");
             Assert.True(character.IsRewinding);
-            Assert.Contains("sounds: MUSIC_Menu, SFX_RemoteRewind", host.Screen());
+            Assert.Contains("sounds: SFX_RemoteRewind, MUSIC_Game", host.Screen());
             Play("seconds 3");
             Assert.True(rewound);
             Assert.Null(Shown<CheckpointPrompt>());
