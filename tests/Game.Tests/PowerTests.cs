@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using UI;
 using UnityEngine;
 using Xunit;
@@ -28,6 +29,19 @@ namespace Game.Tests
             Assert.Equal(0, Stock(EItem.HOOK).Quantity);
             Assert.Equal(0, Saved(EItem.HOOK));
             Assert.Contains("[HOOK] (disabled)", host.Screen());
+        }
+
+        [Fact]
+        public void Hook_ASolidIslandDoesNotBlockItsOwnLineOfSight()
+        {
+            PlayFromHome(true);
+            Island from = LevelGenerator.Instance.GetAllModules().First(m => m.name == "Transition").module.transform.Find("IslandB").GetComponentInChildren<Island>();
+            MainCharacter.Instance.Jump(Vector3.up, 1f);
+            MainCharacter.Instance.transform.position = from.landing.position + Vector3.up;
+            Play("seconds 2", "click HOOK", "seconds 1.5");
+            Vector2 island = OnScreen("island MediumA/IslandA") - new Vector2(0f, 30f);
+            Play(FormattableString.Invariant($"press {island.x} {island.y}"), "release", "seconds 2");
+            Assert.Contains("on MediumA/IslandA", host.Screen());
         }
 
         [Fact]
