@@ -8,15 +8,22 @@ namespace Game.Tests
     /// <summary>J12: the special islands and zones, played in MediumB, which the generator places after MediumA, and MediumC.</summary>
     public class SpecialIslandTests : GameplayTest
     {
+        /// <summary>A run whose character is carried into the module, which loads.</summary>
+        ModuleData PlayInto(string module)
+        {
+            PlayFromHome(true, online: true);
+            ModuleData specials = LevelGenerator.Instance.GetAllModules().First(m => m.name == module);
+            MainCharacter.Instance.Jump(Vector3.up, 1f);
+            MainCharacter.Instance.transform.position = specials.position + Vector3.up * 5f;
+            Play("frames 2");
+            return specials;
+        }
+
         [Fact]
         public void Specials_GravityPullsIn_ACheckpointIsTheRespawn_AMovableIslandSlidesOnItsAxis_OnlyAnActiveTeslaKills()
         {
-            PlayFromHome(true, online: true);
+            ModuleData specials = PlayInto("MediumB");
             MainCharacter character = MainCharacter.Instance;
-            ModuleData specials = LevelGenerator.Instance.GetAllModules().First(m => m.name == "MediumB");
-            character.Jump(Vector3.up, 1f);
-            character.transform.position = specials.position + Vector3.up * 5f;
-            Play("frames 2");
             Func<string, Island> island = name => specials.module.transform.Find(name).GetComponentInChildren<Island>();
             Island attract = island("AttractIsland"), checkpoint = island("Checkpoint"), movable = island("MovableIsland"), tesla = island("Tesla");
 
@@ -59,12 +66,8 @@ namespace Game.Tests
         [Fact]
         public void CubeDog_KillsTheCharacterOnIt_TheRespawnAfterwardsGoesOn()
         {
-            PlayFromHome(true, online: true);
+            ModuleData specials = PlayInto("MediumC");
             MainCharacter character = MainCharacter.Instance;
-            ModuleData specials = LevelGenerator.Instance.GetAllModules().First(m => m.name == "MediumC");
-            character.Jump(Vector3.up, 1f);
-            character.transform.position = specials.position + Vector3.up * 5f;
-            Play("frames 2");
             character.transform.position = specials.module.transform.Find("CubeDog").position + Vector3.up * 1.5f;
             Play("seconds 6");
             Assert.True(character.CompletelyDead);
