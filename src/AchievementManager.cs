@@ -388,8 +388,13 @@ public class AchievementManager : Manager<AchievementManager>
         }
         else
         {
-            // A profile without the key gets the current stats written, so the key exists from now
-            // on.
+            // A profile without the key starts from fresh stats, which are written so the key
+            // exists from now on.
+            stats = new AchievementStats();
+            for (int i = 0; i < allAchievements.Length; ++i)
+            {
+                allAchievements[i].Completed = CheckIfCompleted(allAchievements[i]);
+            }
             SaveAchievements();
         }
 

@@ -16,11 +16,13 @@ public class AudioTagBank : ScriptableComponent
 
     public AudioTag GetRandomSelection(bool avoidLastSelection = true)
     {
-        // Filtering out the last tag needs at least two distinct tags; with one, the list is empty
-        // and indexing fails.
+        // Filtering out the last tag needs at least two distinct tags; with one, the whole bank is
+        // used again.
         var selection = (avoidLastSelection)
             ? audioTags.Where(x => x != lastSelection).ToList()
             : audioTags;
+        if (selection.Count == 0)
+            selection = audioTags;
 
         var start = 0;
         var end = selection.Count;

@@ -75,5 +75,7 @@ public class CheatContent : MonoBehaviour
             // Case-insensitive match on "true"; any other text gives false.
             instanceWithProperty = inputField.Input.text.ToLower() == "true";
         }
+
+        ((CheatManager.PropertyCheatInfo)cheatInfo).SetValue(instanceWithProperty);
     }
 }

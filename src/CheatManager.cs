@@ -42,6 +42,14 @@ public class CheatManager : Manager<CheatManager>
         {
             return propertyInfo.GetValue(Target(propertyInfo.GetGetMethod(true)), null);
         }
+
+        /// <summary>
+        /// Sets the value, on the same object that GetValue reads.
+        /// </summary>
+        public void SetValue(object value)
+        {
+            propertyInfo.SetValue(Target(propertyInfo.GetSetMethod(true)), value, null);
+        }
     }
 
     private List<CheatInfo> cheats;

@@ -15,5 +15,6 @@ public class DebugManager : Manager<DebugManager>
     public bool UnlockAllItems
     {
         get { return unlockAllItems; }
+        set { unlockAllItems = value; }
     }
 }

@@ -48,6 +48,7 @@ public class FreeWheelController : MonoBehaviour {
 			instance = this;
 		} else if (instance != this) {
 			Destroy(gameObject);
+			return;
 		}
 		// This must run before SetServerInfo, because the production branch reads fw_preroll.
 		SetProfileIDs ();

@@ -102,11 +102,15 @@ public class InventoryManager : Manager<InventoryManager>
             for (int i = 0; i < localItems.Length; i++)
             {
                 Item item = localItems[i];
-                // Only items unlocked by default get their default quantity. All others are left
-                // as loaded.
+                // Only items unlocked by default get their default quantity. All others start
+                // locked and empty.
                 if (item.UnlockedByDefault)
                 {
                     item.Load(item.DefaultQuantity, true);
+                }
+                else
+                {
+                    item.Load(0, false);
                 }
             }
 
@@ -121,9 +125,9 @@ public class InventoryManager : Manager<InventoryManager>
     /// </summary>
     public void DeactivateAllItems()
     {
-        for (int i = 0; i < allItems.Length; i++)
+        for (int i = 0; i < AllItems.Length; i++)
         {
-            Item item = allItems[i];
+            Item item = AllItems[i];
             // Items without a Power are skipped.
             if (item.Power != null)
                 item.Power.Deactivate();

@@ -152,7 +152,7 @@ public class Item : ScriptableObject
             {
                 // Availability counts as changed only when the count moves to or from zero. For
                 // example, 3 to 2 raises only OnQuantityChanged, but 1 to 0 raises both events.
-                bool availabilityChange = (value == 0 || this.quantity == 0);
+                bool availabilityChange = (value <= 0 || this.quantity == 0);
                 // Negative values are clamped to zero.
                 this.quantity = Math.Max(0, value);
 

@@ -165,13 +165,16 @@ public class ScoreManager : Manager<ScoreManager>
 
     public void LoadCurrency()
    {
-         // With no saved entry, cash and tokens keep their current values, yet OnCurrencyLoaded
-         // still fires.
+         // With no saved entry, cash and tokens start at zero; OnCurrencyLoaded fires either way.
          if(Preference.ActiveProfile.HasKey(SAVE_SCORE)) {
             CurrencySave loadedValues = Preference.ActiveProfile.GetValue<CurrencySave>(SAVE_SCORE);
          
          Cash = loadedValues.cash;
          GachaToken = loadedValues.gachaToken;
+      }
+      else {
+         Cash = 0;
+         GachaToken = 0;
       }
       
       if (OnCurrencyLoaded != null)

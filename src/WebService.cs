@@ -92,7 +92,8 @@ public class WebService : Manager<WebService>
         if (!header.ContainsKey ("Content-Type"))
             header.Add ("Content-Type", "application/json");
         
-        WWW www = new WWW(url, form);
+        // The form's headers are a copy, so the request is sent with the form's data and this copy.
+        WWW www = new WWW(url, form.data, header);
         calls.Add(new WebCall(www, callback, tag));
         return www;
     }

@@ -55,6 +55,11 @@ namespace Social
 		/// Cached once so the polling loop does not allocate a new wait object every cycle.
 		/// </summary>
 		private WaitForSeconds updateDelay = new WaitForSeconds(UPDATE_DELAY);
+		/// <summary>
+		/// The one polling loop: it reads the current achievements each cycle, so a later load
+		/// does not start another.
+		/// </summary>
+		private Coroutine updateLoop;
 
 		public static AchievementBase[] Achievements { get { return achievements; } }
 
@@ -165,16 +170,21 @@ namespace Social
 				yield return null;
 			}
 			// When the platform returns fewer progress entries than descriptions, an empty entry
-			// is made per description so every description has a matching id.
+			// is made per description without one, so every description has a matching id.
 			if(iAchievements.Length < iDescriptions.Length)
 			{
+				IAchievement[] loaded = iAchievements;
 				iAchievements = new IAchievement[iDescriptions.Length];
 				for(int i=0; i<iDescriptions.Length; i++)
 				{
 					IAchievementDescription description = iDescriptions[i];
-					IAchievement achievement = UnityEngine.Social.Active.CreateAchievement();
+					IAchievement achievement = System.Array.Find(loaded, a => a.id == description.id);
+					if(achievement == null)
+					{
+						achievement = UnityEngine.Social.Active.CreateAchievement();
+						achievement.id = description.id;
+					}
 					iAchievements[i] = achievement;
-					achievement.id = description.id;
 				}
 			}
 			List<AchievementBase> achievementList = new List<AchievementBase>(Resources.LoadAll<AchievementBase>("Achievements/"));
@@ -211,7 +221,8 @@ namespace Social
 				achievements[i] = (AchievementBase)Object.Instantiate(achievementList[i]);
 				achievements[i].Load();
 			}
-			StartCoroutine(UpdateAchievements());
+			if(updateLoop == null)
+				updateLoop = StartCoroutine(UpdateAchievements());
 		}
 
 		/// <summary>

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Audio;
@@ -219,6 +220,14 @@ namespace Game.Tests
             Assert.Null(AudioManager.Play(spaced));
             EngineHost.Seconds(0.2f);
             Assert.NotNull(AudioManager.Play(spaced));
+        }
+
+        [Fact]
+        public void TagBank_ABankOfOneTagGivesItEachTime()
+        {
+            AudioTagBank bank = Serialized.Set(ScriptableObject.CreateInstance<AudioTagBank>(), "audioTags", new List<AudioTag> { AudioTag.SFX_Jump });
+            Assert.Equal(AudioTag.SFX_Jump, bank.GetRandomSelection());
+            Assert.Equal(AudioTag.SFX_Jump, bank.GetRandomSelection());
         }
     }
 }

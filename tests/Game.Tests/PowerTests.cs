@@ -102,6 +102,13 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void Inventory_DeactivatingAllItemsBeforeAnyProfileLoadReadsTheItems()
+        {
+            Add<InventoryManager>().DeactivateAllItems();
+            Assert.Equal(4, InventoryManager.AllItems.Length);
+        }
+
+        [Fact]
         public void Inventory_OpensAndCloses_ShowsTheSavedStock_AnEmptySlotCannotBeUsed()
         {
             PlayFromHome(true);

@@ -72,6 +72,9 @@ namespace Game.Tests
                 Assert.Equal(new[] { "False 404 Not Found", "posted True", "True {\"hello\":\"world\"}" }, answers);
                 Assert.Contains("GET /api/hello application/json ", server.Requests);
                 Assert.Contains("POST /api/hello application/json {\"q\":1}", server.Requests);
+                WebService.Call("/api/hello", null, new WWWForm(), null);
+                Play("frames 1");
+                Assert.Contains("POST /api/hello application/json ", server.Requests);
             }
 
             BootToHome(false);
@@ -122,6 +125,29 @@ namespace Game.Tests
             Play("seconds 1");
             Assert.True(SocialManager.GetAchievement("LandIslands").Completed);
             Assert.False(Printed("Social: achievement LandIslands completed"));
+            // Both start-up profiles ("0000", then the user's) load the achievements; one loop polls them.
+            Assert.Single((System.Collections.IList)Serialized.Get(Manager<SocialManager>.Instance, "coroutines"));
+        }
+
+        [Fact]
+        public void Profile_ASecondProfileWithoutSavesStartsFresh_NoStatsCashOrItemsCarryOver()
+        {
+            ReturningPlayer();
+            Preference.ActiveProfile.SetValue("SAVED_ACHIEVEMENTS", new AchievementStats { islandLandedCount = 10 });
+            Preference.ActiveProfile.SetValue("SAVE_SCORE", new ScoreManager.CurrencySave { cash = 300, gachaToken = 2 });
+            Boot();
+            Play("seconds 6");
+            Item remote = Manager<InventoryManager>.Instance.GetItem(EItem.REMOTE);
+            Serialized.Set(remote, "unlockedByDefault", false);
+            remote.Quantity = 4;
+            Assert.Contains(AchievementManager.AllAchievements, a => a.Completed);
+
+            Preference.Load("1");
+            Assert.DoesNotContain(AchievementManager.AllAchievements, a => a.Completed);
+            Assert.Equal(0, Preference.ActiveProfile.GetValue<AchievementStats>("SAVED_ACHIEVEMENTS").islandLandedCount);
+            Assert.Equal(0, ScoreManager.Cash + ScoreManager.GachaToken);
+            Assert.False(remote.Unlocked);
+            Assert.Equal(0, remote.Quantity);
         }
 
         [Theory]
@@ -148,6 +174,9 @@ namespace Game.Tests
             Assert.Equal(new[] { "Toggle Cheat Panel(LeftAlt+C)", "Unlock All Items" }, rows.Select(r => r.text.text));
             Assert.False(rows[0].inputField.gameObject.activeSelf);
             Assert.Equal("False", rows[1].inputField.Input.text);
+            rows[1].inputField.Input.text = "True";
+            rows[1].ActivateCheat();
+            Assert.True(Manager<DebugManager>.Instance.UnlockAllItems);
 
             Play("key C");
             Assert.False(Printed("Cheat: Toggle Cheat Panel(LeftAlt+C)"));

@@ -147,6 +147,9 @@ namespace UnityEngine
         {
             get { return new Dictionary<string, string> { { "Content-Type", "application/x-www-form-urlencoded" } }; }
         }
+
+        /// <summary>The form's encoded fields: none, as no field is ever added.</summary>
+        public byte[] data { get { return new byte[0]; } }
     }
 
     /// <summary>A downloaded bundle: a JSON object whose each property is an asset named after it, in the Resources form.</summary>
