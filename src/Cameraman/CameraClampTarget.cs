@@ -70,15 +70,15 @@ namespace Cameraman
 		{
 			if (target == null)
 				return Quaternion.identity;
-			// The same min/max fields clamp Euler degrees, which eulerAngles reports in 0..360, so
-			// with range -30..30 a tilt of -10 reads as 350 and clamps to 30.
+			// The same min/max fields clamp Euler degrees. eulerAngles reports 0..360, so each angle
+			// is read in -180..180 first: with range -30..30 a tilt of -10 stays -10.
 			Vector3 rotation = target.GetOrientation().eulerAngles;
 			if (HasX())
-				rotation.x = Mathf.Clamp(rotation.x, minX, maxX);
+				rotation.x = Mathf.Clamp(Mathf.DeltaAngle(0f, rotation.x), minX, maxX);
 			if (HasY())
-				rotation.y = Mathf.Clamp(rotation.y, minY, maxY);
+				rotation.y = Mathf.Clamp(Mathf.DeltaAngle(0f, rotation.y), minY, maxY);
 			if (HasZ())
-				rotation.z = Mathf.Clamp(rotation.z, minZ, maxZ);
+				rotation.z = Mathf.Clamp(Mathf.DeltaAngle(0f, rotation.z), minZ, maxZ);
 			return Quaternion.Euler(rotation);
 		}
 	}

@@ -73,9 +73,11 @@ namespace Cameraman
 			else
 				max = Mathf.Abs(xmax);
 
-			Vector3 lookAt = orientationWorldToLocal * new Vector3((xmin + xmax) * 0.5f, (ymin + ymax) * 0.5f, 0.0f);
-			// The final distance is the framing distance plus offset along -n.
-			transform.position = lookAt - n * (((max / Mathf.Tan(transform.fieldOfView * 2.0f))) + offset);
+			// The look-at point keeps the depth of the targets' plane along n.
+			Vector3 lookAt = orientationWorldToLocal * new Vector3((xmin + xmax) * 0.5f, (ymin + ymax) * 0.5f, (orientationLocalToWorld * center).z);
+			// The final distance is the framing distance, over the tangent of half the field of view,
+			// plus offset along -n.
+			transform.position = lookAt - n * (((max / Mathf.Tan(transform.fieldOfView * 0.5f * Mathf.Deg2Rad))) + offset);
 
 			return transform;
 		}

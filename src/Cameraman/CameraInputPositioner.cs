@@ -79,6 +79,10 @@ namespace Cameraman
 		{
 			// Mouse deltas accumulate every frame in the current local frame: Y pitches, X yaws.
 			orientation = orientation * Quaternion.Euler(Input.GetAxis("Mouse Y") * yAxisSpeed, Input.GetAxis ("Mouse X") * xAxisSpeed, 0);	
+			// The pitch, read in -90..90, is kept between minimumAngle and maximumAngle.
+			Vector3 euler = orientation.eulerAngles;
+			euler.x = Mathf.Clamp(Mathf.DeltaAngle(0f, euler.x), minimumAngle, maximumAngle);
+			orientation = Quaternion.Euler(euler);
 			// The camera sits distance units along the combined orientation's forward axis from
 			// the target.
 			transform.position = (target.GetOrientation() * orientation) * (Vector3.forward * distance) + target.GetPosition();

@@ -46,8 +46,9 @@ namespace Cameraman
 				position = position + item.GetPosition();
 				count++;
 			}
-			// Plain average, e.g. (0,0,0) and (2,4,0) give (1,2,0).
-			position = position / count;
+			// Plain average, e.g. (0,0,0) and (2,4,0) give (1,2,0); an empty list gives the origin.
+			if (count > 0)
+				position = position / count;
 			return position;
 		}
 

@@ -56,11 +56,11 @@ namespace Cameraman
 			//Raycast both ray to be sure to get an intersection
 			if (plane.Raycast(ray, out distance))
 			{
-				newPos = ray.origin + ray.direction * distance + offset;
+				newPos = ray.origin + ray.direction * distance;
 			}
 			else if (plane.Raycast(rayOpposite, out distance))
 			{
-				newPos = rayOpposite.origin + rayOpposite.direction * distance + offset;
+				newPos = rayOpposite.origin + rayOpposite.direction * distance;
 			}
 			else
 			{

@@ -40,11 +40,12 @@ namespace Cameraman
 			angle += speed * Time.deltaTime;
 			Quaternion rotation = Quaternion.AngleAxis(angle, axis.normalized);
 			// World turns offset about a world axis; otherwise the rotation is applied inside the
-			// target's own frame.
+			// target's own frame, or the pose's without a target. The orbit centres on the position
+			// set above.
 			if (space == Space.World)
-				transform.position = target.GetPosition() + rotation * offset;
+				transform.position = transform.position + rotation * offset;
 			else
-				transform.position = target.GetPosition() + target.GetOrientation() * rotation * offset;
+				transform.position = transform.position + (target != null ? target.GetOrientation() : transform.rotation) * rotation * offset;
 
 			return transform;
 		}

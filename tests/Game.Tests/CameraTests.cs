@@ -134,6 +134,66 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void RotationPositioner_WithoutATargetOrbitsThePoseItIsGiven()
+        {
+            CameraRotationPositioner orbit = Part<CameraRotationPositioner>();
+            orbit.offset = new Vector3(0, 0, -10);
+            orbit.axis = Vector3.up;
+            orbit.startAngle = 90f;
+            CameraBehaviour rig = Rig(Value(new Vector3(5, 0, 0)), null, new CameraPositioner[] { orbit });
+            EngineHost.Step();
+            Near(new Vector3(-5, 0, 0), rig.transform.position);
+        }
+
+        [Fact]
+        public void FramePositioner_BacksOffUntilTheTargetsFitTheFieldOfView()
+        {
+            CameraFramePositioner frame = Part<CameraFramePositioner>();
+            frame.frameTargets = new CameraTarget[] { Value(new Vector3(-5, 0, 10)), Value(new Vector3(5, 0, 10)) };
+            frame.direction = Value(Vector3.zero);
+            CameraBehaviour rig = Rig(Value(Vector3.zero), null, new CameraPositioner[] { frame });
+            EngineHost.Step();
+            // Half the width over tan(30°), plus the offset of 5, in front of the targets' depth.
+            Near(new Vector3(0, 0, 10 - (5f / Mathf.Tan(30f * Mathf.Deg2Rad) + 5f)), rig.transform.position);
+        }
+
+        [Fact]
+        public void InputPositioner_PitchStopsAtItsAngleLimit()
+        {
+            CameraInputPositioner input = Part<CameraInputPositioner>();
+            input.target = Value(Vector3.zero);
+            CameraBehaviour rig = Rig(null, null, new CameraPositioner[] { input });
+            EngineHost.Step();
+            for (int frame = 1; frame <= 12; frame++)
+            {
+                // 20 pixels a frame pitch the camera 10 degrees.
+                EngineHost.MovePointer(500, 500 + 20 * frame);
+                EngineHost.Step();
+            }
+            Assert.Equal(4f * Mathf.Sin(75f * Mathf.Deg2Rad), Mathf.Abs(rig.transform.position.y), 2);
+        }
+
+        [Fact]
+        public void Targets_PlanarOffsetOnceClampedTiltKeepsItsSignEmptyMultiIsTheOrigin()
+        {
+            CameraPlanarTarget planar = Part<CameraPlanarTarget>();
+            planar.target = Value(new Vector3(1, 2, 5));
+            planar.planeReference = Value(Vector3.zero);
+            planar.space = Space.World;
+            planar.offset = new Vector3(0, 1, 0);
+            Near(new Vector3(1, 3, 0), planar.GetPosition());
+
+            CameraClampTarget clamp = Part<CameraClampTarget>();
+            clamp.target = Value(new Vector3(-10, 0, 0));
+            clamp.axis = Axis.X;
+            clamp.minX = -30f;
+            clamp.maxX = 30f;
+            Assert.True(Quaternion.Angle(Quaternion.Euler(-10, 0, 0), clamp.GetOrientation()) < 0.01f, "clamped to " + clamp.GetOrientation().eulerAngles);
+
+            Near(Vector3.zero, Part<CameraMultiTarget>().GetPosition());
+        }
+
+        [Fact]
         public void SplineProjectionTarget_KeepsTheCameraOnTheSplineNearestItsSubject()
         {
             Spline spline = new GameObject("Rail").AddComponent<Spline>();
