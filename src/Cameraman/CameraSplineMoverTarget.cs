@@ -38,8 +38,8 @@ namespace Cameraman
 			position += Time.deltaTime * speed;
 			Quaternion refOffset = Quaternion.identity;
 			if (space == Space.Self)
-				refOffset = Quaternion.LookRotation(spline.GetTangeant(position), spline.transform.up);
-			// pathOffset shifts only the sampled point along the path.
+				refOffset = Quaternion.LookRotation(spline.GetTangeant(position + pathOffset), spline.transform.up);
+			// pathOffset shifts the sampled point, its tangent and its orientation along the path.
 			return spline.GetPosition(position + pathOffset) + (refOffset) * offset;
 		}
 	
@@ -49,7 +49,7 @@ namespace Cameraman
 				return Quaternion.identity;
 			position += Time.deltaTime * speed;
 			// offset also serves as Euler degrees on the spline orientation.
-			return Quaternion.Euler(offset) * spline.GetOrientation(position);
+			return Quaternion.Euler(offset) * spline.GetOrientation(position + pathOffset);
 		}
 	}
 }
