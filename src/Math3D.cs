@@ -3,7 +3,7 @@ using UnityEngine;
 public static class Math3D
 {
     /// <summary>
-    /// Tolerance shared by the segment, ray and determinant tests below.
+    /// Tolerance shared by the line, segment, ray and determinant tests below.
     /// </summary>
     private const float THRESHOLD = 0.001F;
 
@@ -43,11 +43,10 @@ public static class Math3D
 
         Vector3 dirPoint = point - linePointA;
 
-        // Any tolerance-free comparison is strict here: float.Epsilon is the smallest denormal, so
-        // only exactly parallel directions pass. A point equal to linePointA gives a zero vector
-        // and fails.
+        // THRESHOLD absorbs the rounding of the normalized directions, so a point on a diagonal
+        // line passes. A point equal to linePointA gives a zero vector and fails.
         float deltaAngle = 1.0F - Mathf.Abs(Vector3.Dot(dirLine.normalized, dirPoint.normalized));
-        if (deltaAngle <= float.Epsilon)
+        if (deltaAngle <= THRESHOLD)
             return true;
 
         return false;

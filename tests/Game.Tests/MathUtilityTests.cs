@@ -47,6 +47,7 @@ namespace Game.Tests
             Assert.True(Math3D.IsPointOnLine(a, b, new Vector3(-3, 0, 0)));
             Assert.False(Math3D.IsPointOnLine(a, b, new Vector3(1, 0.1f, 0)));
             Assert.False(Math3D.IsPointOnLine(a, b, a));
+            Assert.True(Math3D.IsPointOnLine(O, new Vector3(1, 1, 0), new Vector3(2, 2, 0)));
         }
 
         [Fact]
