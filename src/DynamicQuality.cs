@@ -117,8 +117,10 @@ public class DynamicQuality : QualitySelector {
         }
 
         // The time since the last Update is measured from Time.time, so it follows timeScale and
-        // not real time.
+        // not real time. A paused clock (timeScale 0) gives no frame to measure.
         float deltaTime = Time.time - LastFrameTime;
+        if (deltaTime <= 0.0f)
+            return;
 
         if( trackerState != TrackerState.inRange)
         {

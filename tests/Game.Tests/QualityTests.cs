@@ -114,6 +114,12 @@ namespace Game.Tests
             Assert.Equal(Category.Good, manager.CurrentCategory);
             Assert.Equal(400, Shader.globalMaximumLOD);
 
+            // A pause (time scale 0, as the checkpoint prompt sets) gives no frame to measure: the graph keeps finite rates.
+            Time.timeScale = 0f;
+            EngineHost.Frames(5);
+            foreach (string samples in new[] { "History", "SmoothedHistory" })
+                Assert.DoesNotContain((List<float>)Serialized.Get(manager.qualitySelector, samples), fps => !float.IsFinite(fps));
+
             // The game measures a frame on its own clock (Time.time): at double speed each frame lasts 1/15 s for it,
             // so fifteen frames make the second it waits before shifting.
             Time.timeScale = 2f;
