@@ -46,7 +46,9 @@ public class CameraManager : MonoBehaviour
     bool changingPosition;
     Vector3 onChangePosition;
     float moveTime;
-    float transitionSpeed;
+    // A module's default speed, until a transition sets its own: a death before any transition
+    // eases back at it instead of freezing.
+    float transitionSpeed = 1f;
     bool tweenDead;
 
     Transform nextTarget;
@@ -78,8 +80,8 @@ public class CameraManager : MonoBehaviour
     public void setMouseOffsets(float aMouseOffsetX, float aMouseOffsetYup, float aMouseOffsetYdown)
     {
         mouseOffsetX = aMouseOffsetX;
-        mouseOffsetYdown = aMouseOffsetYup;
-        mouseOffsetYup = aMouseOffsetYdown;
+        mouseOffsetYup = aMouseOffsetYup;
+        mouseOffsetYdown = aMouseOffsetYdown;
     }
 
     public void SetNextTarget(Transform target, float speed)
