@@ -58,8 +58,12 @@ public class CameraBackground : MonoBehaviour
         }
 
         // Stops the previous fade so its updates don't write to the sprite about to become
-        // oldSprite.
+        // oldSprite, and finishes it, so the sprite it was fading out is opaque at the back.
         iTween.Stop(this.gameObject);
+        if (oldSprite != null)
+        {
+            OnColorComplete();
+        }
 
         oldSprite = currentSprite;
         currentSprite = sprite;
