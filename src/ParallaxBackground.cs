@@ -8,8 +8,8 @@ public class ParallaxBackground : MonoBehaviour
     private List<ParallaxLayer> parallaxLayers = new List<ParallaxLayer>();
 
     /// <summary>
-    /// Subscribes once and never unsubscribes; only children with a ParallaxLayer at start are
-    /// moved.
+    /// Subscribes once and unsubscribes when destroyed; only children with a ParallaxLayer at
+    /// start are moved.
     /// </summary>
     void Start()
     {
@@ -24,6 +24,14 @@ public class ParallaxBackground : MonoBehaviour
         }
 
         SetLayers();
+    }
+
+    void OnDestroy()
+    {
+        if (parallaxCamera != null)
+        {
+            parallaxCamera.onCameraTranslate -= Move;
+        }
     }
 
     private void SetLayers() {

@@ -163,6 +163,35 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void Camera_FollowsTheFirstJumpAfterARespawn_KeepsItsLookOffsetsBackgroundsAndParallaxInOrder()
+        {
+            PlayFromHome(true, online: true);
+            Play("drag 540 960 540 460", "release", "seconds 3", "click WatchVideoButton", "seconds 2");
+            JumpTo("Start/Island", wait: 0.2f);
+            Assert.InRange(MainCharacter.Instance.transform.position.x - Camera.main.transform.position.x, 0f, 0.5f);
+
+            CameraManager.Instance.setMouseOffsets(20f, 10f, 4f);
+            Assert.Equal(10f, CameraManager.Instance.mouseOffsetYup);
+            Assert.Equal(4f, CameraManager.Instance.mouseOffsetYdown);
+
+            // A switch during a cross-fade finishes the one it interrupts: the sprite fading out is opaque again, at the back.
+            CameraBackground background = CameraBackground.Instance;
+            SpriteRenderer first = background.defaultSprite, last = new GameObject("Last").AddComponent<SpriteRenderer>();
+            background.SwitchTo(new GameObject("Second").AddComponent<SpriteRenderer>());
+            Play("frames 10");
+            background.SwitchTo(last);
+            Play("seconds 2");
+            Assert.Equal(1f, first.color.a);
+            Assert.Equal(-1002, first.sortingOrder);
+            Assert.Equal(-1000, last.sortingOrder);
+
+            ParallaxCamera parallax = Camera.main.GetComponent<ParallaxCamera>();
+            UnityEngine.Object.Destroy(UnityEngine.Object.FindObjectOfType<ParallaxBackground>().gameObject);
+            Play("frames 1");
+            Assert.Null(parallax.onCameraTranslate);
+        }
+
+        [Fact]
         public void SolidIsland_LandingOnTopCounts_ASideHitBounces()
         {
             PlayFromHome(true);
