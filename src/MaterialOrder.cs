@@ -21,6 +21,14 @@ public class MaterialOrder : MonoBehaviour {
         }
 
 	}
+
+    // The instance made from mr.material belongs to this object and goes with it.
+    void OnDestroy () {
+        if(mr!=null)
+        {
+            Destroy(material);
+        }
+    }
 	
 	// Update is called once per frame
     void Update () {
