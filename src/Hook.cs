@@ -31,7 +31,8 @@ public class Hook : MonoBehaviour
     public GameObject hookAdPrefab;
     void Start()
     {
-        // Zooms out while aiming. Selecting a target sets the zoom back to zero.
+        // Zooms out while aiming. Selecting a target, or the hook going away, sets the zoom back to
+        // zero.
         CameraManager.Instance.SetZoomOut(zoomOutOnUse);
         lineRenderer = GetComponent<LineRenderer>();
     }
@@ -69,8 +70,7 @@ public class Hook : MonoBehaviour
                         // radius 2 at scale 3 allows 6 units.
                         if (distance.magnitude <= (rangeCollider.radius * rangeCollider.transform.localScale.x))
                         {
-                            // The layer index is passed directly where a mask is expected.
-                            RaycastHit2D visibilityHit = Physics2D.Raycast(MainCharacter.Instance.transform.position, distance.normalized, distance.magnitude, LayerMask.NameToLayer("Collectable"));
+                            RaycastHit2D visibilityHit = Physics2D.Raycast(MainCharacter.Instance.transform.position, distance.normalized, distance.magnitude, 1 << LayerMask.NameToLayer("Collectable"));
 
                             if (visibilityHit.transform == null)
                             {
@@ -242,7 +242,8 @@ public class Hook : MonoBehaviour
     }
 
     /// <summary>
-    /// Hides Object.Destroy. The base call with gameObject removes the whole hook.
+    /// Hides Object.Destroy. The base call with gameObject removes the whole hook; disabling it
+    /// first keeps its Update from blocking the jump again later in this frame.
     /// </summary>
     public void Destroy()
     {
@@ -251,6 +252,8 @@ public class Hook : MonoBehaviour
             MainCharacter.Instance.OnLanding -= OnLand;
         }
 
+        CameraManager.Instance.SetZoomOut(0f);
+        enabled = false;
         Destroy(gameObject);
     }
 }

@@ -23,7 +23,9 @@ public sealed class HookPower : Power
         MainCharacter.Instance.OnLanding += OnHookUsed;
         MainCharacter.Instance.OnDeathStateChanged += OnHookUsed;
 
-        CameraManager.Instance.SetNextTarget(MainCharacter.Instance.transform);
+        // At the module's speed, as entering a module does: before any such transition the
+        // camera's own speed is zero, and a transition at zero never ends.
+        CameraManager.Instance.SetNextTarget(MainCharacter.Instance.transform, LevelGenerator.Instance.GetCurrentModule().module.transitionSpeed);
         CameraManager.Instance.TransitionToNextTarget();
     }
 

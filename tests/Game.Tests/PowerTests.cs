@@ -24,11 +24,26 @@ namespace Game.Tests
             Play("click HOOK", "seconds 1.5");
             Vector2 island = OnScreen("island Start/Island") - new Vector2(0f, 30f);
             Play(FormattableString.Invariant($"press {island.x} {island.y}"), "release", "seconds 2");
-            Assert.Contains("on Start/Island", host.Screen());
+            Assert.Contains("character (540, 960) on Start/Island", host.Screen());
             Assert.Equal(10, ScoreManager.Score);
             Assert.Equal(0, Stock(EItem.HOOK).Quantity);
             Assert.Equal(0, Saved(EItem.HOOK));
             Assert.Contains("[HOOK] (disabled)", host.Screen());
+        }
+
+        [Fact]
+        public void Hook_MoneyInTheWayBlocksIt_ACancelledHookLeavesTheJumpFree()
+        {
+            PlayFromHome(true);
+            JumpTo("Start/Island");
+            JumpTo("EasyA/IslandA");
+            Play("click HOOK", "seconds 1.5");
+            Vector2 island = OnScreen("island EasyA/IslandB") - new Vector2(0f, 30f);
+            Play(FormattableString.Invariant($"press {island.x} {island.y}"), "release", "seconds 2");
+            Assert.Contains("on EasyA/IslandA", host.Screen());
+            Play("click HOOK", "seconds 1");
+            JumpTo("EasyA/IslandB");
+            Assert.Contains("on EasyA/IslandB", host.Screen());
         }
 
         [Fact]
