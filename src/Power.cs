@@ -22,10 +22,10 @@ public abstract class Power : PowerScript
     protected bool isCancelable;
 
     /// <summary>
-    /// Static, so all powers share one stored coroutine. Activating another power overwrites it,
-    /// and Deactivate then stops that one instead.
+    /// This power's own running coroutine, which Deactivate and Cancel stop.
     /// </summary>
-    private static Coroutine effect;
+    [System.NonSerialized]
+    private Coroutine effect;
 
     [System.NonSerialized]
     private bool hasBeenInitializedOnce;
@@ -141,6 +141,11 @@ public abstract class Power : PowerScript
         if (OnCanceled != null)
         {
             OnCanceled();
+        }
+
+        if (effect != null && MainCharacter.Instance != null)
+        {
+            MainCharacter.Instance.StopCoroutine(effect);
         }
 
         RemoveEffect();

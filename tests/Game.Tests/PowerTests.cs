@@ -75,6 +75,18 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void Magnet_EndsOnTimeThoughTheHairsprayArmedBeforeItEndsFirst()
+        {
+            PlayFromHome(true);
+            Play("click JETPACK", "click MAGNET");
+            JumpTo("Start/Island");
+            Assert.False(Manager<InventoryManager>.Instance.GetItem(EItem.JETPACK).Power.InUse);
+            Assert.True(MainCharacter.Instance.UsingMagnet);
+            Play("seconds 8");
+            Assert.False(MainCharacter.Instance.UsingMagnet);
+        }
+
+        [Fact]
         public void Hairspray_ASecondJumpInTheAirWorksAndUsesOne()
         {
             PlayFromHome(true);
