@@ -78,8 +78,9 @@ public class IslandTesla : Island
 
     public void OnMouseOverCollider()
     {
-        // Only the press frame counts, not a held button.
-        if (Input.GetMouseButtonDown(0))
+        // Only the press frame counts, not a held button; a tesla already stopping or stopped
+        // keeps its one pause.
+        if (Input.GetMouseButtonDown(0) && state != TeslaState.Stopping && state != TeslaState.Inactive)
         {
             SetState(TeslaState.Stopping);
         }

@@ -61,6 +61,15 @@ namespace Game.Tests
             Play("click WatchVideoButton", "seconds 2");
             Assert.False(character.Dead);
             Assert.Contains("on MediumB/Checkpoint", host.Screen());
+
+            // A second tap while the tesla is stopped changes nothing: once active again, it stays so.
+            character.Jump(Vector3.up, 1f);
+            character.transform.position = movable.landing.position + new Vector3(0f, 1.5f, 0f);
+            Play("frames 20");
+            coil = OnScreen("island MediumB/Tesla") - new Vector2(0f, 100f);
+            string tap = FormattableString.Invariant($"press {coil.x} {coil.y}");
+            Play(tap, "release", "seconds 3", tap, "release", "seconds 11.5");
+            Assert.False(((IslandTesla)tesla).IsSafe());
         }
 
         [Fact]
