@@ -35,8 +35,7 @@ public class Module : MonoBehaviour
     }
 
     /// <summary>
-    /// Spawners registered so far get Load once, then the list is cleared, so a later Unload
-    /// reaches only spawners registered after this call.
+    /// Spawners registered so far get Load once; the list is kept, so a later Unload reaches them.
     /// </summary>
     public void Load(ModuleData moduleDataInstance)
     {
@@ -46,7 +45,6 @@ public class Module : MonoBehaviour
         {
             registeredSpawners[i].Load();
         }
-        registeredSpawners.Clear();
         // Requires a direct child named "BoxDelimiter" with a BoxCollider2D, or this throws.
         boxDelimiter = transform.FindChild("BoxDelimiter").GetComponent<BoxCollider2D>();
     }

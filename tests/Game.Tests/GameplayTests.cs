@@ -36,6 +36,9 @@ namespace Game.Tests
             Assert.True(second.module == null);
             Assert.True(last.module != null);
             Assert.True(modules[0].module != null);
+            // A module's Unload reaches the spawners that its Load loaded.
+            modules[0].module.Unload();
+            Assert.Null(modules[0].module.GetComponentInChildren<Island>());
         }
 
         [Fact]
