@@ -116,7 +116,7 @@ public class LevelGenerator : MonoBehaviour
 
 		if (characterInScreen)
 		{
-			// Coming back after a hit, or after five frames out, revives the character before the
+			// Coming back after a hit, five frames or more out, revives the character before the
 			// counter resets.
 			if (this.currentOutOfScreenCount >= OUT_OF_SCREEN_COUNT)
 			{
@@ -128,11 +128,9 @@ public class LevelGenerator : MonoBehaviour
 		else
 		{
 			this.currentOutOfScreenCount++;
-			// Hits once per five frames out, then restarts counting, so a long absence causes
-			// repeated hits.
+			// Hits once, at the fifth frame out; the count goes on, so the return revives.
 			if (this.currentOutOfScreenCount == OUT_OF_SCREEN_COUNT)
 			{
-				this.currentOutOfScreenCount = 0;
 				MainCharacter.Instance.OutOfScreenHit();
 			}
 		}
