@@ -149,6 +149,8 @@ public class ModuleDifficulty : ScriptableObject
 
                 for (int j = 0; j < prefabTransitionPoint.Count; j++)
                 {
+                    // Each entry is judged on its own.
+                    accept = true;
                     // SetPosition is called on the candidate template itself, so its position
                     // stays at the last tried entry, which is reused when it is picked.
                     instantiatedModuleData[i].SetPosition(this, fromModule, data, prefabTransitionPoint[j]);

@@ -42,6 +42,38 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void Generation_ARoomWhoseFirstEntryOverlapsIsPlacedByItsSecond()
+        {
+            PlayFromHome(true);
+            Module prefab = new GameObject("Two").AddComponent<Module>();
+            BoxCollider2D box = new GameObject("BoxDelimiter").AddComponent<BoxCollider2D>();
+            box.size = new Vector2(8f, 12f);
+            box.transform.parent = prefab.transform;
+            Transform entries = new GameObject("Transitions").transform;
+            entries.parent = prefab.transform;
+            foreach (float y in new[] { 0f, -20f })
+            {
+                TransitionPoint entry = new GameObject("In").AddComponent<TransitionPoint>();
+                entry.direction = TransitionPoint.Direction.LEFT;
+                entry.inDirection = true;
+                entry.transform.parent = entries;
+                entry.transform.localPosition = new Vector3(0f, y, 0f);
+            }
+            ModuleData from = ScriptableObject.CreateInstance<ModuleData>(), room = ScriptableObject.CreateInstance<ModuleData>();
+            from.modulePrefab = room.modulePrefab = prefab;
+            from.size = box.size;
+            ModuleDifficulty difficulty = ScriptableObject.CreateInstance<ModuleDifficulty>();
+            difficulty.moduleData.Add(room);
+            difficulty.Load();
+            TransitionPoint exit = new GameObject("Out").AddComponent<TransitionPoint>();
+            exit.direction = TransitionPoint.Direction.RIGHT;
+
+            ModuleData placed = difficulty.GetModule(null, from, exit, new System.Collections.Generic.List<ModuleData> { from });
+            Assert.NotNull(placed);
+            Assert.Equal(new Vector3(4f, 20f, 0f), placed.position);
+        }
+
+        [Fact]
         public void Hud_CountersShowScoreManagersValuesAndFollowThem()
         {
             PlayFromHome(true);
