@@ -42,8 +42,9 @@ public class MovableZone : MonoBehaviour
             {
                 Move();
             }
-            else if (Input.GetMouseButtonUp(0))
+            else
             {
+                // A release in a frame with no fixed step is seen at the next step.
                 isInUse = false;
                 controlling = false;
                 CharacterInput.Instance.BlockJumpInput(false);

@@ -73,6 +73,20 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void MovableIsland_LetGoInTheAirInSlowMotion_IsReleased()
+        {
+            ModuleData specials = PlayInto("MediumB");
+            MainCharacter.Instance.Jump(Vector3.up, 1f);
+            MainCharacter.Instance.transform.position = specials.module.transform.Find("Checkpoint").GetComponentInChildren<Island>().landing.position + new Vector3(0f, 1.5f, 0f);
+            Play("frames 20");
+            // A press in the air slows time, so some frames, the release's among them, run no fixed step.
+            JumpTo("MediumB/MovableIsland", wait: 0.1f);
+            Vector2 handle = OnScreen("island MediumB/MovableIsland") - new Vector2(0f, 110f);
+            Play(FormattableString.Invariant($"drag {handle.x} {handle.y} {handle.x + 100f} {handle.y}"), "frames 6", "release", "frames 3");
+            Assert.False(MovableZone.IsInUse);
+        }
+
+        [Fact]
         public void CubeDog_KillsTheCharacterOnIt_TheRespawnAfterwardsGoesOn()
         {
             ModuleData specials = PlayInto("MediumC");
