@@ -38,7 +38,7 @@ public class TutorialMagnet : Tutorial
     protected override void OnTutorialShown()
     {
         //Point to the inventory item and shown as active/selected
-        SetFocusPoint2D((RectTransform)HUD.Instance.GetInventoryItem(EItem.REMOTE).transform);
+        SetFocusPoint2D((RectTransform)HUD.Instance.GetInventoryItem(EItem.MAGNET).transform);
         SetFocusPointAnchor(new Vector4(1, 0, 1, 0));
         SetFocusPointOffset(Vector2.zero);
     }

@@ -49,6 +49,9 @@ namespace Game.Tests
             JumpTo("Tutorial/Island3");
             JumpTo("Tutorial/Island4");
             JumpTo("Tutorial/Island5");
+            // The magnet step points at the magnet's slot.
+            var focus = typeof(StayOnObject).GetField("focusPoint2D", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+            Assert.Same(HUD.Instance.GetInventoryItem(EItem.MAGNET).transform, focus.GetValue(HUD.Instance.GetTutorialFocusComponent()));
             Play("click MAGNET");
             JumpTo("Tutorial/Island6");
             Play("click HOOK", "seconds 1.5");
