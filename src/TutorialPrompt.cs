@@ -97,9 +97,10 @@ public class TutorialPrompt : View
 
    private void Update()
    {
-      // The prompt cannot outlive the HUD, e.g. when leaving the level.
+      // The prompt cannot outlive the HUD, e.g. when leaving the level; a later prompt may show.
       if (HUD.Instance == null)
       {
+         tutorialShown = false;
          UIManager.ForceClose(this);
       }
       else if (!isSuccess && !firstInputDone && Input.GetMouseButtonDown(0))

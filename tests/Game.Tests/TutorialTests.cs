@@ -75,5 +75,15 @@ namespace Game.Tests
             Assert.Contains("character (540, 960) on Start/StarterIsland", host.Screen());
             Assert.Null(UIManager.GetInstance<TutorialPrompt>());
         }
+
+        [Fact]
+        public void Tutorial_LeftWhileAGoalCardWaits_TheNextRunShowsItsCards()
+        {
+            PlayFromHome();
+            Assert.NotNull(UIManager.GetInstance<TutorialPrompt>());
+            Manager<GameManager>.Instance.QuitToMainMenu();
+            Play("seconds 3", "click PlayButton", "seconds 3");
+            Assert.NotNull(UIManager.GetInstance<TutorialPrompt>());
+        }
     }
 }
