@@ -18,7 +18,7 @@ public class RewindTimer : MonoBehaviour
         // each cycle instead of growing.
         float normalizedTime = (stateInfo.normalizedTime % 1);
 
-        float stateTime = stateInfo.length - normalizedTime * 2f;
+        float stateTime = stateInfo.length - normalizedTime * stateInfo.length;
 
        double h = System.Math.Truncate(stateTime);
 

@@ -57,8 +57,8 @@ namespace Pathing {
             if (type == SpawnType.Count) {
                 for (int i = 0; i < count; i++) {
                     // Positions run from t = 0 to t = 1, e.g. a count of 5 gives 0, 0.25, 0.5,
-                    // 0.75 and 1, so both ends get an instance. A count of 1 divides by zero here.
-                    Vector3 position = spline.Evaluate ((float) i / (float) (count - 1));
+                    // 0.75 and 1, so both ends get an instance. A count of 1 puts it at t = 0.
+                    Vector3 position = spline.Evaluate (count > 1 ? (float) i / (float) (count - 1) : 0f);
                     instances[i] = (GameObject) Instantiate (template, position, Quaternion.identity);
                     // One instance per frame spreads the cost of Instantiate across frames.
                     yield return null;
