@@ -278,6 +278,7 @@ public class Tutorial : MonoBehaviour
             HUD.Instance.HideCurrentTutorial();
 
             MainCharacter.Instance.OnLanding -= OnAnyIslandLanded;
+            MainCharacter.Instance.OnRewindCompleted -= OnRewindCompleted;
 
             Tutorial childTutorial = MainCharacter.Instance.CurrentIsland.transform.parent.GetComponentInChildren<Tutorial>();
             if (childTutorial != null)

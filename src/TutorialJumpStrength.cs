@@ -33,6 +33,8 @@ public class TutorialJumpStrength : Tutorial
     void OnDestroy()
     {
         MainCharacter.Instance.OnLandingDone -= OnLandingOnAnyIsland;
+        MainCharacter.Instance.OnJumping -= OnJump;
+        MainCharacter.Instance.OnRewind -= OnRewind;
     }
 
     void OnLandingOnAnyIsland()
