@@ -113,6 +113,7 @@ namespace UI
         private static UIManager.ShowViewInfo currentMainShowViewInfo;
         private static IViewInfo currenViewInfo;
         private static IViewInfo closingViewInfo;
+        private static IViewInfo mainViewInfo;
 
         [DefaultPrefab("Framework5/Prefabs/Canvas")]
         [SerializeField]
@@ -350,15 +351,18 @@ namespace UI
                 (type != null && viewsInTransition.Contains(type)))
                 return;
 
-            // This keeps the view info from the previous show call before it is replaced, so that
-            // closing the current main view in ShowViewAsync receives the info it was shown with.
-            closingViewInfo = currenViewInfo;
+            // A main-layer request dropped here changes no view info.
+            if (layer == ViewLayers.Main && blocking != null)
+                return;
+
             currenViewInfo = viewInfo;
 
             if (layer == ViewLayers.Main)
             {
-                if (blocking != null)
-                    return;
+                // This keeps the info the current main view was shown with before it is replaced, so
+                // that closing it in ShowViewAsync receives that info, whatever other layers showed.
+                closingViewInfo = mainViewInfo;
+                mainViewInfo = viewInfo;
 
                 // The outgoing main view's show info goes on the back stack before being replaced.
                 // PreviousMainView nulls it first, so going back does not push the view being
@@ -409,7 +413,7 @@ namespace UI
                 if (layer == ViewLayers.Main && mainView != null)
                     yield return Instance.StartCoroutine(CloseViewAsync(mainView, closingViewInfo));
 
-                RemovePreloadedView(preloadedView.viewPrefab.GetComponent<IView>());
+                preloadedViewsByType.Remove(type);
 
                 viewInstance = ObjectPoolController.Instantiate(preloadedView.viewPrefab);
                 loader.visual = viewInstance;
@@ -442,17 +446,38 @@ namespace UI
                     loader.visual = request.asset as GameObject;
                 }
 
+                // A prefab missing at its path shows nothing, and the next show may run. A main show
+                // is released a frame later, once ShowView has kept it in blocking.
                 if (loader.visual == null)
+                {
+                    viewsInTransition.Remove(type);
+                    if (layer == ViewLayers.Main)
+                    {
+                        yield return null;
+                        blocking = null;
+                    }
                     yield break;
+                }
                     
                 viewInstance = Instantiate(loader.visual, Vector3.zero, Quaternion.identity) as GameObject;
             }
 
             SetParentAndAlign(viewInstance, layers[layer].gameObject);
 
+            // A view without a canvas is not shown: its instance goes, and the next show may run,
+            // a main one a frame later, once ShowView has kept it in blocking.
             Canvas canvas = viewInstance.GetComponent<Canvas>();
             if (canvas == null)
+            {
+                DestroyImmediate(viewInstance);
+                viewsInTransition.Remove(type);
+                if (layer == ViewLayers.Main)
+                {
+                    yield return null;
+                    blocking = null;
+                }
                 yield break;
+            }
             Canvas[] canvases = viewInstance.GetComponentsInChildren<Canvas>();
             for (int i = 0; i < canvases.Length; i++)
             {

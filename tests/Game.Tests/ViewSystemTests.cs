@@ -90,6 +90,32 @@ namespace Game.Tests
             Assert.Null(Shown<SplashScreen>());
         }
 
+        /// <summary>A view that ships no prefab under Resources/UI.</summary>
+        public class UnshippedView : View { }
+
+        [Fact]
+        public void Show_AMissingPrefabOrCanvasShowsNothingAndFreesTheNextShow_APreloadedPrefabNeedsNoViewComponent()
+        {
+            Boot();
+            Play("frames 10");
+            UIManager.ShowView<UnshippedView>();
+            Play("frames 5");
+            Assert.False(UIManager.Transitioning);
+            Object.DestroyImmediate(Resources.Load<GameObject>("UI/PreStoryScreen/PreStoryScreen").GetComponent<Canvas>());
+            UIManager.ShowView<PreStoryScreen>();
+            Play("frames 5");
+            Assert.False(UIManager.Transitioning);
+            Assert.Equal(0, UIManager.Canvas.transform.Find("Main").childCount);
+
+            Object.DestroyImmediate(Resources.Load<GameObject>("UI/AgreementPrompt/AgreementPrompt").GetComponent<AgreementPrompt>());
+            UIManager.PreloadView<AgreementPrompt>();
+            Play("frames 2");
+            UIManager.ShowView<AgreementPrompt>();
+            Play("frames 5");
+            Assert.NotNull(Shown<AgreementPrompt>().Visual);
+            Assert.False(UIManager.Transitioning);
+        }
+
         [Fact]
         public void BackKey_GoesToTheFrontViewThatCatchesIt()
         {
