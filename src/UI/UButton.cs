@@ -381,8 +381,10 @@ namespace UI
         /// Applies the tint once at startup so graphics match the serialized interactable state
         /// before any change through Interactable.
         /// </summary>
-        private void Awake()
+        protected override void Awake()
         {
+            base.Awake();
+
             if (colorWhenDisabled)
             {
                 Colorize();
@@ -441,8 +443,9 @@ namespace UI
         /// Re-enabling clears the single-click lock and any pending click delay, since stopping the
         /// object does not reset them.
         /// </summary>
-        public void OnEnable()
+        protected override void OnEnable()
         {
+            base.OnEnable();
             ResetClick();
         }
 

@@ -2,6 +2,7 @@ using System.Linq;
 using TMPro;
 using UI;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Game.Tests
@@ -114,6 +115,17 @@ namespace Game.Tests
             Play("frames 5");
             Assert.NotNull(Shown<AgreementPrompt>().Visual);
             Assert.False(UIManager.Transitioning);
+        }
+
+        [Fact]
+        public void Button_IsSelectableWhileEnabled()
+        {
+            UButton button = Add<UButton>("Button");
+            Assert.Contains(button, Selectable.allSelectables);
+            button.enabled = false;
+            Assert.DoesNotContain(button, Selectable.allSelectables);
+            button.enabled = true;
+            Assert.Contains(button, Selectable.allSelectables);
         }
 
         [Fact]

@@ -32,7 +32,7 @@ namespace UnityEngine
             Application.ClearLogListeners();
             DeviceSettings.Reset();
             Shader.globalMaximumLOD = int.MaxValue;
-            Physics2D.Reset(); MouseEvents.Reset();
+            Physics2D.Reset(); MouseEvents.Reset(); UI.Selectable.allSelectables.Clear();
             PhysicsStep = null; Quitting = null;
         }
 

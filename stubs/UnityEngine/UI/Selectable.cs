@@ -1,5 +1,6 @@
-// Engine stand-in: Selectable, Button and InputField with their transition settings; a click calls onClick.
+// Engine stand-in: Selectable, Button and InputField with their transition settings; the enabled selectables are listed; a click calls onClick.
 using System;
+using System.Collections.Generic;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
@@ -69,6 +70,15 @@ namespace UnityEngine.UI
 
         /// <summary>The Animator on this object, which plays the triggers when the transition is Animation.</summary>
         public Animator animator { get { return GetComponent<Animator>(); } }
+
+        static readonly List<Selectable> selectables = new List<Selectable>();
+
+        /// <summary>The selectables that are enabled, each added by its OnEnable and removed by its OnDisable.</summary>
+        public static List<Selectable> allSelectables { get { return selectables; } }
+
+        protected override void OnEnable() { selectables.Add(this); }
+
+        protected override void OnDisable() { selectables.Remove(this); }
 
         /// <summary>Interactable, and no enabled CanvasGroup above it turns interaction off.</summary>
         internal bool IsInteractable()
