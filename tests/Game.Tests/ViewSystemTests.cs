@@ -129,6 +129,22 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void JustifiedGrid_FromTheRightTheLastPartialLineStartsAtItsOwnCorner()
+        {
+            RectTransform grid = new GameObject("Grid").AddComponent<RectTransform>();
+            grid.sizeDelta = new Vector2(300f, 300f);
+            for (int i = 0; i < 7; i++) new GameObject("Cell" + i).AddComponent<RectTransform>().SetParent(grid, false);
+            JustifiedGridLayoutGroup layout = grid.gameObject.AddComponent<JustifiedGridLayoutGroup>();
+            Serialized.Set(layout, "m_Constraint", GridLayoutGroup.Constraint.FixedColumnCount);
+            Serialized.Set(layout, "m_ConstraintCount", 3);
+            layout.startCorner = GridLayoutGroup.Corner.UpperRight;
+            layout.SetLayoutHorizontal();
+            layout.SetLayoutVertical();
+            Assert.Equal(new Vector2(250f, -50f), ((RectTransform)grid.GetChild(0)).anchoredPosition);
+            Assert.Equal(new Vector2(50f, -250f), ((RectTransform)grid.GetChild(6)).anchoredPosition);
+        }
+
+        [Fact]
         public void BackKey_GoesToTheFrontViewThatCatchesIt()
         {
             Boot();

@@ -142,16 +142,18 @@ namespace UnityEngine.UI
                     positionY = i % cellsPerMainAxis;
                 }
 
-                // Indices are mirrored when the grid starts from the right or the bottom.
-                if (cornerX == 1)
-                    positionX = actualCellCountX - 1 - positionX;
-                if (cornerY == 1)
-                    positionY = actualCellCountY - 1 - positionY;
-
                 // Holds the number of children in the last partial line, not a row count. It is
                 // zero when the last line is full, and then no child takes the justified branch.
                 int rows = rectChildren.Count % cellsPerMainAxis;
                 bool isLastRow = (rectChildren.Count - i) <= rows;
+
+                // Indices are mirrored when the grid starts from the right or the bottom; along the
+                // main axis the last partial line mirrors within its own children, as its justified
+                // offset covers only them.
+                if (cornerX == 1)
+                    positionX = (isLastRow && startAxis == Axis.Horizontal ? rows : actualCellCountX) - 1 - positionX;
+                if (cornerY == 1)
+                    positionY = (isLastRow && startAxis != Axis.Horizontal ? rows : actualCellCountY) - 1 - positionY;
                 // Example: with 7 children at 3 per line, only index 6 is in the last line. When
                 // everything fits in one line, the clamped counts already size the grid to that
                 // line.
