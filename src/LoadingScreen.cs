@@ -177,7 +177,7 @@ public class LoadingScreen : View
     	UIManager.ShowView(ScreenToGo);
     	// The loading view closes only after the target view exists, so no frame shows neither
     	// view.
-    	while(UIManager.GetInstance(screenToGo) == null)
+    	while(UIManager.GetInstance(ScreenToGo) == null)
     	{
       		yield return null;
     	}      
@@ -201,8 +201,8 @@ public class LoadingScreen : View
   	/// <returns>The screen.</returns>
   	private System.Collections.IEnumerator LoadScreen()
   	{    
-    	UIManager.ShowView(screenToGo);
-    	while(UIManager.GetInstance(screenToGo) == null)
+    	UIManager.ShowView(ScreenToGo);
+    	while(UIManager.GetInstance(ScreenToGo) == null)
     	{
       		yield return null;
     	}

@@ -89,6 +89,15 @@ namespace Game.Tests
             Assert.NotNull(Shown<MenuScreen>());
             Assert.Null(Shown<LoadingScreen>());
 
+            // With no target screen, both modes go home and close.
+            LoadingScreen.TransitionTo((System.Type)null);
+            Play("frames 12");
+            Assert.NotNull(Shown<HomeScreen>());
+            Assert.Null(Shown<LoadingScreen>());
+            LoadingScreen.TransitionTo("01-Menu", null);
+            Play("seconds 3");
+            Assert.Null(Shown<LoadingScreen>());
+
             LoadingScreen.TransitionTo("02-Game", typeof(HomeScreen));
             Play("frames 2");
             Image bar = Shown<LoadingScreen>().transform.Find("LoadingBar/Fill").GetComponent<Image>();
