@@ -78,7 +78,8 @@ public class CheckpointPrompt : View
             // respawn before watching ads so that we don't have a black screen
             MainCharacter.Instance.Respawn(false, false);
 
-            // Unsubscribed in OnVideoWatched, so each tap pays once.
+            // Unsubscribed in OnVideoWatched, and never subscribed twice, so each ad pays once.
+            Manager<PublicityManager>.Instance.OnAdsFinished -= OnVideoWatched;
             Manager<PublicityManager>.Instance.OnAdsFinished += OnVideoWatched;
             Manager<PublicityManager>.Instance.ShowAds();
         }

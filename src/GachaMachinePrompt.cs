@@ -132,6 +132,8 @@ public class GachaMachinePrompt : View
 
     public void OnWatchAds()
     {
+       // A second tap before the ad ends does not subscribe the handler twice.
+       Manager<PublicityManager>.Instance.OnAdsFinished -= OnVideoWatched;
        Manager<PublicityManager>.Instance.OnAdsFinished += OnVideoWatched;
        Manager<PublicityManager>.Instance.ShowAds();  
     }
@@ -166,6 +168,8 @@ public class GachaMachinePrompt : View
     }
 
     void OnDestroy () {
+		// An ad that ends after the prompt is gone draws nothing.
+		Manager<PublicityManager>.Instance.OnAdsFinished -= OnVideoWatched;
 		CharacterInput.Instance.SetBlockAllInput(false);
 		CameraManager.Instance.BlockDrag = false;
 	}

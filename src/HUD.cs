@@ -387,7 +387,7 @@ public class HUD : View
                 // Direction from the current module to the target, each taken by its rect
                 // position.
                 Vector3 direction = specialModules[i].GetRect().position - LevelGenerator.Instance.GetCurrentModule().GetRect().position;
-                Vector3 directionToMan = (direction - this.transform.position).normalized;
+                Vector3 directionToMan = direction.normalized;
                 float angle = Mathf.Atan2(directionToMan.y, directionToMan.x) * Mathf.Rad2Deg;
                 allArrows[i].transform.rotation = Quaternion.Euler(0, 0, angle);
                 // Sets each arrow 250 units along its own right axis from the HUD centre,

@@ -85,7 +85,9 @@ public class MagicBallPrompt : UI.View
 	/// </summary>
 	public void OnWatchAds()
 	{
-		// The handler unsubscribes itself when it runs, so each ad credits only once.
+		// The handler unsubscribes itself when it runs, and a second tap before the ad ends does not
+		// subscribe it twice, so each ad credits only once.
+		Manager<PublicityManager>.Instance.OnAdsFinished -= OnVideoWatched;
 		Manager<PublicityManager>.Instance.OnAdsFinished += OnVideoWatched;
 		Manager<PublicityManager>.Instance.ShowAds();
 	}
@@ -133,6 +135,8 @@ public class MagicBallPrompt : UI.View
 	/// </summary>
 	private void OnDestroy()
 	{		
+		// An ad that ends after the prompt is gone credits nothing.
+		Manager<PublicityManager>.Instance.OnAdsFinished -= OnVideoWatched;
 		CharacterInput.Instance.SetBlockAllInput(false);
 		CameraManager.Instance.BlockDrag = false;
 	}

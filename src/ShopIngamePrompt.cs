@@ -36,6 +36,8 @@ public class ShopIngamePrompt : View
 
     private void OnDestroy()
     {
+        // An ad that ends after the prompt is gone credits nothing.
+        Manager<PublicityManager>.Instance.OnAdsFinished -= OnVideoWatched;
         CharacterInput.Instance.SetBlockAllInput(false);
         CameraManager.Instance.BlockDrag = false;
     }
@@ -77,6 +79,8 @@ public class ShopIngamePrompt : View
 
     public void OnWatchAds()
     {
+        // A second tap before the ad ends does not subscribe the handler twice.
+        Manager<PublicityManager>.Instance.OnAdsFinished -= OnVideoWatched;
         Manager<PublicityManager>.Instance.OnAdsFinished += OnVideoWatched;
         Manager<PublicityManager>.Instance.ShowAds();
     }

@@ -34,6 +34,8 @@ public class ShopScreen : View
 
     private void OnDestroy()
     {
+        // An ad that ends after the screen is gone credits nothing.
+        Manager<PublicityManager>.Instance.OnAdsFinished -= OnVideoWatched;
         if (routine != null)
         {
             StopCoroutine(routine);
@@ -94,6 +96,8 @@ public class ShopScreen : View
     public void OnWatchAds()
     {
         adInProgress = true;
+        // A second tap before the ad ends does not subscribe the handler twice.
+        Manager<PublicityManager>.Instance.OnAdsFinished -= OnVideoWatched;
         Manager<PublicityManager>.Instance.OnAdsFinished += OnVideoWatched;
         Manager<PublicityManager>.Instance.ShowAds();
     }

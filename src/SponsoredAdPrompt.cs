@@ -12,6 +12,8 @@ public class SponsoredAdPrompt : View
 
     public void OnWatchVideoPressed()
     {
+        // A second tap before the ad ends does not subscribe the handler twice.
+        Manager<PublicityManager>.Instance.OnAdsFinished -= OnAdsWatched;
         Manager<PublicityManager>.Instance.OnAdsFinished += OnAdsWatched;
         Manager<PublicityManager>.Instance.ShowAds();
     }

@@ -140,6 +140,8 @@ namespace Game.Tests
             JumpTo("Start/MagicBall");
             Assert.NotNull(Shown<MagicBallPrompt>());
             Assert.False(HUD.Instance.GetComponent<Canvas>().enabled);
+            // Where an overlay canvas stands on a 1080 x 1920 screen.
+            UIManager.Canvas.transform.position = new Vector3(540f, 960f, 0f);
             Play("click PayButton", "frames 3");
             Assert.Null(Shown<MagicBallPrompt>());
             Assert.Equal(50, ScoreManager.Cash);
@@ -148,6 +150,8 @@ namespace Game.Tests
             var targets = LevelGenerator.Instance.GetAllModules().Where(m => !m.IsCitizenCollected || m.GetMapIconType() == MapIconType.JANICE).Select(m => m.name);
             Assert.Equal(new[] { "EasyA", "MediumA", "Janice" }, targets);
             Assert.Equal(3, HUD.Instance.GetComponentsInChildren<RectTransform>().Count(t => t.name == "Arrow(Clone)"));
+            // The modules lie to the right, whatever place the HUD's canvas takes.
+            Assert.All(HUD.Instance.GetComponentsInChildren<RectTransform>().Where(t => t.name == "Arrow(Clone)"), t => Assert.Equal(0f, t.eulerAngles.z));
             Assert.Equal("Off", Object.FindObjectOfType<IslandMagicBall>().GetComponent<SpriteSheetAnimator>().GetTexture());
 
             JumpTo("Start/StarterIsland");
@@ -156,14 +160,21 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void MagicBall_AnAdWatchedOnlinePays250AndTurnsOnTheArrows()
+        public void MagicBall_AnAdWatchedOnlinePays250Once_EvenTappedTwice_AndTurnsOnTheArrows_NotOnceClosed()
         {
             PlayFromHome(true, online: true);
             JumpTo("Start/MagicBall");
-            Play("click WatchVideoButton", "seconds 2");
+            Play("click WatchVideoButton", "click WatchVideoButton", "seconds 2");
             Assert.Null(Shown<MagicBallPrompt>());
             Assert.Equal(MagicBallPrompt.cashAmount, ScoreManager.Cash);
             Assert.True(HUD.Instance.IsMagicBallActivated);
+
+            // Closed before its ad ends, the prompt pays nothing.
+            PlayFromHome(true, online: true);
+            JumpTo("Start/MagicBall");
+            Play("click WatchVideoButton", "click CloseButton", "seconds 2");
+            Assert.Equal(0, ScoreManager.Cash);
+            Assert.False(HUD.Instance.IsMagicBallActivated);
         }
 
         [Fact]
@@ -203,14 +214,14 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void Shop_BlocksTheJumpWhileOpen_AnAdWatchedOnlinePays250_OfflineItAsksForTheInternet()
+        public void Shop_BlocksTheJumpWhileOpen_AnAdWatchedOnlinePays250Once_OfflineItAsksForTheInternet()
         {
             PlayFromHome(true, online: true);
             GoLeftTo("Shop");
             Assert.NotNull(Shown<ShopIngamePrompt>());
             Play("drag 540 960 40 960", "release", "frames 2");
             Assert.False(MainCharacter.Instance.Jumping);
-            Play("click WatchVideoButton", "seconds 2");
+            Play("click WatchVideoButton", "click WatchVideoButton", "seconds 2");
             Assert.Equal(250, ScoreManager.Cash);
             Play("click CloseButton", "frames 3");
             Assert.Null(Shown<ShopIngamePrompt>());

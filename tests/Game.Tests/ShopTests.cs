@@ -44,13 +44,13 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void Shop_WithoutASponsorAnAdPays250AndNoSponsorPromptShows_OfflineTheAdNeedsTheInternet()
+        public void Shop_WithoutASponsorAnAdPays250OnceAndNoSponsorPromptShows_OfflineTheAdNeedsTheInternet()
         {
             BootToHome(true);
             Play("click ShopButton", "seconds 3");
             Assert.Null(Shown<ShopSponsorPrompt>());
             Assert.Contains("\"+250\"", host.Screen());
-            Play("click WatchAdButton", "seconds 1");
+            Play("click WatchAdButton", "click WatchAdButton", "seconds 1");
             Assert.Equal(250, SavedCash());
 
             BootToHome(false);
