@@ -26,6 +26,7 @@ public abstract class ItemDisplay : MonoBehaviour
             if (hasBeenInitialized)
             {
                 Deinitialize();
+                hasBeenInitialized = false;
             }
 
             item = value;

@@ -153,6 +153,12 @@ namespace Game.Tests
             Assert.Equal("3", HUD.Instance.transform.Find("Menu/Inventory/Container/REMOTE/QuantityLabel").GetComponent<TMPro.TextMeshProUGUI>().text);
             Play("click MAGNET", "frames 2");
             Assert.False(MainCharacter.Instance.UsingMagnet);
+
+            // A slot emptied stays empty when emptied again.
+            ItemDisplay slot = HUD.Instance.GetInventoryItem(EItem.MAGNET).GetComponent<ItemDisplay>();
+            slot.Item = null;
+            slot.Item = null;
+            Assert.Null(slot.Item);
         }
     }
 }
