@@ -11,6 +11,7 @@ public sealed class CitizenDisplay : QuantityDisplay
     
     protected override void Unregister()
     {
+        ScoreManager.OnMaxCitizenChanged -= OnQuantityChanged;
         ScoreManager.OnCitizenChanged -= OnQuantityChanged;
     }
 

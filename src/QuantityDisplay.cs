@@ -21,7 +21,7 @@ public abstract class QuantityDisplay : MonoBehaviour
         Register();
     }
 
-    protected void Destroy()
+    protected void OnDestroy()
     {
         Unregister();
     }

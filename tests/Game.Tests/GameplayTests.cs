@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Reflection;
 using System.Text.RegularExpressions;
 using TMPro;
 using UI;
@@ -91,6 +92,16 @@ namespace Game.Tests
             Assert.Equal("3", Label("GachaTokenLabel"));
             Assert.Equal("1/" + ScoreManager.MaxCitizen, Label("CitizenLabel"));
             Assert.Contains("score 120, cash 40, tokens 3, citizens 1/" + ScoreManager.MaxCitizen, host.Screen());
+
+            // Gone with the HUD, the counters listen no more.
+            QuantityDisplay[] labels = HUD.Instance.GetComponentsInChildren<QuantityDisplay>();
+            Play("click PauseButton", "frames 2", "click HomeButton", "seconds 3");
+            Assert.NotNull(Shown<HomeScreen>());
+            foreach (string changed in new[] { "OnScoreChanged", "OnCashChanged", "OnGachaTokenChanged", "OnCitizenChanged", "OnMaxCitizenChanged" })
+            {
+                var listeners = (Delegate)typeof(ScoreManager).GetField(changed, BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+                Assert.DoesNotContain(listeners?.GetInvocationList() ?? new Delegate[0], l => labels.Contains(l.Target));
+            }
         }
 
         [Fact]
