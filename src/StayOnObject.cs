@@ -54,8 +54,8 @@ public class StayOnObject : MonoBehaviour
       }
       else if(tutoRect != null && focusPoint2D != null)
       {
-         // Moves opposite to the target rect, so the target's anchored position is cancelled out.
-         tutoRect.anchoredPosition = -focusPoint2D.anchoredPosition+offset;
+         // Follows the target rect at the offset.
+         tutoRect.anchoredPosition = focusPoint2D.anchoredPosition+offset;
       }
    }
 

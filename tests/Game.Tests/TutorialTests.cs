@@ -85,5 +85,19 @@ namespace Game.Tests
             Play("seconds 3", "click PlayButton", "seconds 3");
             Assert.NotNull(UIManager.GetInstance<TutorialPrompt>());
         }
+
+        [Fact]
+        public void Focus_OnAUiRectFollowsItAtTheOffset()
+        {
+            Boot();
+            Play("frames 10");
+            RectTransform target = new GameObject("Target").AddComponent<RectTransform>();
+            target.anchoredPosition = new Vector2(100f, 50f);
+            StayOnObject focus = new GameObject("Focus").AddComponent<RectTransform>().gameObject.AddComponent<StayOnObject>();
+            focus.SetFocusPoint2D(target);
+            focus.SetOffset(new Vector2(10f, 0f));
+            Play("frames 1");
+            Assert.Equal(new Vector2(110f, 50f), ((RectTransform)focus.transform).anchoredPosition);
+        }
     }
 }
