@@ -99,13 +99,14 @@ public class GachaMachinePrompt : View
 
 	private void OnScreenClosed(UI.IView screen, UI.IViewInfo viewInfo)
 	{
+		// Only this view's own close releases the input, which stays blocked while it is shown.
 		if (screen == this)
 		{
 			UIManager.OnClosedView -= OnScreenClosed;
 			Manager<AudioManager>.Instance.UnlockGameSounds(GetType().ToString());
+			CharacterInput.Instance.SetBlockAllInput(false);
+			CameraManager.Instance.BlockDrag = false;
 		}
-		CharacterInput.Instance.SetBlockAllInput(false);
-		CameraManager.Instance.BlockDrag = false;
 	}
 
     private void HandleSponsorLayout()

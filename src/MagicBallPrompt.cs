@@ -147,15 +147,15 @@ public class MagicBallPrompt : UI.View
 	/// <param name="screen">Screen.</param>
 	private void OnScreenClosed(UI.IView screen, UI.IViewInfo viewInfo)
 	{
-		// Only this view's own close releases the audio lock; input is unblocked on any view
-		// close.
+		// Only this view's own close releases the audio lock and the input, which stays blocked
+		// while it is shown.
 		if(screen == this)
 		{
 			UI.UIManager.OnClosedView -= OnScreenClosed;
 			Manager<AudioManager>.Instance.UnlockGameSounds(GetType().ToString());
+			CharacterInput.Instance.SetBlockAllInput(false);
+			CameraManager.Instance.BlockDrag = false;
 		}
-		CharacterInput.Instance.SetBlockAllInput(false);
-		CameraManager.Instance.BlockDrag = false;
 	}
 	#endregion
 	

@@ -44,14 +44,14 @@ public class ShopIngamePrompt : View
 
     private void OnScreenClosed(IView screen, IViewInfo viewInfo)
     {
+        // Only this view's own close releases the input, which stays blocked while it is shown.
         if (screen == this)
         {
             UIManager.OnClosedView -= OnScreenClosed;
             Manager<AudioManager>.Instance.UnlockGameSounds(GetType().ToString());
+            CharacterInput.Instance.SetBlockAllInput(false);
+            CameraManager.Instance.BlockDrag = false;
         }
-        // Runs on any view's close, not only this one.
-        CharacterInput.Instance.SetBlockAllInput(false);
-        CameraManager.Instance.BlockDrag = false;
     }
 
     private void HandleSponsorLayout()
