@@ -338,6 +338,8 @@ public class HUD : View
         allArrows.Clear();
         specialModules.Clear();
         isMagicBallActivated = false;
+        if (MainCharacter.Instance != null)
+            MainCharacter.Instance.OnLandingDone -= OnModuleLanding;
     }
 
     public void ActivateMagicBall()
