@@ -100,9 +100,9 @@ public class LeaderboardScreen : UI.View
   	{
     	if(scoreIdToCheck == 0)
     	{
-      		// The top slot needs a strictly higher score than the first sample, so a tie with
-      		// 20000 places the user below it.
-      		return userScore > fakeOrderedScores[0];
+      		// The top slot takes scores from the first sample up, so a tie with 20000 places the
+      		// user above it, as in the other slots.
+      		return userScore >= fakeOrderedScores[0];
     	}
     	if(scoreIdToCheck >= fakeOrderedScores.Length) 
     	{

@@ -44,9 +44,9 @@ public class YearbookScreen : View
 
     public void Start()
     {
-        // The division is integer before Ceiling, so it rounds down: 25 citizens at 10 per spread
-        // gives 2, i.e. indices 0 to 2.
-        maxPageIndex = (int)System.Math.Ceiling((float)(Manager<CitizenManager>.Instance.AllCitizens.Length / (picturesPerPage * 2)));
+        // The last spread holds the last citizen: 25 citizens at 10 per spread gives 2, i.e. indices
+        // 0 to 2, and 20 gives 1; with none, the one spread is index 0.
+        maxPageIndex = System.Math.Max(0, (int)System.Math.Ceiling((float)Manager<CitizenManager>.Instance.AllCitizens.Length / (picturesPerPage * 2)) - 1);
 
         ClearPages();
         RefreshDisplay();
