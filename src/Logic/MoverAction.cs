@@ -47,14 +47,18 @@ namespace Logic
 			
 			if (timer >= motionTime) {
 
+				// The last frame moves only by the time that was left of motionTime; a motionTime of
+				// zero moves the whole way at once.
+				float left = motionTime > 0 ? (motionTime - timer + Time.deltaTime) / motionTime : 1;
+
 				if (translation != Vector3.zero) {
 					gameObject.transform.position += 
-						translation / motionTime * (timer - motionTime);
+						translation * left;
 				}
 	
 				if (rotation != Vector3.zero) {
 					gameObject.transform.eulerAngles += 
-						rotation / motionTime * (timer - motionTime);
+						rotation * left;
 				}
 
 				return true;

@@ -107,10 +107,16 @@ namespace Game.Tests
             ActionClip crossFade = Action<CrossFadeAnimatorAction>(fade, 0, ("target", Ref(hero)), ("stateName", "Run"), ("crossTime", 0.25f));
             ActionClip jump = Action<PlayAnimatorAction>(play, 0, ("target", Ref(flag)), ("stateName", "Jump"));
             ActionClip waving = Action<PlayAnimationClip>(clip, 0, ("target", Ref(flag)), ("clip", wave));
-            foreach (GameObject go in new[] { hero, flag, move.gameObject }) go.SetActive(true);
+            GameObject box = Off("Box"), pin = Off("Pin");
+            Action<MoverAction>(Track(move.actor), 0, ("target", Ref(box)), ("translation", new Vector3(0, 3, 0)), ("rotation", new Vector3(0, 0, 30)), ("motionTime", 0.04f));
+            Action<MoverAction>(Track(move.actor), 0, ("target", Ref(pin)), ("translation", new Vector3(2, 0, 0)));
+            foreach (GameObject go in new[] { hero, flag, box, pin, move.gameObject }) go.SetActive(true);
             move.scene.Play();
 
             Run(0.4f);
+            Near(new Vector3(0, 3, 0), box.transform.position);
+            Assert.Equal(30f, box.transform.eulerAngles.z, 0.01f);
+            Near(new Vector3(2, 0, 0), pin.transform.position);
             Assert.InRange(hero.transform.position.x, 1.5f, 1.7f);
             Assert.True(jump.Resolved);
             Assert.True(jumper.GetCurrentAnimatorStateInfo(0).IsName("Jump"));
