@@ -20,9 +20,10 @@ public class VariableBehaviour : MonoBehaviour
         }
         set
         {
+            // The old container lets go of this handler, so it no longer drives this component.
+            if (this.container != null)
+                this.container.OnValueChanged -= UpdateBinding;
             this.container = value;
-            // Subscribes on each assignment; the old container keeps its handler and the new one
-            // may be subscribed again by Bind.
             this.container.OnValueChanged += UpdateBinding;
 
             // Pushes the new container's value into the bound member right away.
@@ -100,8 +101,7 @@ public class VariableBehaviour : MonoBehaviour
         
         set
         {
-            // Skipping equal names avoids rebinding and adding another OnValueChanged
-            // subscription.
+            // Skipping equal names avoids rebinding.
             if (propertyBinding != value)
             {
                 propertyBinding = value;
@@ -283,16 +283,18 @@ public class VariableBehaviour : MonoBehaviour
 
     private PropertyInfo propertyInfo;
     private FieldInfo fieldInfo;
+    private Component boundComponent;
 
     private void Bind()
     {
-        // Runs on every Bind, so each call adds one more handler and UpdateBinding runs that many
-        // times per change.
+        // Taken off first, so however often Bind runs the container holds one handler.
+        this.container.OnValueChanged -= UpdateBinding;
         this.container.OnValueChanged += UpdateBinding;
 
         // cleanly resets the bind
         propertyInfo = null;
         fieldInfo = null;
+        boundComponent = componentBinding;
 
         // sanity checks
         if (this.gameObjectBinding == null)
@@ -319,6 +321,10 @@ public class VariableBehaviour : MonoBehaviour
     /// </summary>
     private void Update()
     {
+        // The members were looked up on the bound component's type: another component is bound anew.
+        if (this.componentBinding != this.boundComponent)
+            this.Bind();
+
         // sanity check
         if (this.propertyInfo == null && this.fieldInfo == null)
             return;
@@ -341,6 +347,9 @@ public class VariableBehaviour : MonoBehaviour
     /// </summary>
     private void UpdateBinding()
     {
+        if (this.componentBinding != this.boundComponent)
+            this.Bind();
+
         // sanity check
         if (this.propertyInfo == null && this.fieldInfo == null)
             return;

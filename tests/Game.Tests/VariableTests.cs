@@ -35,6 +35,11 @@ namespace Game.Tests
             top.Value = 9f;
             Near(new Vector3(4, 5, 6), cube.transform.localPosition);
             Assert.Equal(9f, slider.maxValue);
+
+            place.componentBinding = slider;
+            Run(1 / 30f);
+            place.Value = Vector3.one;
+            Near(new Vector3(4, 5, 6), cube.transform.localPosition);
         }
 
         [Fact]
