@@ -39,8 +39,8 @@ namespace Logic
         }
 
         /// <summary>
-        /// IMGUI can call Draw several times per frame, and each call overwrites pressed, so it
-        /// holds only the latest Button result.
+        /// IMGUI can call Draw several times per frame, and only the pass of the click reports it,
+        /// so a click is kept until the next Enable.
         /// </summary>
         public override void Draw()
         {
@@ -52,11 +52,11 @@ namespace Logic
 
             if (useStyle)
             {
-                pressed = GUI.Button(position, (string)message, style);
+                pressed |= GUI.Button(position, (string)message, style);
             }
             else
             {
-                pressed = GUI.Button(position, (string)message);
+                pressed |= GUI.Button(position, (string)message);
             }
 
             // The previous tint is restored so later GUI drawing keeps its own color.
