@@ -41,12 +41,14 @@ namespace Logic
         [Expandable]
         [Inspect("IsUsingStyle", true)]
         [CreateDerived]
+        [SerializeField]
         GUIStyle styleSlider = new GUIStyle();
 
         [Bypass]
         [Expandable]
         [Inspect("IsUsingStyle", true)]
         [CreateDerived]
+        [SerializeField]
         GUIStyle styleThumb = new GUIStyle();
 
         public HelpAttribute VariableValueType() {

@@ -24,6 +24,7 @@ namespace Logic
         [Inspect]
         public bool unspawnOnEnd = true;
 
+        [SerializeField]
         private GameObject template;
         protected GameObject instance;
 

@@ -14,6 +14,7 @@ namespace Sequence {
         [SerializeField]
         public Sequence sequence;
 
+        [SerializeField]
         string name;
 
         /// <summary>

@@ -87,6 +87,10 @@ namespace Game.Tests
             SpawnActor balloon = holder.AddComponent<SpawnActor>();
             balloon.Template = template;
             parade.CreateActor().actor = balloon;
+            parade.Actors[0].Name = "Balloon";
+            Sequence.SequenceActor copy = UnityEngine.Object.Instantiate(holder).GetComponent<Sequence.Sequence>().Actors[0];
+            Assert.Equal("Balloon", copy.Name);
+            Assert.Same(template, ((SpawnActor)copy.actor).Template);
             holder.SetActive(true);
 
             Run(0.1f);
