@@ -39,11 +39,14 @@ namespace Logic
 			{
 				animator.Play(stateName);
 				playing = true;
+				// The animator enters the state at its next update, so it is looked at from the next call.
+				return resolveOnStart;
 			}
 
-          	// Only layer 0 is checked; the action resolves once that layer's next state is no
-          	// longer the requested one.
-          	return resolveOnStart || !animator.GetNextAnimatorStateInfo(0).IsName(stateName);
+          	// Only layer 0 is checked; the action resolves once that layer has played the requested
+          	// state through, or has left it.
+          	AnimatorStateInfo info = animator.GetCurrentAnimatorStateInfo(0);
+          	return resolveOnStart || !info.IsName(stateName) || info.normalizedTime >= 1;
         }
 	}
 }
