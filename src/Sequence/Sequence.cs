@@ -131,7 +131,8 @@ namespace Sequence {
         /// Create a additional track for an actor
         /// </summary>
         public void CreateTrack (SequenceActor actor) {
-            actor.TrackCount++;
+            // The stored count, as TrackCount gives one row for a collapsed actor.
+            actor.trackCount++;
         }
     }
 }

@@ -41,7 +41,7 @@ namespace Sequence {
         public LogicActor actor;
 
         [SerializeField]
-        int trackCount = 1;
+        internal int trackCount = 1;
 
         public int TrackCount {
             // At least one track is always kept.

@@ -79,7 +79,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void Sequence_ActivatedEnablesItsActors()
+        public void Sequence_KeepsItsActorsAndTracks_ActivatedEnablesTheActors()
         {
             GameObject template = new GameObject("Balloon");
             GameObject holder = Off("Parade");
@@ -88,6 +88,11 @@ namespace Game.Tests
             balloon.Template = template;
             parade.CreateActor().actor = balloon;
             parade.Actors[0].Name = "Balloon";
+            parade.CreateTrack(parade.Actors[0]);
+            parade.Actors[0].open = false;
+            parade.CreateTrack(parade.Actors[0]);
+            parade.Actors[0].open = true;
+            Assert.Equal(3, parade.TrackCount);
             Sequence.SequenceActor copy = UnityEngine.Object.Instantiate(holder).GetComponent<Sequence.Sequence>().Actors[0];
             Assert.Equal("Balloon", copy.Name);
             Assert.Same(template, ((SpawnActor)copy.actor).Template);
