@@ -315,14 +315,6 @@ namespace Stage
 		/// <param name="position">Position.</param>
 		public bool Move(float position)
 		{
-			float end = position + Size;
-
-			// Snapping can shift both ends; validity is checked on the snapped range, and a
-			// rejected move changes nothing.
-			scene.SnapClipPosition(this, position, Size, out position, out end);
-			if(!scene.ValidClipPosition(track, this, position, end))
-				return false;
-
 			float size = DEFAULT_SIZE;
 			if(startCheckpoint != null && endCheckpoint != null)
 				size = endCheckpoint.position - startCheckpoint.position;
@@ -330,6 +322,13 @@ namespace Stage
 			// DEFAULT_SIZE, e.g. checkpoints at 40 and 40 give 75.
 			if(size <= 0)
 				size = DEFAULT_SIZE;
+			float end = position + size;
+
+			// Snapping can shift both ends; validity is checked on the snapped range, the clip is
+			// placed on it, and a rejected move changes nothing.
+			scene.SnapClipPosition(this, position, size, out position, out end);
+			if(!scene.ValidClipPosition(track, this, position, end))
+				return false;
 			
 			// Unlinks from the old checkpoints before linking new ones, so no checkpoint keeps a
 			// stale reference to this clip.
@@ -340,7 +339,7 @@ namespace Stage
 
 			startCheckpoint = scene.CreateCheckpoint(position);
 			startCheckpoint.after.Add(this);
-			endCheckpoint = scene.CreateCheckpoint(position + size);
+			endCheckpoint = scene.CreateCheckpoint(end);
 			endCheckpoint.before.Add(this);
 
 			// Clears old checkpoints left with no clips now that this clip has moved away from

@@ -153,6 +153,11 @@ namespace Game.Tests
             Assert.Equal(new[] { 0f, 75f, 375f, 500f, 575f }, stage.Checkpoints.Select(p => p.position));
             Assert.Same(a.endCheckpoint, stage.PreviousCheckpoint(stage.Checkpoints[2]));
             Assert.Null(stage.PreviousCheckpoint(stage.Origin));
+
+            ActionClip d = Action<EmptyAction>(other, 600);
+            d.endCheckpoint.position = 600;
+            Assert.True(d.Move(700));
+            Assert.Equal(new[] { 0f, 75f, 375f, 500f, 575f, 700f, 775f }, stage.Checkpoints.Select(p => p.position));
         }
 
         [Fact]
