@@ -96,12 +96,11 @@ namespace Logic
         }
 
         /// <summary>
-        /// With no variable set the condition is false; the Variable mode expects comparaison to be
-        /// set.
+        /// With no variable set, or in the Variable mode no comparaison, the condition is false.
         /// </summary>
         public override bool Play()
         {
-            if (variable == null)
+            if (variable == null || reference == VariableReference.Variable && comparaison == null)
                 return false;
 
             if (reference == VariableReference.Variable)

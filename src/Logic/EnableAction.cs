@@ -77,8 +77,8 @@ namespace Logic
 			for (int i = 0; i < targets.Length; i++) {
 				GameObject gameObject = (GameObject)(LogicReference) targets[i];
 
-				// A null entry returns at once, so targets after it are not touched.
-				if (gameObject == null) return true;
+				// A null entry is skipped; the targets after it are still set.
+				if (gameObject == null) continue;
 				
 				foreach (var component in gameObject.GetComponents(type.Type))
 				{

@@ -98,8 +98,8 @@ namespace Logic
                 value = GUI.HorizontalSlider(position, value, minValue, maxValue);
             }
 
-            // The result is written back whenever a variable is assigned, whatever its type.
-            if (variableValue != null) {
+            // The result is written back only to a Float variable.
+            if (variableValue != null && variableValue.Type == VariableType.Float) {
                 variableValue.Value = value;
             }
             

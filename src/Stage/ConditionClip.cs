@@ -24,8 +24,8 @@ namespace Stage
 		{
 			base.Run();
 			// With waitForCondition off, the clip posts and resolves on the first run whatever the
-			// condition returns.
-			if(!waitForCondition && state != ClipState.Resolved)
+			// condition returns, unless the base run has already posted a jump (the clip is then Disable).
+			if(!waitForCondition && state != ClipState.Resolved && state != ClipState.Disable)
 			{
 				Post();
 				state = ClipState.Resolved;
