@@ -38,6 +38,7 @@ namespace Logic
 		public TextID message = new TextID();
 
         [Inspect("IsUsingStyle", false)]
+        [SerializeField]
 		private Color color = Color.white;
 
         [Bypass]

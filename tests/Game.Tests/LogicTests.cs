@@ -144,7 +144,7 @@ namespace Game.Tests
             VariableBehaviour caption = Variable(menu, VariableType.String, "Sound");
             StageTrack track = NewStage("Options");
             StageTrack label = Track(track.actor), slider = Track(track.actor), text = Track(track.actor);
-            Action<GUICheckboxAction>(track, 0, ("variableValue", sound), ("variableText", caption), ("position", new Rect(100, 100, 200, 50)));
+            Action<GUICheckboxAction>(track, 0, ("variableValue", sound), ("variableText", caption), ("position", new Rect(100, 100, 200, 50)), ("color", Color.red));
             Action<GUISliderAction>(slider, 0, ("variableValue", volume), ("minValue", 0f), ("maxValue", 10f), ("position", new Rect(100, 300, 200, 20)),
                 ("useStyle", true), ("styleSlider", new GUIStyle()), ("styleThumb", new GUIStyle()));
             Action<GUILabelAction>(label, 0, ("variableText", caption), ("position", new Rect(100, 50, 200, 50)));
