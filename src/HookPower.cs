@@ -23,9 +23,7 @@ public sealed class HookPower : Power
         MainCharacter.Instance.OnLanding += OnHookUsed;
         MainCharacter.Instance.OnDeathStateChanged += OnHookUsed;
 
-        // At the module's speed, as entering a module does: before any such transition the
-        // camera's own speed is zero, and a transition at zero never ends.
-        CameraManager.Instance.SetNextTarget(MainCharacter.Instance.transform, LevelGenerator.Instance.GetCurrentModule().module.transitionSpeed);
+        CameraManager.Instance.SetNextTarget(MainCharacter.Instance.transform);
         CameraManager.Instance.TransitionToNextTarget();
     }
 
