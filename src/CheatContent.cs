@@ -52,30 +52,30 @@ public class CheatContent : MonoBehaviour
 
     void ExecutePropertyCheat()
     {
-        object instanceWithProperty = null;
+        object value = null;
 
         var propertyInfo = ((CheatManager.PropertyCheatInfo)cheatInfo).propertyInfo;
 
         if (propertyInfo.PropertyType == typeof(string))
         {
-            instanceWithProperty = inputField.Input.text;
+            value = inputField.Input.text;
         }
         else if (propertyInfo.PropertyType == typeof(int))
         {
             // Parse throws FormatException on text that is not a number. Float parsing follows the
             // current culture's decimal separator.
-            instanceWithProperty = Int32.Parse(inputField.Input.text);
+            value = Int32.Parse(inputField.Input.text);
         }
         else if (propertyInfo.PropertyType == typeof(float))
         {
-            instanceWithProperty = Single.Parse(inputField.Input.text);
+            value = Single.Parse(inputField.Input.text);
         }
         else if (propertyInfo.PropertyType == typeof(bool))
         {
             // Case-insensitive match on "true"; any other text gives false.
-            instanceWithProperty = inputField.Input.text.ToLower() == "true";
+            value = inputField.Input.text.ToLower() == "true";
         }
 
-        ((CheatManager.PropertyCheatInfo)cheatInfo).SetValue(instanceWithProperty);
+        ((CheatManager.PropertyCheatInfo)cheatInfo).SetValue(value);
     }
 }
