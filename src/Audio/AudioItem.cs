@@ -163,10 +163,10 @@ namespace Audio
             }
             else
             {
-                var temp = Universe.Instance;
-                if (temp != null)
+                var universe = Universe.Instance;
+                if (universe != null)
                 {
-                    temp.StartCoroutine(AddToCategoryAsync());
+                    universe.StartCoroutine(AddToCategoryAsync());
                 }
             }
         }
@@ -184,8 +184,7 @@ namespace Audio
         }
         private void AddToCategory()
         {
-            var category = AudioCategory;
-            AudioManager.AddToCategory(category, this);
+            AudioManager.AddToCategory(AudioCategory, this);
         }
         private static bool IsValidSubItem(AudioSubItem item)
         {
