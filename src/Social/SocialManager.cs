@@ -218,7 +218,7 @@ namespace Social
 			{
 				// Instances are used so runtime progress never changes the loaded assets
 				// themselves.
-				achievements[i] = (AchievementBase)Object.Instantiate(achievementList[i]);
+				achievements[i] = Object.Instantiate(achievementList[i]);
 				achievements[i].Load();
 			}
 			if(updateLoop == null)
