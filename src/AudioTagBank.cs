@@ -24,10 +24,8 @@ public class AudioTagBank : ScriptableComponent
         if (selection.Count == 0)
             selection = audioTags;
 
-        var start = 0;
-        var end = selection.Count;
         // The int overload excludes end, so the index is always valid for a non-empty list.
-        var index = Random.Range(start, end);
+        var index = Random.Range(0, selection.Count);
 
         var randomTag = selection[index];
 
