@@ -24,7 +24,7 @@ public class AudioTagBank : ScriptableComponent
         if (selection.Count == 0)
             selection = audioTags;
 
-        // The int overload excludes end, so the index is always valid for a non-empty list.
+        // The int overload excludes the count, so the index is always valid for a non-empty list.
         var index = Random.Range(0, selection.Count);
 
         var randomTag = selection[index];
