@@ -43,7 +43,7 @@ namespace Pathing {
             } else {
                 // The slot count truncates, e.g. a length of 23 with distance 5 gives 4 slots at
                 // 0, 5, 10 and 15, so the end of the spline gets no instance.
-                instances = new GameObject[ (int) ((float) spline.TotalLength / (float) distance) ];
+                instances = new GameObject[ (int) (spline.TotalLength / distance) ];
             }
 
             StartCoroutine( Spawn() );
@@ -59,7 +59,7 @@ namespace Pathing {
                     // Positions run from t = 0 to t = 1, e.g. a count of 5 gives 0, 0.25, 0.5,
                     // 0.75 and 1, so both ends get an instance. A count of 1 puts it at t = 0.
                     Vector3 position = spline.Evaluate (count > 1 ? (float) i / (float) (count - 1) : 0f);
-                    instances[i] = (GameObject) Instantiate (template, position, Quaternion.identity);
+                    instances[i] = Instantiate (template, position, Quaternion.identity);
                     // One instance per frame spreads the cost of Instantiate across frames.
                     yield return null;
                 }
@@ -69,7 +69,7 @@ namespace Pathing {
                 // inside the array.
                 for (int i = 0; i < (int) (total / distance); i++) {
                     Vector3 position = spline.GetPosition (i * distance);
-                    instances[i] = (GameObject) Instantiate (template, position, Quaternion.identity);
+                    instances[i] = Instantiate (template, position, Quaternion.identity);
                     yield return null;
                 }
             }
