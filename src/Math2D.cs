@@ -6,21 +6,21 @@ public static class Math2D
     {
         // Numerators of the two parametric positions, using 2D cross products of the segment
         // directions.
-        float segABHorizontal = ( segAPointA.y - segBPointA.y ) * ( segBPointB.x - segBPointA.x ) - ( segAPointA.x - segBPointA.x ) * ( segBPointB.y - segBPointA.y );
-        float segABVertical = ( segAPointB.x - segAPointA.x ) * ( segBPointB.y - segBPointA.y ) - ( segAPointB.y - segAPointA.y ) * ( segBPointB.x - segBPointA.x );
+        float numerator = ( segAPointA.y - segBPointA.y ) * ( segBPointB.x - segBPointA.x ) - ( segAPointA.x - segBPointA.x ) * ( segBPointB.y - segBPointA.y );
+        float denominator = ( segAPointB.x - segAPointA.x ) * ( segBPointB.y - segBPointA.y ) - ( segAPointB.y - segAPointA.y ) * ( segBPointB.x - segBPointA.x );
 
         // Parallel or collinear segments give a zero denominator and count as not intersecting,
         // even when they overlap.
-        if (segABVertical == 0)
+        if (denominator == 0)
             return false;
 
         // Fraction along segment A where it meets the line of B; 0 is segAPointA and 1 is
         // segAPointB.
-        float segABRatio = segABHorizontal / segABVertical;
+        float segABRatio = numerator / denominator;
         
-        segABHorizontal = ( segAPointA.y - segBPointA.y ) * ( segAPointB.x - segAPointA.x ) - ( segAPointA.x - segBPointA.x ) * ( segAPointB.y - segAPointA.y );
+        numerator = ( segAPointA.y - segBPointA.y ) * ( segAPointB.x - segAPointA.x ) - ( segAPointA.x - segBPointA.x ) * ( segAPointB.y - segAPointA.y );
         
-        float segBARatio = segABHorizontal / segABVertical;
+        float segBARatio = numerator / denominator;
 
         // Both fractions must lie in [0,1]; touching at an endpoint counts as a hit.
         if(segABRatio<0 || segABRatio>1 || segBARatio<0 || segBARatio>1)
