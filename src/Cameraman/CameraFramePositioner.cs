@@ -37,10 +37,10 @@ namespace Cameraman
 
 			//Set up the plane
 
-			Quaternion orientationWorldToLocal = direction.GetOrientation();
-			Quaternion orientationLocalToWorld = Quaternion.Inverse(orientationWorldToLocal);
+			Quaternion orientationLocalToWorld = direction.GetOrientation();
+			Quaternion orientationWorldToLocal = Quaternion.Inverse(orientationLocalToWorld);
 
-			Vector3 n = orientationWorldToLocal * Vector3.forward;
+			Vector3 n = orientationLocalToWorld * Vector3.forward;
 			Vector3 a = Vector3.Cross(Vector3.up, n);
 			// a and b are both perpendicular to n, so with center they fix the projection plane
 			// facing along n.
@@ -54,7 +54,7 @@ namespace Cameraman
 			for(int i = 0; i < frameTargets.Length; ++i)
 			{
 				//Project
-				Vector3 pos = orientationLocalToWorld * Math3D.PointPlaneProjection(center, (center + a), (center + b), frameTargets[i].GetPosition());
+				Vector3 pos = orientationWorldToLocal * Math3D.PointPlaneProjection(center, (center + a), (center + b), frameTargets[i].GetPosition());
 				if (xmin > pos.x)
 					xmin = pos.x;
 				if (xmax < pos.x)
@@ -74,7 +74,7 @@ namespace Cameraman
 				max = Mathf.Abs(xmax);
 
 			// The look-at point keeps the depth of the targets' plane along n.
-			Vector3 lookAt = orientationWorldToLocal * new Vector3((xmin + xmax) * 0.5f, (ymin + ymax) * 0.5f, (orientationLocalToWorld * center).z);
+			Vector3 lookAt = orientationLocalToWorld * new Vector3((xmin + xmax) * 0.5f, (ymin + ymax) * 0.5f, (orientationWorldToLocal * center).z);
 			// The final distance is the framing distance, over the tangent of half the field of view,
 			// plus offset along -n.
 			transform.position = lookAt - n * (((max / Mathf.Tan(transform.fieldOfView * 0.5f * Mathf.Deg2Rad))) + offset);
