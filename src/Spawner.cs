@@ -115,7 +115,7 @@ public class Spawner : MonoBehaviour
     /// </summary>
     protected virtual void Spawn()
     {
-        this.instance = Instantiate(this.prefab) as GameObject;
+        this.instance = Instantiate(this.prefab);
         this.instance.transform.parent = this.transform;
         this.instance.transform.localPosition = Vector3.zero;
         this.instance.transform.localRotation = Quaternion.identity;

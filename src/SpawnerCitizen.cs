@@ -44,7 +44,7 @@ public class SpawnerCitizen : Spawner
         CitizenDefinition citizenDefinition = Manager<CitizenManager>.Instance.GetCitizen((ECitizen)Enum.ToObject(typeof(ECitizen), this.citizen));
 
         //Spawn the citizen depending on the definition
-        this.instance = Instantiate(citizenDefinition.prefab) as GameObject;
+        this.instance = Instantiate(citizenDefinition.prefab);
         this.instance.transform.parent = this.transform;
         this.instance.transform.localPosition = Vector3.zero;
         this.instance.transform.localRotation = Quaternion.identity;

@@ -120,7 +120,7 @@ public class SpawnerDecoration : MonoBehaviour
             // A null prefab slot is allowed and means "show nothing" while still using up weight.
             if (this.decorations[index].prefab != null)
             {
-                this.instance = Instantiate(this.decorations[index].prefab) as GameObject;
+                this.instance = Instantiate(this.decorations[index].prefab);
                 this.instance.transform.parent = this.transform;
                 if (this.isFrontJunk)
                 {

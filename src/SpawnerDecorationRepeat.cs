@@ -83,7 +83,7 @@ public class SpawnerDecorationRepeat : MonoBehaviour
 
             if (this.decorations[index].prefab != null)
             {
-                GameObject instance = Instantiate(this.decorations[index].prefab) as GameObject;
+                GameObject instance = Instantiate(this.decorations[index].prefab);
                 // Instances are not parented, so front junk is placed at the spawner's world
                 // position with z flattened to 0.
                 if (this.isFrontJunk)

@@ -10,7 +10,7 @@ public class SpawnerTrampoline : Spawner
     /// </summary>
     protected override void Spawn()
     {
-        this.instance = Instantiate(this.prefab) as GameObject;
+        this.instance = Instantiate(this.prefab);
         this.instance.transform.parent = this.transform;
         this.instance.transform.localScale = UnityEngine.Vector3.one;
         this.instance.transform.localPosition = Vector3.zero;
