@@ -223,19 +223,19 @@ public class LevelGenerator : MonoBehaviour
 				// progression order.
 				if (difficultyInstances[i].name == "Transition")
 				{
-					this.transitionDifficulty = Instantiate(difficultyInstances[i]) as ModuleDifficulty;
+					this.transitionDifficulty = Instantiate(difficultyInstances[i]);
 				}
 				else if (difficultyInstances[i].name == "Starter")
 				{
-					this.starterDifficulty = Instantiate(difficultyInstances[i]) as ModuleDifficulty;
+					this.starterDifficulty = Instantiate(difficultyInstances[i]);
 				}
 				else if (difficultyInstances[i].name == "Tutorial")
 				{
-					this.tutorialDifficulty = Instantiate(difficultyInstances[i]) as ModuleDifficulty;
+					this.tutorialDifficulty = Instantiate(difficultyInstances[i]);
 				}
 				else
 				{
-					this.difficulties.Add(Instantiate(difficultyInstances[i]) as ModuleDifficulty);
+					this.difficulties.Add(Instantiate(difficultyInstances[i]));
 				}
 			}
 		}

@@ -118,7 +118,7 @@ public class ModuleData : ScriptableObject
     {
         if (module == null)
         {
-            module = (Module)Instantiate(modulePrefab);
+            module = Instantiate(modulePrefab);
             module.Load(this);
             module.transform.position = position;
             LoadMapData();
@@ -133,7 +133,7 @@ public class ModuleData : ScriptableObject
 
             if (junk != null)
             {
-                junkInstance = (JunkDelimiter)Instantiate(junk, module.transform.position, module.transform.rotation, module.transform);
+                junkInstance = Instantiate(junk, module.transform.position, module.transform.rotation, module.transform);
                 junkInstance.SetGuid(junkGuid);
             }
 

@@ -46,7 +46,7 @@ public class ModuleDifficulty : ScriptableObject
         instantiatedModuleData = new ModuleData[moduleData.Count];
         for (int i = 0; i < instantiatedModuleData.Length; i++)
         {
-            instantiatedModuleData[i] = (ModuleData)Instantiate(moduleData[i]);
+            instantiatedModuleData[i] = Instantiate(moduleData[i]);
             instantiatedModuleData[i].Reset();
             // Clone names must match the template names, since ignore lists and the repeat check
             // compare names.
@@ -55,7 +55,7 @@ public class ModuleDifficulty : ScriptableObject
 
         if (backgroundPrefab != null && backgroundInstance == null)
         {
-            backgroundInstance = (SpriteRenderer)Instantiate(backgroundPrefab);
+            backgroundInstance = Instantiate(backgroundPrefab);
             // Pinned to the background camera far behind the scene; Reset reapplies this because
             // the instance can be moved in between.
             backgroundInstance.sortingOrder = -1002;
@@ -258,7 +258,7 @@ public class ModuleDifficulty : ScriptableObject
 
         if (toSpawn != null)
         {
-            ModuleData data2 = (ModuleData)Instantiate(toSpawn);
+            ModuleData data2 = Instantiate(toSpawn);
             data2.SetPosition(this, toSpawn.position, fromModule, data);
             data2.name = data2.name.Replace("(Clone)", string.Empty);
 
