@@ -40,7 +40,7 @@ public class GravityZone : MonoBehaviour
         if (spawnerIsland != null && hasGravity)
         {
             attractionForce = GetComponentInParent<SpawnerIsland>().attractionForce;
-            gravityHud = Instantiate(Manager<GameManager>.Instance.GravityHudPrefab, transform) as GameObject;
+            gravityHud = Instantiate(Manager<GameManager>.Instance.GravityHudPrefab, transform);
             gravityHud.transform.ResetLocalPosition();
             gravityHud.transform.ResetLocalRotation();
             gravityHud.transform.ResetLocalScale();

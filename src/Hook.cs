@@ -93,7 +93,7 @@ public class Hook : MonoBehaviour
                                 AudioManager.Play(AudioTag.SFX_GummyHand);
                                 // Spawns the hand visual under the target island with its local
                                 // transform reset.
-                                GameObject hookAd = Instantiate(hookAdPrefab, tgt.transform) as GameObject;
+                                GameObject hookAd = Instantiate(hookAdPrefab, tgt.transform);
                                 hookAd.transform.ResetLocalPosition();
                                 hookAd.transform.ResetLocalRotation();
                                 hookAd.transform.ResetLocalScale();

@@ -58,7 +58,7 @@ public sealed class JetpackPower : Power
             MainCharacter.Instance.HasJetPacked = true;
             MainCharacter.Instance.OnJumping -= JetpackJump;
 
-            GameObject spray = Instantiate(MainCharacter.Instance.SprayFXPrefab, MainCharacter.Instance.transform.position, Quaternion.identity) as GameObject;
+            GameObject spray = Instantiate(MainCharacter.Instance.SprayFXPrefab, MainCharacter.Instance.transform.position, Quaternion.identity);
             spray.GetComponent<Spray>().OnAnimationEnd += OnSprayAnimationEnd;
 
             Audio.AudioManager.Play(AudioTag.SFX_Hairspray);

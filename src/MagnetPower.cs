@@ -27,7 +27,7 @@ public sealed class MagnetPower : Power
         MainCharacter.Instance.UsingMagnet = true;
         MainCharacter.Instance.OnDeathStateChanged += Deactivate;
 
-        magnet = Instantiate (magnetTemplate).gameObject;
+        magnet = Instantiate (magnetTemplate);
         // Parented to the character so it follows between updates too.
         magnet.transform.SetParent (MainCharacter.Instance.transform);
         magnet.transform.position = MainCharacter.Instance.transform.position;

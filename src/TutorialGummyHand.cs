@@ -57,7 +57,7 @@ public class TutorialGummyHand : Tutorial
     {
         // Looks up the hook only after activation, since it is subscribed to here rather than in
         // Activate.
-        Hook hook = FindObjectOfType<Hook>().GetComponent<Hook>();
+        Hook hook = FindObjectOfType<Hook>();
         hook.OnTargetSelected += OnTargetSelected;
 
         SetFocusPoint(GetObjectiveIsland().transform);
