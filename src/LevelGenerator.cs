@@ -214,7 +214,7 @@ public class LevelGenerator : MonoBehaviour
 
 		// Assets are instantiated so Reset and Load act on copies, leaving the asset files
 		// unchanged.
-		ModuleDifficulty[] difficultyInstances = Resources.LoadAll<ModuleDifficulty>("Generator/Difficulties");
+		ModuleDifficulty[] difficultyInstances = Resources.LoadAll<ModuleDifficulty>(ModuleDifficulty.RESOURCE_PATH);
 		for(int i = 0; i < difficultyInstances.Length; i++)
 		{
 			if (!difficultyInstances[i].disabled)
