@@ -258,16 +258,16 @@ public class ModuleDifficulty : ScriptableObject
 
         if (toSpawn != null)
         {
-            ModuleData data2 = Instantiate(toSpawn);
-            data2.SetPosition(this, toSpawn.position, fromModule, data);
-            data2.name = data2.name.Replace("(Clone)", string.Empty);
+            ModuleData placedModule = Instantiate(toSpawn);
+            placedModule.SetPosition(this, toSpawn.position, fromModule, data);
+            placedModule.name = placedModule.name.Replace("(Clone)", string.Empty);
 
             if (toSpawn.currentInstances > 0)
             {
                 toSpawn.currentInstances--;
             }
 
-            return data2;
+            return placedModule;
         }
 
         return null;
