@@ -101,18 +101,18 @@ public class SpawnerDecoration : MonoBehaviour
                 // With zero total weight Range returns 0 and index 0 is stored; an empty array
                 // makes the later lookup throw.
                 int randomedInt = UnityEngine.Random.Range(0, totalWeight);
-                int currentWeight = 0;
+                int chosenIndex = 0;
 
                 for (int i = 0; i < this.decorations.Length; i++)
                 {
                     if (randomedInt < this.decorations[i].maxWeight)
                     {
-                        currentWeight = i;
+                        chosenIndex = i;
                         break;
                     }
                 }
 
-                module.moduleData.AddRandomSpawnerChoice(guid, currentWeight);
+                module.moduleData.AddRandomSpawnerChoice(guid, chosenIndex);
             }
 
             int index = module.moduleData.RandomSpawnerChoice(guid);
