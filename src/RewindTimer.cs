@@ -20,12 +20,12 @@ public class RewindTimer : MonoBehaviour
 
         float stateTime = stateInfo.length - normalizedTime * stateInfo.length;
 
-       double h = System.Math.Truncate(stateTime);
+       double wholeSeconds = System.Math.Truncate(stateTime);
 
-        int seconds = (int)((stateTime - h) * 100);
+        int hundredths = (int)((stateTime - wholeSeconds) * 100);
 
        
 
-        timerText.text = "00:00:0" + h + ":" + seconds;
+        timerText.text = "00:00:0" + wholeSeconds + ":" + hundredths;
     }
 }
