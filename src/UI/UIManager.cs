@@ -133,7 +133,7 @@ namespace UI
         // Initialize all game object parents: canvas, camera and layers.
         private void Awake()
         {
-            canvas = ((GameObject)Instantiate(template.gameObject)).GetComponent<Canvas>();
+            canvas = Instantiate(template.gameObject).GetComponent<Canvas>();
             canvasTransform = canvas.GetComponent<RectTransform>();
             DontDestroyOnLoad(canvas);
 
@@ -141,7 +141,7 @@ namespace UI
 
             if (cameraPrefab != null)
             {
-                cameraInstance = ((GameObject)Instantiate(cameraPrefab.gameObject, Vector3.zero, Quaternion.identity)).GetComponent<CameraBehaviour>();
+                cameraInstance = Instantiate(cameraPrefab.gameObject, Vector3.zero, Quaternion.identity).GetComponent<CameraBehaviour>();
                 DontDestroyOnLoad(cameraInstance);
 
                 // Assigning the camera switches the canvas to camera space; the plane distance
@@ -459,7 +459,7 @@ namespace UI
                     yield break;
                 }
                     
-                viewInstance = Instantiate(loader.visual, Vector3.zero, Quaternion.identity) as GameObject;
+                viewInstance = Instantiate(loader.visual, Vector3.zero, Quaternion.identity);
             }
 
             SetParentAndAlign(viewInstance, layers[layer].gameObject);
@@ -697,7 +697,7 @@ namespace UI
             {
                 if (type.IsAssignableFrom(view.GetType()))
                 {
-                    return view as IView;
+                    return view;
                 }
             }
 
@@ -725,7 +725,7 @@ namespace UI
             {
                 if (type.IsAssignableFrom(view.GetType())) 
                 {
-                    viewInstances.Add(view as IView);
+                    viewInstances.Add(view);
                 }
             }
 
