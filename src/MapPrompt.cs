@@ -46,26 +46,26 @@ public class MapPrompt : UI.View
 		for(int i = 0; i < allModules.Count; i++)
 		{
 			// One frame is created per level module, positioned at the module rect's origin.
-			GameObject obj = Instantiate(mapFramePrefab, frameContainer.transform) as GameObject;
-			obj.transform.ResetLocalScale();
-			obj.transform.ResetLocalPosition();
-			obj.transform.localPosition = new Vector3(allModules[i].GetRect().position.x, allModules[i].GetRect().position.y, 0);
+			GameObject frameObject = Instantiate(mapFramePrefab, frameContainer.transform);
+			frameObject.transform.ResetLocalScale();
+			frameObject.transform.ResetLocalPosition();
+			frameObject.transform.localPosition = new Vector3(allModules[i].GetRect().position.x, allModules[i].GetRect().position.y, 0);
 
-			(obj.transform as RectTransform).SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal, (allModules[i].GetRect().width + BORDER_OFFSET) / BORDER_SIZE);
-			(obj.transform as RectTransform).SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, (allModules[i].GetRect().height + BORDER_OFFSET) / BORDER_SIZE);
+			(frameObject.transform as RectTransform).SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal, (allModules[i].GetRect().width + BORDER_OFFSET) / BORDER_SIZE);
+			(frameObject.transform as RectTransform).SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, (allModules[i].GetRect().height + BORDER_OFFSET) / BORDER_SIZE);
 			// Size is divided by BORDER_SIZE and scale multiplied by it, so the rendered size is
 			// width + 7.5. A 100-wide module becomes a 21.5-wide rect at scale 5.
-			obj.transform.localScale = new Vector3(BORDER_SIZE, BORDER_SIZE, BORDER_SIZE);
+			frameObject.transform.localScale = new Vector3(BORDER_SIZE, BORDER_SIZE, BORDER_SIZE);
 
 			if(allModules[i].IsModuleVisited())
 			{
-				SetModuleVisited(allModules[i], obj);
+				SetModuleVisited(allModules[i], frameObject);
 			}
 			if(allModules[i] == LevelGenerator.Instance.GetCurrentModule())
 			{
-				SetCurrentModule(allModules[i], obj);
+				SetCurrentModule(allModules[i], frameObject);
 			}
-			frameObjects.Add (obj);
+			frameObjects.Add (frameObject);
 		}
 
 		// The container is shown at 15% scale; the 0.15 values in InitializeMapPosition must match
@@ -127,7 +127,7 @@ public class MapPrompt : UI.View
 
 		if(moduleData.GetMapIcon() != null)
 		{
-			GameObject moduleIconObj = Instantiate(mapIconPrefab, frameObject.transform.GetChild(0)) as GameObject;
+			GameObject moduleIconObj = Instantiate(mapIconPrefab, frameObject.transform.GetChild(0));
 			moduleIconObj.transform.ResetLocalScale();
 			moduleIconObj.transform.ResetLocalPosition();
 			moduleIconObj.GetComponent<Image>().sprite = moduleData.GetMapIcon();
@@ -151,7 +151,7 @@ public class MapPrompt : UI.View
 			frameObject.transform.GetChild(0).localScale = new Vector3(scale.x *2f, scale.y*2f, scale.z*2f);
 		}
 		// Add the gumball icon to the current module
-		GameObject gumballIconObj = Instantiate(mapIconPrefab, frameObject.transform.GetChild(0)) as GameObject;
+		GameObject gumballIconObj = Instantiate(mapIconPrefab, frameObject.transform.GetChild(0));
 		gumballIconObj.transform.ResetLocalScale();
 		gumballIconObj.transform.ResetLocalPosition();
 		// This throws if no GUMBALL sprite is set in MapIconContainer.
@@ -242,8 +242,8 @@ public class MapPrompt : UI.View
 	/// </summary>
 	private void CalculateMapHeight()
 	{
-		float northBoundary = 0, southBoundary = 0;
-		float oldNorthPoint = 0, oldSouthPoint = 0;
+		float southBoundary = 0, northBoundary = 0;
+		float oldSouthPoint = 0, oldNorthPoint = 0;
 		float height = 0;
 		
 		for(int i = 0; i < frameObjects.Count; i++)
@@ -252,25 +252,23 @@ public class MapPrompt : UI.View
 			float newSouthPoint = frameObjects[i].GetComponent<RectTransform>().localPosition.y - ((thisHeight / 2) * BORDER_SIZE);
 			float newNorthPoint = frameObjects[i].GetComponent<RectTransform>().localPosition.y + ((thisHeight / 2) * BORDER_SIZE); 
 			
-			// Names are swapped here: northBoundary holds the minimum y and southBoundary the
-			// maximum. northModule is therefore the top-most frame.
-			northBoundary = Mathf.Min(northBoundary, newSouthPoint);
-			southBoundary = Mathf.Max(southBoundary, newNorthPoint);
+			southBoundary = Mathf.Min(southBoundary, newSouthPoint);
+			northBoundary = Mathf.Max(northBoundary, newNorthPoint);
 			
-			if(northBoundary != oldNorthPoint)
+			if(southBoundary != oldSouthPoint)
 			{
 				southModule = frameObjects[i];
 			}
-			if(southBoundary != oldSouthPoint)
+			if(northBoundary != oldNorthPoint)
 			{
 				northModule = frameObjects[i];
 			}
 			
-			oldNorthPoint = northBoundary;
 			oldSouthPoint = southBoundary;
+			oldNorthPoint = northBoundary;
 		}
 		
-		height = southBoundary - northBoundary;
+		height = northBoundary - southBoundary;
 		mapHeight = height; 
 	}
 	
@@ -296,8 +294,8 @@ public class MapPrompt : UI.View
 	{
 		RectTransform rectangle = northModule.GetComponent<RectTransform>();
 		float height = rectangle.sizeDelta.y * BORDER_SIZE;
-		float eastUIEdge = rectangle.localPosition.y + (height / 2);
-		float newOffset = eastUIEdge - (mapHeight / 2);
+		float northUIEdge = rectangle.localPosition.y + (height / 2);
+		float newOffset = northUIEdge - (mapHeight / 2);
 		mapUIYOffset = newOffset;
 	}
 	#endregion	
