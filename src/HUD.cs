@@ -290,7 +290,7 @@ public class HUD : View
 
 		if (tutorialData.TutorialPrefab != null)
 		{
-            currentTutorial = (GameObject)Instantiate(tutorialData.TutorialPrefab, tutorialContainer.transform);
+            currentTutorial = Instantiate(tutorialData.TutorialPrefab, tutorialContainer.transform);
             currentTutorial.transform.ResetLocalPosition();
             currentTutorial.transform.ResetLocalScale();
             StayOnObject component = tutorialContainer.GetComponent<StayOnObject>();
@@ -358,7 +358,7 @@ public class HUD : View
             // Arrows mark modules with an uncollected citizen and every Janice module.
             if(allModules[i].IsCitizenCollected == false || mapIconType == MapIconType.JANICE)
             {
-                GameObject newArrow = (GameObject)Instantiate(arrowPrefab, this.transform);
+                GameObject newArrow = Instantiate(arrowPrefab, this.transform);
                 newArrow.transform.ResetLocalPosition();
                 newArrow.transform.ResetLocalScale();
                 newArrow.transform.ResetLocalRotation();

@@ -44,7 +44,7 @@ public class HowToPrompt : UI.View
 			// Instantiating every page once up front lets paging only toggle SetActive, with no
 			// instantiation during navigation. Each prefab is assumed to carry an Animator, since
 			// the list is indexed by the same id as tutorialData.
-			GameObject tutorialAnimation = Instantiate(tutorialData[i].TutorialPrefab, animationContainer) as GameObject;
+			GameObject tutorialAnimation = Instantiate(tutorialData[i].TutorialPrefab, animationContainer);
 			tutorialAnimation.transform.ResetLocalPosition();
 			tutorialAnimation.transform.ResetLocalRotation();
 			tutorialAnimation.transform.ResetLocalScale();
