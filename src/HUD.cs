@@ -394,9 +394,9 @@ public class HUD : View
                 allArrows[i].transform.rotation = Quaternion.Euler(0, 0, angle);
                 // Sets each arrow 250 units along its own right axis from the HUD centre,
                 // flattened to z = 0.
-                var rot = allArrows[i].transform.right * 250;
-                rot.z = 0;
-                (allArrows[i].transform as RectTransform).localPosition = rot;
+                var position = allArrows[i].transform.right * 250;
+                position.z = 0;
+                (allArrows[i].transform as RectTransform).localPosition = position;
             }
         }
     }
