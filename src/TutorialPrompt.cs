@@ -49,7 +49,7 @@ public class TutorialPrompt : View
    /// <summary>
    /// Holds at most one pending prompt, since Pop clears it before enqueueing.
    /// </summary>
-   private static Queue<TutorialPromptData> showStack = new Queue<TutorialPromptData>();
+   private static Queue<TutorialPromptData> showQueue = new Queue<TutorialPromptData>();
 
    public override bool CatchAndroidBackButton => false;
 
@@ -142,8 +142,8 @@ public class TutorialPrompt : View
          isWrongIsland = wrongIsland
       };
 
-      showStack.Clear();
-      showStack.Enqueue(data);
+      showQueue.Clear();
+      showQueue.Enqueue(data);
 
       if (UIManager.GetInstance<TutorialPrompt>() != null)
       {
@@ -187,11 +187,11 @@ public class TutorialPrompt : View
       // Nothing is shown while the in-game shop is open; the entry stays queued until the next
       // Show call.
       if (!tutorialShown && 
-         showStack.Count > 0 && 
+         showQueue.Count > 0 && 
          UIManager.GetInstance<ShopIngamePrompt>() == null)
       {
          tutorialShown = true;
-         TutorialPromptData data = showStack.Dequeue();
+         TutorialPromptData data = showQueue.Dequeue();
          isSuccess = data.isSuccess;
          isWrongIsland = data.isWrongIsland;
          tutorialData = data.tutorialData;
