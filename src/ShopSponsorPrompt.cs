@@ -43,8 +43,7 @@ public class ShopSponsorPrompt : View
                 titleText.text = titleRemotesAvailable.ToString();
             }
             quantityText.text = "x<size=140>" + remoteAdded + "</size>";
-            // The literal 3 equals NB_REMOTE.
-            Manager<InventoryManager>.Instance.GetItem(EItem.REMOTE).Quantity = 3;
+            Manager<InventoryManager>.Instance.GetItem(EItem.REMOTE).Quantity = NB_REMOTE;
         }
         else
         {
