@@ -30,7 +30,7 @@ namespace UnityEngine.UI
             if (axis == 0)
             {
                 // Only set the sizes
-                for (int i = 0; i < (int)rectChildren.Count; i++)
+                for (int i = 0; i < rectChildren.Count; i++)
                 {
                     RectTransform rect = rectChildren[i];
                     
