@@ -45,7 +45,7 @@ namespace Logic
 		/// a live GameObject.
 		/// </summary>
 		bool HasTarget() {
-			GameObject gameObject = (GameObject)(LogicReference)target;
+			GameObject gameObject = target;
 			
 			// The second test also catches a destroyed GameObject, which compares equal to null
 			// only through Unity's overloaded operators.
@@ -69,7 +69,7 @@ namespace Logic
 			
 			// The sound is started only once per Enable; later calls only poll it.
 			if (source == null) {
-				GameObject logicTarget = (GameObject) (LogicReference)target;
+				GameObject logicTarget = target;
 				
 				// The offset is in the target's local space, so (0,1,0) lands one unit along the
 				// target's up axis.

@@ -35,7 +35,7 @@ namespace Logic
 		{
 			playing = false;
 			
-			GameObject logicTarget = (GameObject) (LogicReference)target;
+			GameObject logicTarget = target;
 
 			if (logicTarget == null) return;
 			

@@ -75,7 +75,7 @@ namespace Logic
 		public override bool Play ()
 		{
 			for (int i = 0; i < targets.Length; i++) {
-				GameObject gameObject = (GameObject)(LogicReference) targets[i];
+				GameObject gameObject = targets[i];
 
 				// A null entry is skipped; the targets after it are still set.
 				if (gameObject == null) continue;

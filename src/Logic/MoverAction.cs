@@ -38,7 +38,7 @@ namespace Logic
 		
 		public override bool Play ()
 		{
-			GameObject gameObject = (GameObject) (LogicReference) target;
+			GameObject gameObject = target;
 
 			// With no target this returns true at once and nothing moves.
 			if (gameObject == null) return true;

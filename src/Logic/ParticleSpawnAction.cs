@@ -39,7 +39,7 @@ namespace Logic
 		{
 			if (template == null) return true;
 			
-			GameObject gameObject = (GameObject) (LogicReference) target;
+			GameObject gameObject = target;
 
 			// Nothing is spawned without a live target, since the target gives the position.
 			if (gameObject == null) return true;
