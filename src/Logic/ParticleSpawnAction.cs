@@ -44,7 +44,7 @@ namespace Logic
 			// Nothing is spawned without a live target, since the target gives the position.
 			if (gameObject == null) return true;
 
-			GameObject particle = (GameObject)GameObject.Instantiate(template, 
+			GameObject particle = GameObject.Instantiate(template, 
 				                                                     gameObject.transform.TransformPoint(offset), 
 				                                                     gameObject.transform.rotation);
 

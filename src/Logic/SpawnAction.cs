@@ -27,7 +27,7 @@ namespace Logic
 
             if (actor.Instance == null && actor.Template != null)
             {
-                actor.Instance = Object.Instantiate(actor.Template) as GameObject;
+                actor.Instance = Object.Instantiate(actor.Template);
 
                 GameObject go = target;
                 if (go != null)

@@ -61,7 +61,7 @@ namespace Logic
         public virtual void Spawn()
         {
             if (!instance)
-                instance = Object.Instantiate(template) as GameObject;
+                instance = Object.Instantiate(template);
         }
 
         public virtual void Unspawn()
