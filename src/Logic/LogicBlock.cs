@@ -19,7 +19,7 @@ namespace Logic
 		{
 			get
 			{
-				ILogicOwner logicOwner = (object)Owner as ILogicOwner;
+				ILogicOwner logicOwner = Owner as ILogicOwner;
 
 				if (logicOwner != null)
 					return logicOwner.Actor;
@@ -39,7 +39,7 @@ namespace Logic
 				if (Owner == null)
 					return actors.ToArray();
 
-				ILogicOwner logicOwner = (object)Owner as ILogicOwner;
+				ILogicOwner logicOwner = Owner as ILogicOwner;
 				if (logicOwner == null)
 					return actors.ToArray();
 
@@ -82,8 +82,8 @@ namespace Logic
 			if (attributes.Length == 0)
 				return base.ToString();
 
-			DescriptorAttribute prAttribute = attributes[0] as DescriptorAttribute;
-			return prAttribute.Name;
+			DescriptorAttribute descriptor = attributes[0] as DescriptorAttribute;
+			return descriptor.Name;
 		}
 	}
 }
