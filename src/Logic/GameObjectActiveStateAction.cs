@@ -44,7 +44,7 @@ namespace Logic
 				return;
 			
 			// Set activation state
-			(t as Transform).gameObject.SetActive(activate);
+			t.gameObject.SetActive(activate);
 		}
 	}
 }
