@@ -334,7 +334,7 @@ public class VariableBehaviour : MonoBehaviour
         {
             // Setting container.Value here may raise OnValueChanged, which writes the same value
             // back through UpdateBinding.
-            this.container.Value = this.propertyInfo.GetValue(this.componentBinding, (object[])null);
+            this.container.Value = this.propertyInfo.GetValue(this.componentBinding, null);
         }
         else if (this.fieldInfo != null)
         {
@@ -356,7 +356,7 @@ public class VariableBehaviour : MonoBehaviour
         
         if (this.propertyInfo != null)
         {
-            this.propertyInfo.SetValue(this.componentBinding, this.container.Value, (object[])null);
+            this.propertyInfo.SetValue(this.componentBinding, this.container.Value, null);
         }
         else if (this.fieldInfo != null)
         {
