@@ -4,8 +4,8 @@ public static class Math2D
 {
     public static bool SegmentSegmentIntersection( Vector2 segAPointA, Vector2 segAPointB, Vector2 segBPointA, Vector2 segBPointB )
     {
-        // Numerators of the two parametric positions, using 2D cross products of the segment
-        // directions.
+        // The numerator of the position along A and the denominator both positions share, using 2D
+        // cross products of the segment directions.
         float numerator = ( segAPointA.y - segBPointA.y ) * ( segBPointB.x - segBPointA.x ) - ( segAPointA.x - segBPointA.x ) * ( segBPointB.y - segBPointA.y );
         float denominator = ( segAPointB.x - segAPointA.x ) * ( segBPointB.y - segBPointA.y ) - ( segAPointB.y - segAPointA.y ) * ( segBPointB.x - segBPointA.x );
 
