@@ -45,8 +45,8 @@ namespace Logic
 			if (gameObject == null) return true;
 
 			GameObject particle = GameObject.Instantiate(template, 
-				                                                     gameObject.transform.TransformPoint(offset), 
-				                                                     gameObject.transform.rotation);
+				                                         gameObject.transform.TransformPoint(offset), 
+				                                         gameObject.transform.rotation);
 
 			// Parenting is done after Instantiate, so the world position and rotation from the
 			// spawn are kept.
